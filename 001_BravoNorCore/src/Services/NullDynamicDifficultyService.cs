@@ -1,0 +1,7 @@
+using BravoNor.Core.Utilities;
+
+namespace BravoNor.Core.Services {
+    public class NullDynamicDifficultyService : DynamicDifficultyService {
+        public void ModifyPlayerData(PlayerInitializationData playerData) { }
+    }
+}
