@@ -25,7 +25,7 @@ namespace BravoNor.Core.Systems
 		private void ProcessEffect(CreateCardInDeckEffect effect)
 		{
 			var player = Model.GetEntityById(effect.TargetId);
-			var deck = player.GetDeckEntityFromPlayer(Model).GetComponent<OrderedCardPool>();
+			var deck = PlayerUtils.GetDeckEntityFromPlayer(player, Model).GetComponent<OrderedCardPool>();
 			for (int i = 0; i < effect.AmountToCreate; i++)
 			{
 				DeckModifier.AddCardGuidAt(effect.CardGuid, deck, effect.DeckPosition);

@@ -120,7 +120,7 @@ namespace BravoNor.Core.Systems
             // when the hit was stopped.
             int targetHealth = this.EntityModel.GetComponentByEntityId<Health>(redirectedEffect.TargetId).CalculateHealth();
 
-            DamageRecorder.RecordDamage(this.History, redirectedEffect, actualDamageAmount: 0, originalHealth: targetHealth);
+            DamageRecorder.RecordDamage(this.History, redirectedEffect, 0, targetHealth);
 
             // Cancelled only after a replacement is found, so damage is never lost without
             // something taking its place.

@@ -54,7 +54,7 @@ namespace BravoNor.Core.Systems
             int availableSun = SunCountCalculator.GetAvailableSun(sunCounter);
             // The requested amount is adjusted against the sun already available, and the adjusted
             // delta is what gets added and recorded.
-            int deltaAmount = FloorDeltaCalculator.FloorDelta(effect.Amount, availableSun);
+            int deltaAmount = FloorDeltaCalculator.FloorDelta(effect.Amount, availableSun, 0);
 
             // The modifier keeps both the requested and the adjusted amounts, along with the
             // duration and group, so timed gains can be handled later.

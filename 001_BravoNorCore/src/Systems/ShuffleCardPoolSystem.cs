@@ -1,4 +1,5 @@
 using BravoNor.Core.Utilities;
+using BravoNor.Engine;
 using BravoNor.Engine.Effects;
 
 namespace BravoNor.Core.Systems

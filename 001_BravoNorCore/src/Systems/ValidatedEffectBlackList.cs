@@ -3,6 +3,7 @@ namespace BravoNor.Core.Systems
     using System;
     using System.Collections.Generic;
 
+    using BravoNor.Engine;
     using BravoNor.Engine.Effects;
 
     /// <summary>

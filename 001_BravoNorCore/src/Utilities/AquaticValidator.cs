@@ -15,7 +15,7 @@ namespace BravoNor.Core.Utilities
         [Inject]
         public CardTypeUtils CardTypeUtils { private get; set; }
         
-        public bool Validate(Dtos.Play play, PoolableList<ServiceFailure> errors)
+        public bool Validate(Engine.Dtos.Play play, PoolableList<ServiceFailure> errors)
         {
             // execute if played card is a fighter
             if (!CardTypeUtils.IsFighterCard(play.CardId))

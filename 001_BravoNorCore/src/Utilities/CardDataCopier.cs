@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using BravoNor.Core.Application;
 using BravoNor.Core.Serialization;
 using BravoNor.Engine;
+using BravoNor.Engine.Components;
 using strange.extensions.injector.impl;
 
 namespace BravoNor.Core.Utilities

@@ -17,7 +17,7 @@ namespace BravoNor.Core.Utilities
         [Inject]
         public EntityUtils EntityUtils { private get; set; }
 
-        public bool Validate(Dtos.Play play, PoolableList<ServiceFailure> errors)
+        public bool Validate(Engine.Dtos.Play play, PoolableList<ServiceFailure> errors)
         {
             // make sure card is environment
             if (!CardTypeUtils.IsEnvironment(play.CardId))

@@ -10,7 +10,8 @@ namespace BravoNor.Core.Utilities
         Uninitialized    = 0,
         Playing          = 1,
         GameOver         = 2,
-        Error            = 3
+        Error            = 3,
+        COMPLETED        = 4
     }
 
     public enum GameOverState

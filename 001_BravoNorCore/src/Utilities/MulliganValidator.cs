@@ -14,7 +14,7 @@ namespace BravoNor.Core.Utilities
         /// that is not an initial draw reports InvalidMulligan even when the player also does not
         /// own it.
         /// </summary>
-        public virtual ServiceFailure ValidateMulligan(Dtos.Play data)
+        public virtual ServiceFailure ValidateMulligan(Engine.Dtos.Play data)
         {
             // Throws if the card id has no entity.
             var entity = EntityModel.GetEntityById(data.CardId);

@@ -32,7 +32,7 @@ namespace BravoNor.Core.AI.AiActions {
             if (effect is ChooseTargetBlockingEffect chooseTargetEffect) {
                 AiStrategyDecider.ChooseSelectTargetStrategy(playerId).EnqueueActions(playerId, chooseTargetEffect, AiActionQueue);
             } else if (effect is MainPhaseBlockingEffect) {
-                var scriptedPlaysForTurn = ScriptedPlayFinder.FindOrderedScriptedPlaysForCurrentTurn();
+                var scriptedPlaysForTurn = ScriptedPlayFinder.FindOrderedScriptedPlaysForCurrentTurn(false);
                 if (TryPlayScriptedEvents(scriptedPlaysForTurn, playerId)) {
                     return;
                 }

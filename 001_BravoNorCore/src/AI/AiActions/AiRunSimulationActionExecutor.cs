@@ -72,6 +72,12 @@ namespace BravoNor.Core.AI.AiActions
                             // The top effect stays where it is, so this counter increments once
                             // per update until the limit is reached.
                             TurnsFinished++;
+                            // More turns to play: let the simulation go on past the end of this one.
+                            if (current is EndOfTurnBlockingEffect && TurnsFinished < AiActionDescriptor.NumTurnsToFinish)
+                            {
+                                current.Resolve();
+                                context.binder.GetInstance<EffectCollectionProcessor>().ProcessEffects(gameState);
+                            }
                         }
                         else
                         {

@@ -58,6 +58,7 @@ namespace BravoNor.Core.AI.AiActions
                     // pooling returns both.
                     AiSimulateActionDescriptor = InstanceManager.Acquire<AiSimulateActionDescriptor>();
                     AiSimulateActionDescriptor.SimulatedActionDescriptor = AiActionDescriptor.SimulatedActionDescriptor;
+                    AiSimulateActionDescriptor.PlayerId = AiActionDescriptor.PlayerId;
                     // This executor copies the game state itself, so no copy is made here.
                     AiSimulateActionExecutor = (AiSimulateActionExecutor) AiActionExecutorFactory.CreateExecutorForDescriptor(AiSimulateActionDescriptor);
                     PerfTracker.StartEvent(typeof(AI), AiSimulateActionDescriptor.GetType(), () => AiSimulateActionDescriptor.ToDebugString());

@@ -1,0 +1,4 @@
+namespace BravoNor.Core.Services {
+    public interface SelectTargetService : BravoNor.Engine.Service {
+    }
+}

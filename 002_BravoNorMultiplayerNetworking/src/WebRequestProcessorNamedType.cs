@@ -1,0 +1,10 @@
+namespace BravoNor.Multiplayer.Networking
+{
+    /// <summary>
+    /// Names of WebRequestProcessor bindings.
+    /// </summary>
+    public enum WebRequestProcessorNamedType
+    {
+        AuthChecked
+    }
+}

@@ -1,0 +1,6 @@
+namespace BravoNor.Engine
+{
+    public interface Component : Poolable, DeepCopyable
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace BravoNor.Engine.Components
+{
+    /// <summary>
+    /// Marks an effect entity whose effects stay applied while its targets qualify.
+    /// </summary>
+    public class Continuous : BaseComponent
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace BravoNor.Engine.Components
+{
+    /// <summary>
+    /// The gravestone spy ability.
+    /// </summary>
+    public class GravestoneSpy : GrantableAbility
+    {
+    }
+}

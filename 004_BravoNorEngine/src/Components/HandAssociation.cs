@@ -1,0 +1,7 @@
+namespace BravoNor.Engine.Components
+{
+    public class HandAssociation : BaseComponent
+    {
+        public int HandEntityId = -1;
+    }
+}

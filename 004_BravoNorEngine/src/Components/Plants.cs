@@ -1,0 +1,11 @@
+using BravoNor.Engine.Dtos;
+
+namespace BravoNor.Engine.Components
+{
+    /// <summary>
+    /// Marks a player or card of the plants faction.
+    /// </summary>
+    public class Plants : Faction
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace BravoNor.Engine.Components
+{
+    public class Rarity : BaseComponent
+    {
+        public RarityValue Value;
+    }
+}

@@ -1,0 +1,14 @@
+namespace BravoNor.Engine.Components
+{
+    /// <summary>
+    /// An effect description whose effect can be taken back from a target again.
+    /// </summary>
+    public abstract class RemovableEffectDescriptor : EffectDescriptor
+    {
+        /// <summary>
+        /// A new effect (from instances) that undoes the described one; the caller sets its source and
+        /// target.
+        /// </summary>
+        public abstract Effect ToRemovalEffect(InstanceManager instances, Entity effectEntity);
+    }
+}

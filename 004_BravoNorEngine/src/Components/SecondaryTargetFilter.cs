@@ -1,0 +1,6 @@
+namespace BravoNor.Engine.Components
+{
+    public class SecondaryTargetFilter : TargetEntityFilter
+    {
+    }
+}

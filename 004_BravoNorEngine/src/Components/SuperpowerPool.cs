@@ -1,0 +1,7 @@
+namespace BravoNor.Engine.Components
+{
+    public class SuperpowerPool : BaseComponent
+    {
+        public bool ShuffleAtStartOfGame;
+    }
+}

@@ -1,0 +1,7 @@
+namespace BravoNor.Engine.Components
+{
+    public class SuperpowerPoolAssociation : BaseComponent
+    {
+        public int SuperpowerPoolEntityId = -1;
+    }
+}

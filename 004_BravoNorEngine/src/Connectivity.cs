@@ -1,0 +1,7 @@
+namespace BravoNor.Engine
+{
+    public enum Connectivity
+    {
+        Connected
+    }
+}

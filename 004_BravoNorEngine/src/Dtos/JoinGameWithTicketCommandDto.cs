@@ -1,0 +1,11 @@
+using ProtoBuf;
+
+namespace BravoNor.Engine.Dtos
+{
+    [ProtoContract]
+    public class JoinGameWithTicketCommandDto
+    {
+        [ProtoMember(1)]
+        public string Ticket;
+    }
+}

@@ -1,0 +1,7 @@
+namespace BravoNor.Engine
+{
+    public interface EffectSystem
+    {
+        void RegisterEffectHandlers(EffectRouter router);
+    }
+}

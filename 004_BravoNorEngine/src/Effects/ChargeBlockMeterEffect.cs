@@ -1,0 +1,7 @@
+namespace BravoNor.Engine.Effects
+{
+    public class ChargeBlockMeterEffect : Effect
+    {
+        public int ChargeAmount;
+    }
+}

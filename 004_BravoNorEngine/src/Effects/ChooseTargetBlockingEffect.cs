@@ -1,0 +1,7 @@
+namespace BravoNor.Engine.Effects
+{
+    public class ChooseTargetBlockingEffect : BlockingEffect
+    {
+        public TargetingPhase Phase;
+    }
+}

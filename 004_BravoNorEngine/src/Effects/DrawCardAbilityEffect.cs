@@ -1,0 +1,7 @@
+namespace BravoNor.Engine.Effects
+{
+    public class DrawCardAbilityEffect : Effect
+    {
+        public int DrawAmount;
+    }
+}

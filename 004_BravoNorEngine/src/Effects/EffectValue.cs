@@ -1,0 +1,17 @@
+namespace BravoNor.Engine.Effects
+{
+    /// <summary>
+    /// Keys of the integer values an effect carries in its EffectData ((int)EffectValue).
+    /// </summary>
+    public enum EffectValue
+    {
+        None = 0,
+        Amount,
+        DamageAmount,
+        HealAmount,
+        AttackAmount,
+        HealthAmount,
+        SunAmount,
+        CardCount
+    }
+}

@@ -1,0 +1,7 @@
+namespace BravoNor.Engine.Effects
+{
+    public class HealEffect : Effect
+    {
+        public int HealAmount;
+    }
+}

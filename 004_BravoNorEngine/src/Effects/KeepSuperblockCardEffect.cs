@@ -1,0 +1,7 @@
+namespace BravoNor.Engine.Effects
+{
+    public class KeepSuperblockCardEffect : Effect
+    {
+        public int DrawnCardId = -1;
+    }
+}

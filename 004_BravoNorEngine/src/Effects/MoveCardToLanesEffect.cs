@@ -1,0 +1,7 @@
+namespace BravoNor.Engine.Effects
+{
+    public class MoveCardToLanesEffect : Effect
+    {
+        public int OrderInLane;
+    }
+}

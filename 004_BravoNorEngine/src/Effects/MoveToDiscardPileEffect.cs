@@ -1,0 +1,7 @@
+namespace BravoNor.Engine.Effects
+{
+    public class MoveToDiscardPileEffect : Effect
+    {
+        public int DiscardPileId = -1;
+    }
+}

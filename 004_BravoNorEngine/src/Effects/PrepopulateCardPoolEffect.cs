@@ -1,0 +1,7 @@
+namespace BravoNor.Engine.Effects
+{
+    public class PrepopulateCardPoolEffect : Effect
+    {
+        public int NumCardsToCreate;
+    }
+}

@@ -1,0 +1,7 @@
+namespace BravoNor.Engine.Effects
+{
+    public class RemoveBuffEffect : Effect
+    {
+        public string GroupId;
+    }
+}

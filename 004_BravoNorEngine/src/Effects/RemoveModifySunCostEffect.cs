@@ -1,0 +1,7 @@
+namespace BravoNor.Engine.Effects
+{
+    public class RemoveModifySunCostEffect : Effect
+    {
+        public string GroupId;
+    }
+}

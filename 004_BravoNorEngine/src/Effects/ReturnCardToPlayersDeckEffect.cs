@@ -1,0 +1,7 @@
+namespace BravoNor.Engine.Effects
+{
+    public class ReturnCardToPlayersDeckEffect : Effect
+    {
+        public DeckPosition DeckPosition;
+    }
+}

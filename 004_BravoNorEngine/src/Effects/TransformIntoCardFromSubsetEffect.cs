@@ -1,0 +1,7 @@
+namespace BravoNor.Engine.Effects
+{
+    public class TransformIntoCardFromSubsetEffect : Effect
+    {
+        public string Subset;
+    }
+}

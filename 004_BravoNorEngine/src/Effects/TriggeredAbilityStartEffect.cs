@@ -1,0 +1,7 @@
+namespace BravoNor.Engine.Effects
+{
+    public class TriggeredAbilityStartEffect : Effect
+    {
+        public int AbilityGroupId = -1;
+    }
+}

@@ -1,0 +1,7 @@
+namespace BravoNor.Engine.Effects
+{
+    public class TurnStartEffect : Effect
+    {
+        public int TurnCount;
+    }
+}

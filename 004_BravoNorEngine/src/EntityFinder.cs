@@ -1,0 +1,48 @@
+namespace BravoNor.Engine
+{
+    /// <summary>
+    /// Runs a query over every entity of the model, in id order. Each call fills a fresh pooled list at
+    /// once, so the query may be returned before the result is read.
+    /// </summary>
+    public class EntityFinder
+    {
+        [Inject]
+        public EntityModel Model { get; set; }
+
+        [Inject]
+        public InstanceManager Instances { get; set; }
+
+        private EntityQueryContext defaultContext;
+
+        public PoolableList<Entity> FindEntities(EntityQuery query)
+        {
+            return FindEntities(query, null);
+        }
+
+        /// <summary>
+        /// Without a context the query gets one that only knows the model (all ids -1).
+        /// </summary>
+        public PoolableList<Entity> FindEntities(EntityQuery query, EntityQueryContext context)
+        {
+            PoolableList<Entity> result = Instances.Acquire<PoolableList<Entity>>(false);
+            EntityQueryContext queryContext = context ?? GetDefaultContext();
+            foreach (Entity entity in Model.GetAllEntities())
+            {
+                if (query.Matches(entity, queryContext))
+                {
+                    result.Add(entity);
+                }
+            }
+            return result;
+        }
+
+        private EntityQueryContext GetDefaultContext()
+        {
+            if (defaultContext == null)
+            {
+                defaultContext = new EntityQueryContext { Model = Model };
+            }
+            return defaultContext;
+        }
+    }
+}

@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+using BravoNor.Engine.Records;
+
+namespace BravoNor.Engine
+{
+    /// <summary>
+    /// The records written while a game runs, in order.
+    /// </summary>
+    public class History
+    {
+        [Inject]
+        public InstanceManager Instances { get; set; }
+
+        private readonly List<Record> records = new List<Record>();
+
+        public IReadOnlyList<Record> Records
+        {
+            get { return records; }
+        }
+
+        /// <summary>
+        /// Appends a clean record of type T from the pool and returns it for the caller to fill.
+        /// </summary>
+        public T AddRecord<T>() where T : Record
+        {
+            T record = Instances != null ? Instances.Acquire<T>(false) : (T)Activator.CreateInstance(typeof(T), true);
+            records.Add(record);
+            return record;
+        }
+
+        public void AddRecord(Record record)
+        {
+            records.Add(record);
+        }
+
+        public void RemoveAllRecords()
+        {
+            if (Instances != null)
+            {
+                foreach (Record record in records)
+                {
+                    Instances.Return(record);
+                }
+            }
+            records.Clear();
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using BravoNor.Engine.Components;
+
+namespace BravoNor.Engine
+{
+    public class LaneCombatEndTrigger : Trigger
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace BravoNor.Engine
+{
+    /// <summary>
+    /// Triggered abilities that a card shows by name.
+    /// </summary>
+    public enum NamedTriggeredAbility
+    {
+        MrPePunishTheUninformed
+    }
+}

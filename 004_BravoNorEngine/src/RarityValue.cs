@@ -1,0 +1,11 @@
+namespace BravoNor.Engine
+{
+    public enum RarityValue
+    {
+        Common,
+        Uncommon,
+        Rare,
+        SuperRare,
+        Legendary
+    }
+}

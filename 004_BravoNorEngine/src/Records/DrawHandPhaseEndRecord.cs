@@ -1,0 +1,6 @@
+namespace BravoNor.Engine.Records
+{
+    public class DrawHandPhaseEndRecord : Record
+    {
+    }
+}

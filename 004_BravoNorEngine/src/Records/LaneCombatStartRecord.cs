@@ -1,0 +1,7 @@
+namespace BravoNor.Engine.Records
+{
+    public class LaneCombatStartRecord : Record
+    {
+        public int LaneId = -1;
+    }
+}

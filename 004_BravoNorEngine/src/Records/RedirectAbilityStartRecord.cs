@@ -1,0 +1,7 @@
+namespace BravoNor.Engine.Records
+{
+    public class RedirectAbilityStartRecord : DataBagRecord
+    {
+        public int OriginalSourceId = -1;
+    }
+}

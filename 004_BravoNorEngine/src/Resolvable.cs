@@ -1,0 +1,7 @@
+namespace BravoNor.Engine
+{
+    public interface Resolvable
+    {
+        void Resolve();
+    }
+}

@@ -1,0 +1,9 @@
+namespace BravoNor.Engine
+{
+    /// <summary>
+    /// Marks a superpower card.
+    /// </summary>
+    public class Superpower : BaseComponent
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace BravoNor.Engine
+{
+    public enum SyncDataType
+    {
+        ITEMS,
+        PLAYER
+    }
+}
