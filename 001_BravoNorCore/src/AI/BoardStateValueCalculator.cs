@@ -61,7 +61,12 @@ namespace BravoNor.Core.AI
                 {
                     continue;
                 }
+                // No list at all when the player has no fighter in the lane.
                 IList<int> fighterIds = lane.GetFightersForPlayer(playerId);
+                if (fighterIds == null)
+                {
+                    continue;
+                }
                 bool isTeamedUp = fighterIds.Count > 1;
                 float laneMultiplier = GetLaneMultiplier(laneEntity, lane.CombatOrderIndex);
                 foreach (int fighterId in fighterIds)

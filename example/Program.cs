@@ -1,0 +1,477 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using BravoNor.Core.AI;
+using BravoNor.Core.Application;
+using BravoNor.Core.Application.Data;
+using BravoNor.Core.Data;
+using BravoNor.Core.Serialization;
+using BravoNor.Core.Services;
+using BravoNor.Core.Systems.Utilities;
+using BravoNor.Core.Utilities;
+using BravoNor.Engine;
+using BravoNor.Engine.Components;
+using BravoNor.Engine.Dtos;
+using BravoNor.Engine.Effects;
+using BravoNor.Engine.Utilities;
+using strange.extensions.injector.api;
+using strange.extensions.injector.impl;
+
+namespace BravoNor.Example
+{
+    /// <summary>
+    /// The host's part of one local game: the data services, the card data, the composition, the
+    /// set-up and start, then a seeded random choice among each side's valid plays until one wins.
+    /// Usage: BravoNor.Example [seed]
+    /// </summary>
+    public static class Program
+    {
+        private const ulong DefaultSeed = 1234;
+        private const int MaxDecisions = 2000;
+
+        public static int Main(string[] args)
+        {
+            ulong seed = args.Length > 0 ? ulong.Parse(args[0]) : DefaultSeed;
+            IInjector injector = ComposeGame(seed);
+
+            GameInitializationData players = SetUpGame(injector);
+            if (players == null)
+            {
+                Console.WriteLine("Set-up failed.");
+                return 1;
+            }
+            // PlayerIds holds the opponent first: the zombies player was set up as the opponent.
+            int zombiesId = players.PlayerIds[0].EntityId;
+            int plantsId = players.PlayerIds[1].EntityId;
+
+            var table = new Table(injector);
+            var choices = new MtRandom(seed);
+            var sides = new Dictionary<int, Side>
+            {
+                { plantsId, new RandomSide(table, choices) },
+                { zombiesId, new RandomSide(table, choices) },
+            };
+            // Issue 6: sides[zombiesId] = new AiSide(injector.binder.GetInstance<PlayerBehaviorRunner>());
+
+            table.Submit(new Play { Type = PlayType.StartGame });
+            PlayToTheEnd(table, sides);
+            table.PrintResult(injector.binder.GetInstance<GameStateDataFactory>().CreateGameStateData());
+            return 0;
+        }
+
+        private static IInjector ComposeGame(ulong seed)
+        {
+            var binder = new InjectionBinder();
+            IInjector injector = binder.injector;
+
+            var cards = new CardDataMapper();
+            CardDataCopier copier = CardDataCopier.GetInstance();
+            new CardDataLoaderAndMapper(JsonWrapper.GetInstance(), cards, copier)
+                .LoadAndMapAllCards(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "cards.json")));
+
+            // What the core injects but leaves to its host.
+            var data = new ExampleData();
+            binder.Bind<NodeDataService>().ToValue(data);
+            binder.Bind<DeckDataService>().ToValue(data);
+            binder.Bind<HeroDataService>().ToValue(data);
+            binder.Bind<PlayerDataService>().ToValue(data);
+            binder.Bind<GameStateDataFactory>().ToSingleton();
+
+            GameBinder.AddConfiguredBindings(injector,
+                new ExternalBindings { CardDataProvider = cards, CardDataCopier = copier },
+                new SystemBindingConfig { RngSeed = seed });
+            GameBinder.AddTurnStructure(injector, false);
+            AiBinder.AddHeadlessBindings(injector);
+            return injector;
+        }
+
+        private static GameInitializationData SetUpGame(IInjector injector)
+        {
+            GameInitializationData result = null;
+            var initializer = injector.binder.GetInstance<GameInitializerService>();
+            initializer.OnSuccess = data => result = data;
+            initializer.OnFailure = () => result = null;
+            initializer.InitializeGame(
+                new PlayerSelectionData { PlayerId = "plants-player", CanMulligan = true },
+                new PlayerSelectionData { PlayerId = "zombies-player", CanMulligan = true },
+                ExampleData.NodeId);
+            return result;
+        }
+
+        private static void PlayToTheEnd(Table table, Dictionary<int, Side> sides)
+        {
+            for (int decisions = 0; !table.State.IsGameOver(); decisions++)
+            {
+                int playerId = table.FindActingPlayer();
+                if (decisions >= MaxDecisions)
+                {
+                    // A game that will not end is conceded by the player to act.
+                    if (!table.Submit(new Play { Type = PlayType.Concede, PlayerId = playerId }))
+                    {
+                        return;
+                    }
+                    continue;
+                }
+                sides[playerId].Act(playerId);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The decisions of one side while it has to act. To let the AI play a side (issue 6), bind what
+    /// the AI needs from the host and use a Side whose Act is
+    /// <c>runner.StartPlay(playerId); while (!runner.UpdatePlay()) { }</c>.
+    /// </summary>
+    public interface Side
+    {
+        void Act(int playerId);
+    }
+
+    /// <summary>
+    /// Picks, with the seeded generator, one of the valid plays or the way out of the phase.
+    /// </summary>
+    public class RandomSide : Side
+    {
+        private readonly Table Table;
+        private readonly MtRandom Rng;
+
+        public RandomSide(Table table, MtRandom rng)
+        {
+            Table = table;
+            Rng = rng;
+        }
+
+        public void Act(int playerId)
+        {
+            Effect top = Table.Effects.Peek();
+            if (top is MulliganPhaseBlockingEffect)
+            {
+                MulliganOrKeepHand(playerId);
+            }
+            else if (GameStateUtils.IsEffectPlayCardPhase(top))
+            {
+                PlayCardOrEndTurn(playerId);
+            }
+            else if (top is ChooseTargetBlockingEffect)
+            {
+                SelectTarget(playerId, (ChooseTargetBlockingEffect)top);
+            }
+            else if (top is SuperblockPhaseBlockingEffect)
+            {
+                PlayOrKeepSuperblockCard(playerId);
+            }
+            else
+            {
+                throw new InvalidOperationException("No decision for " + top.GetType().Name);
+            }
+        }
+
+        private void MulliganOrKeepHand(int playerId)
+        {
+            List<int> cards = Table.MulliganCards.FindMulliganCards(playerId);
+            if (cards.Count > 0 && Rng.Next(2) == 0)
+            {
+                Table.Submit(new Play { Type = PlayType.Mulligan, PlayerId = playerId, CardId = cards[Rng.Next(cards.Count)] });
+            }
+            else
+            {
+                Table.Submit(new Play { Type = PlayType.EndMulligan, PlayerId = playerId });
+            }
+        }
+
+        private void PlayCardOrEndTurn(int playerId)
+        {
+            PoolableList<Play> plays = Table.State.GetValidPlays(playerId);
+            int pick = Rng.Next(plays.Count + 1);
+            if (pick < plays.Count)
+            {
+                plays[pick].Type = PlayType.PlayCard;
+                Table.Submit(plays[pick]);
+            }
+            else
+            {
+                Table.Submit(new Play { Type = Table.State.GetCurrentEndTurnPlayType(), PlayerId = playerId });
+            }
+            Table.Return(plays);
+        }
+
+        private void SelectTarget(int playerId, ChooseTargetBlockingEffect choice)
+        {
+            PoolableList<int> targets = Table.Targets.FindValidTargetsFromEffect(choice);
+            if (targets.Count > 0)
+            {
+                Table.Submit(new Play { Type = PlayType.SelectTarget, PlayerId = playerId, Targets = { targets[Rng.Next(targets.Count)] } });
+            }
+            else
+            {
+                Table.Submit(new Play { Type = PlayType.SelectRandomTarget, PlayerId = playerId });
+            }
+            Table.Instances.Return(targets);
+        }
+
+        private void PlayOrKeepSuperblockCard(int playerId)
+        {
+            PoolableList<Play> plays = Table.State.GetValidPlaysForSuperblock(playerId);
+            int pick = Rng.Next(plays.Count + 1);
+            if (pick < plays.Count)
+            {
+                plays[pick].Type = PlayType.PlaySuperblockCard;
+                Table.Submit(plays[pick]);
+            }
+            else
+            {
+                Table.Submit(new Play { Type = PlayType.EndSuperblock, PlayerId = playerId, CardId = Table.State.GetSuperblockCardId() });
+            }
+            Table.Return(plays);
+        }
+    }
+
+    /// <summary>
+    /// The host's hold on the running game: sends each play to the service ServiceFactory gives for
+    /// its type and prints the play with its outcome.
+    /// </summary>
+    public class Table
+    {
+        public readonly EffectCollection Effects;
+        public readonly GameStateUtils State;
+        public readonly MulliganCardFinder MulliganCards;
+        public readonly TargetEntityFinder Targets;
+        public readonly InstanceManager Instances;
+        private readonly ServiceFactory Services;
+        private readonly PlayerEntityFinder Players;
+        private readonly TurnCountGetter Turns;
+        private readonly EntityModel Model;
+        private readonly CardDataProvider Cards;
+
+        public Table(IInjector injector)
+        {
+            IInjectionBinder binder = injector.binder;
+            Effects = binder.GetInstance<EffectCollection>();
+            State = binder.GetInstance<GameStateUtils>();
+            MulliganCards = binder.GetInstance<MulliganCardFinder>();
+            Targets = binder.GetInstance<TargetEntityFinder>();
+            Instances = binder.GetInstance<InstanceManager>();
+            Services = binder.GetInstance<ServiceFactory>();
+            Players = binder.GetInstance<PlayerEntityFinder>();
+            Turns = binder.GetInstance<TurnCountGetter>();
+            Model = binder.GetInstance<EntityModel>();
+            Cards = binder.GetInstance<CardDataProvider>();
+        }
+
+        /// <summary>
+        /// The local services answer before Process returns.
+        /// </summary>
+        public bool Submit(Play play)
+        {
+            string description = Describe(play);
+            int turn = Turns.GetTurnCount();
+            string outcome = "no answer";
+            bool succeeded = false;
+            Action onSuccess = () => { succeeded = true; outcome = "ok"; };
+            Action<ServiceFailure> onFailure = failure => outcome = "refused: " + failure;
+            Service service = Services.GetService(play.Type);
+            service.OnSuccess += onSuccess;
+            service.OnFailure += onFailure;
+            service.Process(play);
+            service.OnSuccess -= onSuccess;
+            service.OnFailure -= onFailure;
+            Console.WriteLine("turn {0,2} | {1} | {2}", turn, description, outcome);
+            return succeeded;
+        }
+
+        /// <summary>
+        /// The mulligan is made by both players at once and its blocking effect names no player, so
+        /// the first player still holding a mulligan acts.
+        /// </summary>
+        public int FindActingPlayer()
+        {
+            Effect top = Effects.Peek();
+            if (top is MulliganPhaseBlockingEffect)
+            {
+                return Players.FindFirstPlayerOfFaction(typeof(Mulligan));
+            }
+            var blocking = top as BlockingEffect;
+            if (blocking == null)
+            {
+                throw new InvalidOperationException("The game waits on " + (top == null ? "nothing" : top.GetType().Name));
+            }
+            return blocking.PlayerId;
+        }
+
+        public void Return(PoolableList<Play> plays)
+        {
+            foreach (Play play in plays)
+            {
+                Instances.Return(play);
+            }
+            Instances.Return(plays);
+        }
+
+        public void PrintResult(GameStateData state)
+        {
+            string winner = state.GetWinningPlayerGuid();
+            Console.WriteLine("Game over after turn {0} ({1}): winner {2}", Turns.GetTurnCount(), state.EndState, winner ?? "none");
+            foreach (Entity player in Players.FindPlayerEntities())
+            {
+                Console.WriteLine("  {0} ({1}): health {2}", PlayerName(player.Id), Player.GetGuidFromEntity(player),
+                    player.GetComponent<Health>().CalculateHealth());
+            }
+        }
+
+        private string Describe(Play play)
+        {
+            string text = PlayerName(play.PlayerId) + " " + play.Type;
+            if (play.CardId != -1)
+            {
+                text += " " + EntityName(play.CardId);
+            }
+            if (play.Targets.Count > 0)
+            {
+                text += " -> " + string.Join(", ", play.Targets.ConvertAll(EntityName));
+            }
+            return text;
+        }
+
+        private string EntityName(int entityId)
+        {
+            Entity entity = Model.GetEntityById(entityId);
+            if (entity == null)
+            {
+                return "#" + entityId;
+            }
+            if (entity.HasComponent<Player>())
+            {
+                return PlayerName(entityId) + " hero";
+            }
+            if (entity.HasComponent<Lane>())
+            {
+                return "lane " + entity.GetComponent<Lane>().CombatOrderIndex;
+            }
+            if (entity.HasComponent<OneTimeEffectZone>())
+            {
+                return "trick zone";
+            }
+            CardData card = Cards.GetCardData(Card.GetGuid(entity));
+            return (card != null ? card.PrefabName : "entity") + " #" + entityId;
+        }
+
+        private string PlayerName(int playerId)
+        {
+            Entity player = Model.GetEntityById(playerId);
+            return player == null ? "host" : FactionUtils.GetFactionType(player).ToString();
+        }
+    }
+
+    /// <summary>
+    /// The host's game data, in memory: one node with five lanes, a hero and a deck per side.
+    /// </summary>
+    public class ExampleData : NodeDataService, DeckDataService, HeroDataService, PlayerDataService
+    {
+        public const string NodeId = "example-node";
+
+        private readonly Dictionary<string, NodeConfig> Nodes = new Dictionary<string, NodeConfig>();
+        private readonly Dictionary<string, HeroConfig> Heroes = new Dictionary<string, HeroConfig>();
+        private readonly Dictionary<string, DeckData> Decks = new Dictionary<string, DeckData>();
+
+        public ExampleData()
+        {
+            Heroes["plant-hero"] = new HeroConfig
+            {
+                Guid = "plant-hero", AssetId = "plant-hero", Faction = FactionType.Plants, Colors = CardColor.Green,
+                SuperpowerCardIds = { 151, 152, 153 }
+            };
+            Heroes["zombie-hero"] = new HeroConfig
+            {
+                Guid = "zombie-hero", AssetId = "zombie-hero", Faction = FactionType.Zombies, Colors = CardColor.Purple,
+                SuperpowerCardIds = { 251, 252, 253 }
+            };
+            Decks["plant-deck"] = CreateDeck("Plants", (101, 4), (102, 4), (103, 2), (104, 3), (105, 2), (110, 3), (120, 2));
+            Decks["zombie-deck"] = CreateDeck("Zombies", (201, 4), (202, 4), (203, 2), (204, 3), (205, 2), (210, 3), (220, 2));
+
+            var node = new NodeConfig
+            {
+                Id = NodeId,
+                PlayerConfig = new PlayerConfig { DeckId = "plant-deck", HeroId = "plant-hero", Parameters = CreateParameters(FactionType.Plants) },
+                OpponentConfig = new PlayerConfig { DeckId = "zombie-deck", HeroId = "zombie-hero", Parameters = CreateParameters(FactionType.Zombies) },
+            };
+            foreach (LaneType laneType in new[] { LaneType.HighGround, LaneType.Grassland, LaneType.Grassland, LaneType.Grassland, LaneType.Water })
+            {
+                node.BoardConfig.LaneEntries.Add(new LaneConfig { LaneType = laneType });
+            }
+            Nodes[NodeId] = node;
+        }
+
+        public NodeConfig GetNode(string nodeId)
+        {
+            return Find(Nodes, nodeId);
+        }
+
+        public DeckData GetDeck(string deckId)
+        {
+            return Find(Decks, deckId);
+        }
+
+        public DeckData GetDeckData(string playerId, string deckId)
+        {
+            return Find(Decks, deckId);
+        }
+
+        public HeroConfig GetHero(string heroId)
+        {
+            return Find(Heroes, heroId);
+        }
+
+        public List<string> GetAllHeroIds()
+        {
+            return new List<string>(Heroes.Keys);
+        }
+
+        private static T Find<T>(Dictionary<string, T> items, string id) where T : class
+        {
+            T item;
+            items.TryGetValue(id, out item);
+            return item;
+        }
+
+        private static DeckData CreateDeck(string name, params (int CardId, int Copies)[] entries)
+        {
+            var deck = new DeckData { DeckName = name };
+            foreach (var entry in entries)
+            {
+                for (int i = 0; i < entry.Copies; i++)
+                {
+                    deck.MainDeckCardIds.Add(entry.CardId);
+                }
+            }
+            return deck;
+        }
+
+        /// <summary>
+        /// The super block can start at full health: every hit charges the meter by 1 or 2, and a
+        /// full meter (3) blocks the hit and draws a superpower from the pool.
+        /// </summary>
+        private static PlayerParameters CreateParameters(FactionType faction)
+        {
+            return new PlayerParameters
+            {
+                Faction = faction,
+                InitialHealth = 20,
+                MinimumDeckSize = 0,
+                ShuffleDeckAtStartOfGame = true,
+                ShuffleSuperpowerPoolAtStartOfGame = true,
+                InitialCardsToDrawFromDeck = 4,
+                InitialCardsToDrawFromSuperpowerPool = 1,
+                NumCardsToDrawPerTurn = 1,
+                MaxHandSize = 10,
+                InitialSunCount = 1,
+                SuperBlockTable = new SuperBlockTable { ChargeAmounts = { 1, 2 } },
+                SuperBlockHealthThreshold = 20,
+                BlockMeterMax = 3,
+                MulliganAtStartOfGame = true,
+                DiesWhenDrawingOnEmpty = true,
+                HasTimedTurns = false,
+                CreateAllCardsInDeck = false,
+            };
+        }
+    }
+}
