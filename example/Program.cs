@@ -32,9 +32,9 @@ namespace BravoNor.Example
         public static int Main(string[] args)
         {
             ulong seed = args.Length > 0 ? ulong.Parse(args[0]) : DefaultSeed;
-            IInjector injector = ComposeGame(seed);
+            IInjector injector = ExampleHost.ComposeGame(seed);
 
-            GameInitializationData players = SetUpGame(injector);
+            GameInitializationData players = ExampleHost.SetUpGame(injector);
             if (players == null)
             {
                 Console.WriteLine("Set-up failed.");
@@ -57,45 +57,6 @@ namespace BravoNor.Example
             PlayToTheEnd(table, sides);
             table.PrintResult(injector.binder.GetInstance<GameStateDataFactory>().CreateGameStateData());
             return 0;
-        }
-
-        private static IInjector ComposeGame(ulong seed)
-        {
-            var binder = new InjectionBinder();
-            IInjector injector = binder.injector;
-
-            var cards = new CardDataMapper();
-            CardDataCopier copier = CardDataCopier.GetInstance();
-            new CardDataLoaderAndMapper(JsonWrapper.GetInstance(), cards, copier)
-                .LoadAndMapAllCards(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "cards.json")));
-
-            // What the core injects but leaves to its host.
-            var data = new ExampleData();
-            binder.Bind<NodeDataService>().ToValue(data);
-            binder.Bind<DeckDataService>().ToValue(data);
-            binder.Bind<HeroDataService>().ToValue(data);
-            binder.Bind<PlayerDataService>().ToValue(data);
-            binder.Bind<GameStateDataFactory>().ToSingleton();
-
-            GameBinder.AddConfiguredBindings(injector,
-                new ExternalBindings { CardDataProvider = cards, CardDataCopier = copier },
-                new SystemBindingConfig { RngSeed = seed });
-            GameBinder.AddTurnStructure(injector, false);
-            AiBinder.AddHeadlessBindings(injector);
-            return injector;
-        }
-
-        private static GameInitializationData SetUpGame(IInjector injector)
-        {
-            GameInitializationData result = null;
-            var initializer = injector.binder.GetInstance<GameInitializerService>();
-            initializer.OnSuccess = data => result = data;
-            initializer.OnFailure = () => result = null;
-            initializer.InitializeGame(
-                new PlayerSelectionData { PlayerId = "plants-player", CanMulligan = true },
-                new PlayerSelectionData { PlayerId = "zombies-player", CanMulligan = true },
-                ExampleData.NodeId);
-            return result;
         }
 
         private static void PlayToTheEnd(Table table, Dictionary<int, Side> sides)
@@ -359,119 +320,6 @@ namespace BravoNor.Example
         {
             Entity player = Model.GetEntityById(playerId);
             return player == null ? "host" : FactionUtils.GetFactionType(player).ToString();
-        }
-    }
-
-    /// <summary>
-    /// The host's game data, in memory: one node with five lanes, a hero and a deck per side.
-    /// </summary>
-    public class ExampleData : NodeDataService, DeckDataService, HeroDataService, PlayerDataService
-    {
-        public const string NodeId = "example-node";
-
-        private readonly Dictionary<string, NodeConfig> Nodes = new Dictionary<string, NodeConfig>();
-        private readonly Dictionary<string, HeroConfig> Heroes = new Dictionary<string, HeroConfig>();
-        private readonly Dictionary<string, DeckData> Decks = new Dictionary<string, DeckData>();
-
-        public ExampleData()
-        {
-            Heroes["plant-hero"] = new HeroConfig
-            {
-                Guid = "plant-hero", AssetId = "plant-hero", Faction = FactionType.Plants, Colors = CardColor.Green,
-                SuperpowerCardIds = { 151, 152, 153 }
-            };
-            Heroes["zombie-hero"] = new HeroConfig
-            {
-                Guid = "zombie-hero", AssetId = "zombie-hero", Faction = FactionType.Zombies, Colors = CardColor.Purple,
-                SuperpowerCardIds = { 251, 252, 253 }
-            };
-            Decks["plant-deck"] = CreateDeck("Plants", (101, 4), (102, 4), (103, 2), (104, 3), (105, 2), (110, 3), (120, 2));
-            Decks["zombie-deck"] = CreateDeck("Zombies", (201, 4), (202, 4), (203, 2), (204, 3), (205, 2), (210, 3), (220, 2));
-
-            var node = new NodeConfig
-            {
-                Id = NodeId,
-                PlayerConfig = new PlayerConfig { DeckId = "plant-deck", HeroId = "plant-hero", Parameters = CreateParameters(FactionType.Plants) },
-                OpponentConfig = new PlayerConfig { DeckId = "zombie-deck", HeroId = "zombie-hero", Parameters = CreateParameters(FactionType.Zombies) },
-            };
-            foreach (LaneType laneType in new[] { LaneType.HighGround, LaneType.Grassland, LaneType.Grassland, LaneType.Grassland, LaneType.Water })
-            {
-                node.BoardConfig.LaneEntries.Add(new LaneConfig { LaneType = laneType });
-            }
-            Nodes[NodeId] = node;
-        }
-
-        public NodeConfig GetNode(string nodeId)
-        {
-            return Find(Nodes, nodeId);
-        }
-
-        public DeckData GetDeck(string deckId)
-        {
-            return Find(Decks, deckId);
-        }
-
-        public DeckData GetDeckData(string playerId, string deckId)
-        {
-            return Find(Decks, deckId);
-        }
-
-        public HeroConfig GetHero(string heroId)
-        {
-            return Find(Heroes, heroId);
-        }
-
-        public List<string> GetAllHeroIds()
-        {
-            return new List<string>(Heroes.Keys);
-        }
-
-        private static T Find<T>(Dictionary<string, T> items, string id) where T : class
-        {
-            T item;
-            items.TryGetValue(id, out item);
-            return item;
-        }
-
-        private static DeckData CreateDeck(string name, params (int CardId, int Copies)[] entries)
-        {
-            var deck = new DeckData { DeckName = name };
-            foreach (var entry in entries)
-            {
-                for (int i = 0; i < entry.Copies; i++)
-                {
-                    deck.MainDeckCardIds.Add(entry.CardId);
-                }
-            }
-            return deck;
-        }
-
-        /// <summary>
-        /// The super block can start at full health: every hit charges the meter by 1 or 2, and a
-        /// full meter (3) blocks the hit and draws a superpower from the pool.
-        /// </summary>
-        private static PlayerParameters CreateParameters(FactionType faction)
-        {
-            return new PlayerParameters
-            {
-                Faction = faction,
-                InitialHealth = 20,
-                MinimumDeckSize = 0,
-                ShuffleDeckAtStartOfGame = true,
-                ShuffleSuperpowerPoolAtStartOfGame = true,
-                InitialCardsToDrawFromDeck = 4,
-                InitialCardsToDrawFromSuperpowerPool = 1,
-                NumCardsToDrawPerTurn = 1,
-                MaxHandSize = 10,
-                InitialSunCount = 1,
-                SuperBlockTable = new SuperBlockTable { ChargeAmounts = { 1, 2 } },
-                SuperBlockHealthThreshold = 20,
-                BlockMeterMax = 3,
-                MulliganAtStartOfGame = true,
-                DiesWhenDrawingOnEmpty = true,
-                HasTimedTurns = false,
-                CreateAllCardsInDeck = false,
-            };
         }
     }
 }
