@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using BravoNor.Core;
 using BravoNor.Core.AI;
 using BravoNor.Core.Application;
 using BravoNor.Core.Application.Data;
@@ -13,6 +14,7 @@ using BravoNor.Engine;
 using BravoNor.Engine.Components;
 using BravoNor.Engine.Dtos;
 using BravoNor.Engine.Effects;
+using BravoNor.Engine.Performance;
 using BravoNor.Engine.Utilities;
 using strange.extensions.injector.api;
 using strange.extensions.injector.impl;
@@ -47,7 +49,20 @@ namespace BravoNor.Example
                 new SystemBindingConfig { RngSeed = seed });
             GameBinder.AddTurnStructure(injector, false);
             AiBinder.AddHeadlessBindings(injector);
+            AddAiBindings(injector, new ExampleAi());
             return injector;
+        }
+
+        /// <summary>
+        /// What the AI takes from its host (and copies into each of its simulations): configuration,
+        /// scoring values, the perf tracker, and seeds for simulations that leave the game's RNG as it is.
+        /// </summary>
+        public static void AddAiBindings(IInjector injector, ExampleAi ai)
+        {
+            injector.binder.Bind<AiConfigurationFactory>().ToValue(ai);
+            injector.binder.Bind<AiGameStateScoringValues>().ToValue(ai);
+            injector.binder.Bind<PerfTracker>().ToSingleton();
+            injector.binder.Bind<RngProvider>().To<NonAdvancingSeedProvider>().ToSingleton();
         }
 
         public static GameInitializationData SetUpGame(IInjector injector)
@@ -62,6 +77,56 @@ namespace BravoNor.Example
                 ExampleData.NodeId);
             return result;
         }
+    }
+
+    /// <summary>
+    /// The AI's settings, the same for both factions: it scores each play (and each choice of target)
+    /// by simulating it to the end of the turn, and values a board by heroes' health, fighters'
+    /// attack and health, and cards in hand.
+    /// </summary>
+    public class ExampleAi : AiConfigurationFactory, AiConfiguration, AiGameStateScoringValues
+    {
+        /// <summary>
+        /// Below this depth the AI's simulations score the active player's plays and targets too.
+        /// </summary>
+        public int MaxScoredDepth = 1;
+        public float MulliganThreshold = 0f;
+
+        public AiConfiguration GetAiConfigurationForFaction(FactionType faction) { return this; }
+
+        public int GetMaxSimulationDepthForScoredPlays() { return MaxScoredDepth; }
+        public int GetMaxSimulationDepthForScoredTargeting() { return MaxScoredDepth; }
+        public int GetMaxPlaysToLookAhead() { return 2; }
+        public int GetNumberOfTurnsToFinishBeforeScoringPlays() { return 1; }
+        public int GetNumberOfTurnsToFinishBeforeScoringTargets() { return 1; }
+        public bool ReserveSurpriseCards() { return false; }
+        public bool IsDeckStrippingEnabled() { return true; }
+        public float GetSecondsBeforeAbortingCalculation() { return 0f; }
+
+        public float GetFighterValueAdd(int guid) { return 0f; }
+        public float GetFighterValueMult(int guid) { return 1f; }
+        public float GetHandValueAdd(int guid) { return 0f; }
+        public float GetHandValueMult(int guid) { return 1f; }
+        public float GetOpponentCardInHandValue() { return 1f; }
+        public float GetFighterHealthValue(int health) { return health; }
+        public float GetFighterAttackValue(int attack) { return attack; }
+        public float GetCardSunValue(int sunCount) { return 0.5f * sunCount; }
+        /// <summary>
+        /// A dead hero outweighs everything else on the board.
+        /// </summary>
+        public float GetHeroLifeValue(int lifeLeft) { return lifeLeft > 0 ? 2f * lifeLeft : -1000f; }
+        public float GetHighgroundLaneMultiplier() { return 1f; }
+        public float GetHighgroundLaneIndexPenalty() { return 0f; }
+        public float GetGrassLaneMultiplier() { return 1f; }
+        public float GetGrassLaneIndexPenalty() { return 0f; }
+        public float GetWaterLaneMultiplier() { return 1f; }
+        public float GetWaterLaneIndexPenalty() { return 0f; }
+        public float GetAttackBonusForTeamupPosition(int orderInLane) { return 0f; }
+        public float GetHealthBonusForTeamupPosition(int orderInLane) { return 0f; }
+        public float GetMulliganThresholdForKeepingHand() { return MulliganThreshold; }
+        public float FindMulliganValueForTag(string tag) { return 0f; }
+        public bool HasMulliganValueForTag(string tag) { return false; }
+        public int GetDummyGravestoneAttackHealthStat() { return 2; }
     }
 
     /// <summary>

@@ -21,7 +21,8 @@ namespace BravoNor.Example
 {
     /// <summary>
     /// The host's part of one local game: the data services, the card data, the composition, the
-    /// set-up and start, then a seeded random choice among each side's valid plays until one wins.
+    /// set-up and start, then plays until one side wins: the plants choose with a seeded random
+    /// generator among their valid plays, the zombies are the core's AI.
     /// Usage: BravoNor.Example [seed]
     /// </summary>
     public static class Program
@@ -46,12 +47,12 @@ namespace BravoNor.Example
 
             var table = new Table(injector);
             var choices = new MtRandom(seed);
+            TablePlays.Bind(injector, new TablePlays(table));
             var sides = new Dictionary<int, Side>
             {
                 { plantsId, new RandomSide(table, choices) },
-                { zombiesId, new RandomSide(table, choices) },
+                { zombiesId, new AiSide(injector.binder.GetInstance<PlayerBehaviorRunner>()) },
             };
-            // Issue 6: sides[zombiesId] = new AiSide(injector.binder.GetInstance<PlayerBehaviorRunner>());
 
             table.Submit(new Play { Type = PlayType.StartGame });
             PlayToTheEnd(table, sides);
@@ -79,13 +80,70 @@ namespace BravoNor.Example
     }
 
     /// <summary>
-    /// The decisions of one side while it has to act. To let the AI play a side (issue 6), bind what
-    /// the AI needs from the host and use a Side whose Act is
-    /// <c>runner.StartPlay(playerId); while (!runner.UpdatePlay()) { }</c>.
+    /// The decisions of one side while it has to act.
     /// </summary>
     public interface Side
     {
         void Act(int playerId);
+    }
+
+    /// <summary>
+    /// The core's AI: the behaviour runner turns the waiting decision into actions and runs them.
+    /// </summary>
+    public class AiSide : Side
+    {
+        private readonly PlayerBehaviorRunner Runner;
+
+        public AiSide(PlayerBehaviorRunner runner)
+        {
+            Runner = runner;
+        }
+
+        public void Act(int playerId)
+        {
+            Runner.StartPlay(playerId);
+            while (!Runner.UpdatePlay())
+            {
+            }
+        }
+    }
+
+    /// <summary>
+    /// The services the AI's actions send their plays to: each play goes through the Table, so it
+    /// is printed like the other side's.
+    /// </summary>
+    public class TablePlays : BaseService, PlayCardService, EndTurnService, SelectTargetService, MulliganService,
+        EndMulliganService, PlaySuperblockCardService, EndSuperblockService
+    {
+        private readonly Table Table;
+
+        public TablePlays(Table table)
+        {
+            Table = table;
+        }
+
+        public static void Bind(IInjector injector, TablePlays plays)
+        {
+            injector.binder.Bind<PlayCardService>().ToValue(plays);
+            injector.binder.Bind<EndTurnService>().ToValue(plays);
+            injector.binder.Bind<SelectTargetService>().ToValue(plays);
+            injector.binder.Bind<MulliganService>().ToValue(plays);
+            injector.binder.Bind<EndMulliganService>().ToValue(plays);
+            injector.binder.Bind<PlaySuperblockCardService>().ToValue(plays);
+            injector.binder.Bind<EndSuperblockService>().ToValue(plays);
+        }
+
+        public override void Process(Play play)
+        {
+            if (Table.Submit(play))
+            {
+                DispatchSuccessDelegate();
+            }
+            else
+            {
+                DispatchFailureDelegate(ServiceFailure.UnknownFailure);
+            }
+        }
     }
 
     /// <summary>

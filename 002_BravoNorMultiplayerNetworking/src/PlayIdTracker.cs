@@ -13,7 +13,8 @@ namespace BravoNor.Multiplayer.Networking
 
         public virtual void TrackLastPlay(int playId)
         {
-            LastPlayId = playId;
+            // Ids only grow, so a message without a valid id (INVALID_ID) does not lower the mark.
+            LastPlayId = System.Math.Max(LastPlayId, playId);
         }
 
         public virtual bool HasReceivedPlay(int playId)

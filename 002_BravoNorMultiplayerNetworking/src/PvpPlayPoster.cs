@@ -77,8 +77,13 @@ namespace BravoNor.Multiplayer.Networking
 
 		private void HandleError(ServerErrorResponseDto serverErrorResponse)
 		{
-			// The failing request stays at the front of the queue.
-			Requests.Peek().OnFailure();
+			// The failing request leaves the queue and the next one is sent.
+			PlayRequest failed = Requests.Dequeue();
+			if (Requests.Count > 0)
+			{
+				PostNextInQueue();
+			}
+			failed.OnFailure();
 			GameError error = GameGameErrorBasedOn(serverErrorResponse);
 			StateUpdateHandler.HandleSendPlayError(error, serverErrorResponse);
 		}

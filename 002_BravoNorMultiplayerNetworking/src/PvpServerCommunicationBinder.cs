@@ -10,7 +10,7 @@ namespace BravoNor.Multiplayer.Networking
             // Two bindings of the same type: the default one and a named AuthChecked one.
             // PvpDataPoster injects the named one.
             injector.binder.Bind<WebRequestProcessor>().To<JsonWebRequestProcessor>();
-            injector.binder.Bind<WebRequestProcessor>().To<JsonWebRequestProcessor>().ToName(WebRequestProcessorNamedType.AuthChecked);
+            injector.binder.Bind<WebRequestProcessor>().To<AuthCheckedWebRequestProcessor>().ToName(WebRequestProcessorNamedType.AuthChecked);
             injector.binder.Bind<WebRequestFactory>().To<WebRequestFactory>();
             // These factories and holders are singletons. The executables bound alongside them get
             // a new instance on each resolve, so per-message Data does not leak between replies.

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using BravoNor.Engine.Components;
+using ProtoBuf;
 
 namespace BravoNor.Engine
 {
@@ -190,6 +191,18 @@ namespace BravoNor.Engine
         public override string ToString()
         {
             return "Entity " + Id;
+        }
+
+        /// <summary>
+        /// After deserialization has filled the component list, indexes it by type.
+        /// </summary>
+        [ProtoAfterDeserialization]
+        private void IndexComponents()
+        {
+            foreach (Component component in components)
+            {
+                componentsByType[component.GetType()] = component;
+            }
         }
 
         private void Attach(Component component)

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using ProtoBuf;
 
 namespace BravoNor.Engine
 {
@@ -69,8 +70,10 @@ namespace BravoNor.Engine
         }
 
         /// <summary>
-        /// Removes every entity (returning them to the pool) and restarts the ids.
+        /// Removes every entity (returning them to the pool) and restarts the ids; also before a model is
+        /// deserialized into this one.
         /// </summary>
+        [ProtoBeforeDeserialization]
         public void Reset()
         {
             if (Instances != null)
@@ -105,6 +108,18 @@ namespace BravoNor.Engine
                 Register(entity);
             }
             nextId = other.nextId;
+        }
+
+        /// <summary>
+        /// After deserialization has filled the entity list, indexes it by id.
+        /// </summary>
+        [ProtoAfterDeserialization]
+        private void IndexEntities()
+        {
+            foreach (Entity entity in entities)
+            {
+                entitiesById[entity.Id] = entity;
+            }
         }
 
         private void Register(Entity entity)

@@ -30,8 +30,6 @@ namespace BravoNor.Core.Data
 
         public virtual PlayerInventoryDto ToDto(PlayerInventory playerInventory)
         {
-            // InstallDate and EventPoints are not set here, so they stay zero and the converter
-            // then omits them.
             return new PlayerInventoryDto
             {
                 Cards = BuildStringCardsFromIntCards(playerInventory.Cards),
@@ -41,8 +39,10 @@ namespace BravoNor.Core.Data
                 SilverAcquired = playerInventory.SilverAcquired,
                 SilverSpent = playerInventory.SilverSpent,
                 Sparks = playerInventory.Sparks,
+                InstallDate = playerInventory.InstallDate,
                 UnopenedBoosterPacks = playerInventory.UnopenedBoosterPacks,
-                Events = playerInventory.Events
+                Events = playerInventory.Events,
+                EventPoints = playerInventory.EventPoints
             };
         }
 

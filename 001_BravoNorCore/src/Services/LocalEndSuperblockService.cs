@@ -26,7 +26,7 @@ namespace BravoNor.Core.Services {
 
             // A different player cannot end another player's superblock phase.
             if (play.PlayerId != superblockPhaseBlockingEffect.PlayerId) {
-                DispatchFailureDelegate(ServiceFailure.MulliganCardRequired);
+                DispatchFailureDelegate(ServiceFailure.NotPlayersTurn);
                 return;
             }
             superblockPhaseBlockingEffect.Resolve();

@@ -66,9 +66,8 @@ namespace BravoNor.Core.Systems
             // increment of 3 adds 3 to the amount.
             sunModifier.OriginalAmount = sunAmountToIncrement;
             sunModifier.AdditiveAmount = sunAmountToIncrement;
-            // The modifier expires at end of turn, so the next TurnEndEffect removes it before
-            // adding a new one.
-            sunModifier.Duration = EffectDuration.EndOfTurn;
+            // The modifier is permanent, so each turn's increment adds to the earlier ones.
+            sunModifier.Duration = EffectDuration.Permanent;
             sunModifier.GroupId = "turn";
             
             sunCounter.Amount.AddModifier(sunModifier);

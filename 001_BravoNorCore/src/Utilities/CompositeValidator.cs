@@ -15,10 +15,11 @@ namespace BravoNor.Core.Utilities
 
         /// <summary>
         /// Errors pile up from every validator that runs; And and Or stop early, so later
-        /// validators may add nothing.
+        /// validators may add nothing. An Or that passes takes back the errors it added.
         /// </summary>
         public bool Validate(Play play, PoolableList<ServiceFailure> errors)
         {
+            int errorCount = errors.Count;
             // Starts true for And, so an empty list passes, and false for Or and Xor, so an empty
             // list fails.
             var xorResult = Composition == CompositionType.And;
@@ -38,6 +39,7 @@ namespace BravoNor.Core.Utilities
                     {
                         if (subResult)
                         {
+                            errors.RemoveRange(errorCount, errors.Count - errorCount);
                             return true;
                         }
                     } break;

@@ -31,8 +31,9 @@ namespace BravoNor.Core.Utilities
 
 			// Dynamic difficulty gets to alter the data after it is built.
 			var result = CreatePlayerData(config.Parameters, deck, hero, selectionData.PlayerId, selectionData.CanMulligan);
-			// A null result from a missing deck or hero reaches ModifyPlayerData unchanged.
-			DynamicDifficultyService.ModifyPlayerData(result);
+			// A null result from a missing deck or hero is returned as it is.
+			if (result != null)
+				DynamicDifficultyService.ModifyPlayerData(result);
 
 			return result;
 		}

@@ -1,0 +1,267 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using BravoNor.Core.AI;
+using BravoNor.Core.Application.Data;
+using BravoNor.Core.Data;
+using BravoNor.Core.Services;
+using BravoNor.Core.Systems.Utilities;
+using BravoNor.Core.Utilities;
+using BravoNor.Engine;
+using BravoNor.Engine.Components;
+using BravoNor.Engine.Dtos;
+using BravoNor.Engine.Effects;
+using BravoNor.Engine.Records;
+using BravoNor.Example;
+using strange.extensions.injector.api;
+using Xunit;
+
+namespace BravoNor.Tests
+{
+    public class AiTests
+    {
+        /// <summary>
+        /// One game as the example composes it (with the AI settings given), its board arranged
+        /// before set-up, then started.
+        /// </summary>
+        class Game
+        {
+            public readonly IInjector Injector;
+            public readonly int Zombies, Plants;
+
+            public Game(ulong seed, ExampleAi ai, Action<ExampleData, NodeConfig> arrange = null)
+            {
+                Injector = ExampleHost.ComposeGame(seed);
+                ExampleHost.AddAiBindings(Injector, ai);
+                var data = (ExampleData)Get<NodeDataService>();
+                arrange?.Invoke(data, data.GetNode(ExampleData.NodeId));
+                GameInitializationData players = ExampleHost.SetUpGame(Injector);
+                Zombies = players.PlayerIds[0].EntityId;
+                Plants = players.PlayerIds[1].EntityId;
+                Assert.True(Submit(new Play { Type = PlayType.StartGame }));
+            }
+
+            public T Get<T>() => Injector.binder.GetInstance<T>();
+
+            public bool Submit(Play play)
+            {
+                bool ok = false;
+                Service service = Get<ServiceFactory>().GetService(play.Type);
+                Action onSuccess = () => ok = true;
+                service.OnSuccess += onSuccess;
+                service.Process(play);
+                service.OnSuccess -= onSuccess;
+                return ok;
+            }
+
+            public int ActingPlayer()
+            {
+                Effect top = Get<EffectCollection>().Peek();
+                return top is MulliganPhaseBlockingEffect
+                    ? Get<PlayerEntityFinder>().FindFirstPlayerOfFaction(typeof(Mulligan))
+                    : ((BlockingEffect)top).PlayerId;
+            }
+
+            public void AiActs(int playerId)
+            {
+                var runner = Get<PlayerBehaviorRunner>();
+                runner.StartPlay(playerId);
+                while (!runner.UpdatePlay())
+                {
+                }
+            }
+
+            public IEnumerable<T> Records<T>() => Get<History>().Records.OfType<T>();
+        }
+
+        /// <summary>
+        /// The services the AI's actions call: each play goes to the game's own services and, the
+        /// same play, to a twin game that no AI looks at.
+        /// </summary>
+        class TwinPlays : BaseService, PlayCardService, EndTurnService, SelectTargetService, MulliganService,
+            EndMulliganService, PlaySuperblockCardService, EndSuperblockService
+        {
+            public readonly Game Game, Twin;
+            public readonly List<PlayType> Made = new List<PlayType>();
+            public readonly List<string> Refused = new List<string>();
+
+            public TwinPlays(Game game, Game twin)
+            {
+                Game = game;
+                Twin = twin;
+                IInjectionBinder binder = game.Injector.binder;
+                binder.Bind<PlayCardService>().ToValue(this);
+                binder.Bind<EndTurnService>().ToValue(this);
+                binder.Bind<SelectTargetService>().ToValue(this);
+                binder.Bind<MulliganService>().ToValue(this);
+                binder.Bind<EndMulliganService>().ToValue(this);
+                binder.Bind<PlaySuperblockCardService>().ToValue(this);
+                binder.Bind<EndSuperblockService>().ToValue(this);
+            }
+
+            public override void Process(Play play)
+            {
+                Made.Add(play.Type);
+                bool accepted = Twin.Submit(play) & Game.Submit(play);
+                if (accepted)
+                {
+                    DispatchSuccessDelegate();
+                }
+                else
+                {
+                    Refused.Add(play.Type + " " + play.CardId);
+                    DispatchFailureDelegate(ServiceFailure.UnknownFailure);
+                }
+            }
+        }
+
+        [Fact]
+        public void AiPlaysBothSidesOfAWholeGameByValidPlaysAndItsSimulationsChangeNothing()
+        {
+            var ai = new ExampleAi { MaxScoredDepth = 0, MulliganThreshold = 1f };
+            var game = new Game(16, ai);
+            var plays = new TwinPlays(game, new Game(16, ai));
+
+            for (int decisions = 0; decisions < 300 && !game.Get<GameStateUtils>().IsGameOver(); decisions++)
+            {
+                game.AiActs(game.ActingPlayer());
+            }
+
+            Assert.NotNull(game.Get<GameStateDataFactory>().CreateGameStateData().GetWinningPlayerGuid());
+            Assert.Empty(plays.Refused);
+            Assert.Contains(PlayType.Mulligan, plays.Made);
+            Assert.Equal(2, plays.Made.Count(type => type == PlayType.EndMulligan));
+            Assert.NotEmpty(game.Records<PlayCardToLanesRecord>());
+            Assert.Contains(PlayType.SelectTarget, plays.Made);
+            Assert.Contains(PlayType.PlaySuperblockCard, plays.Made);
+            Assert.Contains(PlayType.EndTurn, plays.Made);
+            Assert.Equal(Snapshot(plays.Twin), Snapshot(game));
+        }
+
+        /// <summary>
+        /// The plants hero has 1 health and Boulder Blooms hold lanes 0-3; the zombies draw only
+        /// Snorkel Shamblers, so the one play that kills is a Snorkel Shambler into the water lane.
+        /// </summary>
+        static void LethalInTheWaterLane(ExampleData data, NodeConfig node)
+        {
+            for (int lane = 0; lane < 4; lane++)
+            {
+                node.BoardConfig.LaneEntries[lane].Cards.Add(103);
+            }
+            node.PlayerConfig.Parameters.InitialHealth = 1;
+            node.OpponentConfig.Parameters.InitialSunCount = 2;
+            List<int> zombieDeck = data.GetDeck("zombie-deck").MainDeckCardIds;
+            for (int i = 0; i < zombieDeck.Count; i++)
+            {
+                zombieDeck[i] = 205;
+            }
+        }
+
+        /// <summary>The lethal board, both hands kept: the zombies' main phase waits.</summary>
+        static Game LethalBoard(ExampleAi ai, Action<NodeConfig> arrange = null)
+        {
+            var game = new Game(3, ai, (data, node) => { LethalInTheWaterLane(data, node); arrange?.Invoke(node); });
+            Assert.True(game.Submit(new Play { Type = PlayType.EndMulligan, PlayerId = game.Plants }));
+            Assert.True(game.Submit(new Play { Type = PlayType.EndMulligan, PlayerId = game.Zombies }));
+            Assert.Equal(game.Zombies, game.ActingPlayer());
+            return game;
+        }
+
+        static int LaneIndex(Game game, PlayCardToLanesRecord played) =>
+            game.Get<EntityModel>().GetComponentByEntityId<Lane>(played.LaneIds[0]).CombatOrderIndex;
+
+        [Fact]
+        public void SimulateAndScorePlaysTheLethalCardAndLeavesTheGameAsItWas()
+        {
+            Game scored = LethalBoard(new ExampleAi());
+            scored.AiActs(scored.Zombies);
+
+            // The first candidate is lane 0; only a simulation played on through combat and scored sees the kill.
+            PlayCardToLanesRecord played = scored.Records<PlayCardToLanesRecord>().Single();
+            Assert.Equal(4, LaneIndex(scored, played));
+
+            // The same play made without the AI leaves the same game: the simulations changed nothing.
+            Game direct = LethalBoard(new ExampleAi());
+            Assert.True(direct.Submit(new Play { Type = PlayType.PlayCard, PlayerId = direct.Zombies, CardId = played.CardId, Targets = { played.LaneIds[0] } }));
+            Assert.Equal(Snapshot(direct), Snapshot(scored));
+        }
+
+        [Fact]
+        public void AiFallsBackToARandomPlayAndPlaysTheTurnsScriptedPlaysFirst()
+        {
+            // A negative depth: one valid play drawn with the game's own generator, no simulation.
+            Game random = LethalBoard(new ExampleAi { MaxScoredDepth = -1 });
+            ulong draws = random.Get<MtRandom>().GetCallCount();
+            random.AiActs(random.Zombies);
+            Assert.Single(random.Records<PlayCardToLanesRecord>());
+            Assert.Equal(draws + 1, random.Get<MtRandom>().GetCallCount());
+
+            // The turn's scripted play comes before the strategy, even into a blocked lane, and
+            // then, ContinuePlaying being off, the turn ends though lethal is still there.
+            Game scripted = LethalBoard(new ExampleAi { MaxScoredDepth = 0 }, node =>
+            {
+                var turn = new ScriptedTurnEventConfig { TurnNumber = 0 };
+                turn.Plays.Add(new ScriptedPlayEventConfig { CardGuid = 205, LaneIndex = 1 });
+                node.GameEvents.Add(turn);
+            });
+            scripted.AiActs(scripted.Zombies);
+            scripted.AiActs(scripted.Zombies);
+            Assert.Equal(1, LaneIndex(scripted, scripted.Records<PlayCardToLanesRecord>().Single()));
+            Assert.Equal(scripted.Plants, scripted.ActingPlayer());
+        }
+
+        static string Snapshot(Game game)
+        {
+            var text = new StringBuilder();
+            var seen = new HashSet<object>(ReferenceEqualityComparer.Instance);
+            foreach (object part in new object[] { game.Get<EntityModel>(), game.Get<EffectCollection>(), game.Get<TriggeredEffectCollection>(),
+                game.Get<SuperBlockEffectCollection>(), game.Get<History>(), game.Get<MtRandom>() })
+            {
+                Dump(part, text, seen);
+            }
+            return text.ToString();
+        }
+
+        /// <summary>
+        /// Every field's value, reached through fields and collections, except the pools, the
+        /// injector and the effect group ids (labels unique in the process: EffectCreator).
+        /// </summary>
+        static void Dump(object value, StringBuilder text, HashSet<object> seen)
+        {
+            if (value == null || value.GetType().IsPrimitive || value.GetType().IsEnum || value is string)
+            {
+                text.Append(value).Append(';');
+                return;
+            }
+            if (value is InstanceManager || value is IInjector || value is Delegate || value is Type || !seen.Add(value))
+            {
+                text.Append("^;");
+                return;
+            }
+            text.Append(value.GetType().Name).Append('{');
+            if (value is IEnumerable items)
+            {
+                foreach (object item in items)
+                {
+                    Dump(item, text, seen);
+                }
+            }
+            for (Type type = value.GetType(); !(value is IEnumerable) && type != null; type = type.BaseType)
+            {
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (field.Name == "EffectGroupId" || field.Name == "Rolls")
+                    {
+                        continue;
+                    }
+                    text.Append(field.Name).Append('=');
+                    Dump(field.GetValue(value), text, seen);
+                }
+            }
+            text.Append('}');
+        }
+    }
+}

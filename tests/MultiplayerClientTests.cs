@@ -1,0 +1,207 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using BravoNor.Core.Services;
+using BravoNor.Core.Utilities;
+using BravoNor.Engine;
+using BravoNor.Engine.Dtos;
+using BravoNor.Example;
+using BravoNor.Multiplayer.Networking;
+using strange.extensions.injector.api;
+using Xunit;
+
+namespace BravoNor.Tests
+{
+    public class MultiplayerClientTests
+    {
+        static PlayerSelectionData Player(string id, FactionType faction)
+        {
+            return MultiplayerHost.CreatePlayer(id, faction);
+        }
+
+        /// <summary>The client's HTTP: keeps each POST; the test answers it through Reply.</summary>
+        class FakeHttp : HttpFactory, IHttp
+        {
+            public readonly List<(string Url, string Body, HttpResponseDelegate Reply)> Posts = new List<(string, string, HttpResponseDelegate)>();
+
+            public override IHttp CreateWithoutUsingUnity() { return this; }
+            public Cancelable Get(string url, HttpResponseDelegate callback, Dictionary<string, string> headers) { throw new NotSupportedException(); }
+            public Cancelable Post(string url, string body, HttpResponseDelegate callback, Dictionary<string, string> headers)
+            {
+                Posts.Add((url, body, callback));
+                return NullCancelable.Instance;
+            }
+        }
+
+        static MultiplayerHost Host(out FakeHttp http)
+        {
+            var host = new MultiplayerHost(Player("plants-player", FactionType.Plant));
+            http = new FakeHttp();
+            host.Injector.binder.Bind<HttpFactory>().ToValue(http);
+            return host;
+        }
+
+        [Fact]
+        public void HostComposesEachJobsEntryClass()
+        {
+            var host = new MultiplayerHost(Player("plants-player", FactionType.Plant));
+
+            Assert.IsType<MatchmakingClient>(host.Get<IMatchmakingClient>());
+            Assert.IsType<ChallengeMatchmakingClient>(host.Get<IChallengeMatchmakingClient>());
+            Assert.NotNull(host.Get<PvpGameInitializer>());
+            Assert.NotNull(host.Get<PvpMessagePoller>());
+            Assert.NotNull(host.Get<PvpPlayPoster>());
+            // The host's (and the UI's) services send plays to the server; ServiceFactory applies them locally.
+            var factory = host.Get<ServiceFactory>();
+            foreach (var (service, type) in new (Type, PlayType)[] {
+                (typeof(StartGameService), PlayType.StartGame), (typeof(PlayCardService), PlayType.PlayCard),
+                (typeof(EndTurnService), PlayType.EndTurn), (typeof(SelectTargetService), PlayType.SelectTarget),
+                (typeof(EndSuperblockService), PlayType.EndSuperblock), (typeof(PlaySuperblockCardService), PlayType.PlaySuperblockCard),
+                (typeof(EndMulliganService), PlayType.EndMulligan), (typeof(MulliganService), PlayType.Mulligan),
+                (typeof(ConcedeService), PlayType.Concede), (typeof(ForceEndTurnService), PlayType.ForceEndTurn),
+                (typeof(HorribleFailureService), PlayType.HorribleFailureService) })
+            {
+                Assert.StartsWith("Remote", host.Injector.binder.GetInstance(service, null).GetType().Name);
+                Assert.IsAssignableFrom(service, factory.GetService(type));
+                Assert.StartsWith("Local", factory.GetService(type).GetType().Name);
+            }
+        }
+
+        [Fact]
+        public void InitialGameStateLoadsTheServersModelAndPlaysRoundTrip()
+        {
+            // The server's side: a game set up and started by this library, serialized like the client reads it.
+            IInjector server = ExampleHost.ComposeGame(5);
+            var players = ExampleHost.SetUpGame(server);
+            server.binder.GetInstance<ServiceFactory>().GetService(PlayType.StartGame).Process(new Play { Type = PlayType.StartGame });
+            ISerializationPlatform platform = MultiplayerHost.CreateSerializationPlatform();
+            EntityModel served = server.binder.GetInstance<EntityModel>();
+            MtRandom rng = server.binder.GetInstance<MtRandom>();
+            var reply = new Dictionary<string, object>
+            {
+                { "ty", PvpResponseType.GAME_INIT },
+                { "entityModel", Convert.ToBase64String(platform.Serialize(served)) },
+                { "rngSeedData", Convert.ToBase64String(platform.Serialize(new RngSeedData { Seed = rng.GetSeed(), Calls = rng.GetCallCount() })) },
+            };
+
+            var host = new MultiplayerHost(Player("plants-player", FactionType.Plant));
+            host.PvpModel.OpponentSelectionData = Player("zombies-player", FactionType.Zombie);
+            ExampleHost.SetUpGame(host.Injector); // an earlier game in the client's model is replaced, not merged
+            host.Get<HttpResponseCommandFactory>().Create(reply).Execute();
+
+            Assert.Equal(new[] { "HandleGameInitialized" }, host.Calls);
+            Assert.Equal(players.PlayerIds[1].EntityId, host.Get<GameModel>().LocalPlayerId);
+            Assert.Equal(players.PlayerIds[0].EntityId, host.Get<GameModel>().OpponentPlayerId);
+            AssertSameData(served, host.Get<EntityModel>(), "model");
+            Assert.Equal(rng.Next(), host.Get<MtRandom>().Next());
+
+            var play = new Play { Type = PlayType.PlayCard, PlayerId = 2, CardId = 17, Targets = { 4, 9 }, OrderInTargetLocation = 1 };
+            byte[] sent = host.Get<GameCommandSerializer>().SerializePlay(play);
+            var received = host.Get<PvpPlaySerializationUtil>().Deserialize<GameCommandDto>(
+                new Dictionary<string, object> { { "p", Convert.ToBase64String(sent) } });
+            AssertSameData(play, received.Play, "play");
+        }
+
+        [Fact]
+        public void MatchmakingRequestWaitsForAValidAuthToken()
+        {
+            var host = Host(out FakeHttp http);
+            host.AuthToken.IsTokenValid = false;
+
+            host.Get<IMatchmakingClient>().FindMatchAsync();
+            Assert.Empty(http.Posts);
+
+            host.AuthToken.IsTokenValid = true;
+            Assert.Equal("http://127.0.0.1:8780/MatchMaking", http.Posts.Single().Url);
+            var body = (Dictionary<string, object>)MiniJSON.Json.Deserialize(http.Posts[0].Body);
+            Assert.Equal(("P", "normal"), ((string)body["f"], (string)body["q"]));
+        }
+
+        [Fact]
+        public void AFailedPlayLeavesTheQueueAndTheNextIsSent()
+        {
+            var host = Host(out FakeHttp http);
+            var poster = host.Get<PvpPlayPoster>();
+            var results = new List<string>();
+            foreach (string play in new[] { "first", "second" })
+            {
+                poster.Post("http://127.0.0.1:8780/PvPPlay", play, () => results.Add(play + " sent"), () => results.Add(play + " failed"));
+            }
+            Assert.Single(http.Posts);
+
+            http.Posts[0].Reply(500, "");
+            Assert.Equal(GameErrorCode.SEND_PLAY_FAILED, host.LastError.ErrorCode);
+            Assert.Equal("second", http.Posts[1].Body);
+            http.Posts[1].Reply(200, "{\"ty\":\"PlayResponse\"}");
+            Assert.Equal(new[] { "first failed", "second sent" }, results);
+        }
+
+        [Fact]
+        public void APlayDeliveredAgainAfterANoticeWithoutPlayIdIsNotApplied()
+        {
+            var host = Host(out FakeHttp http);
+            ExampleHost.SetUpGame(host.Injector);
+            string p = Convert.ToBase64String(host.Get<GameCommandSerializer>().SerializePlay(new Play { Type = PlayType.StartGame }));
+            string play = MiniJSON.Json.Serialize(new Dictionary<string, string> { { "ty", "Play" }, { "playId", "0" }, { "p", p } });
+
+            foreach (string message in new[] { play, "{\"ty\":\"OpponentsGamestateInvalid\"}", play })
+            {
+                host.Get<HttpResponseCommandFactory>().Create(new Dictionary<string, object>
+                    { { "ty", PvpResponseType.PVP_MESSAGES }, { "l", 1 }, { "m", new List<object> { message } } }).Execute();
+            }
+
+            Assert.Equal(new[] { "HandleGameStateUpdated", "HandleOpponentGameStateInvalid", "HandleDuplicatePlayReceived" }, host.Calls);
+        }
+
+        /// <summary>
+        /// Every field of both object graphs holds the same data (the pools and the model an object was
+        /// injected with are the receiver's own).
+        /// </summary>
+        static void AssertSameData(object expected, object actual, string path)
+        {
+            if (expected is InstanceManager || actual is InstanceManager || (expected is EntityModel && path != "model"))
+            {
+                return;
+            }
+            if (expected == null || actual == null)
+            {
+                Assert.True(expected == actual, path + " is null on one side only");
+                return;
+            }
+            Type type = expected.GetType();
+            Assert.True(type == actual.GetType(), path + ": " + type + " != " + actual.GetType());
+            if (type.IsPrimitive || type.IsEnum || expected is string || expected is Type)
+            {
+                Assert.True(expected.Equals(actual), path + ": " + expected + " != " + actual);
+            }
+            else if (expected is IDictionary dictionary)
+            {
+                Assert.True(dictionary.Count == ((IDictionary)actual).Count, path + " count");
+                foreach (DictionaryEntry entry in dictionary)
+                {
+                    AssertSameData(entry.Value, ((IDictionary)actual)[entry.Key], path + "[" + entry.Key + "]");
+                }
+            }
+            else if (expected is IList list)
+            {
+                Assert.True(list.Count == ((IList)actual).Count, path + " count");
+                for (int i = 0; i < list.Count; i++)
+                {
+                    AssertSameData(list[i], ((IList)actual)[i], path + "[" + i + "]");
+                }
+            }
+            else
+            {
+                for (Type t = type; t != typeof(object); t = t.BaseType)
+                {
+                    foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        AssertSameData(field.GetValue(expected), field.GetValue(actual), path + "." + field.Name);
+                    }
+                }
+            }
+        }
+    }
+}
