@@ -20,7 +20,8 @@ namespace BravoNor.Tests
     /// One PvP client composed as a host composes it: the game's bindings (ExampleHost.ComposeGame), the three
     /// multiplayer binders on the same injector, and the host's bindings of what they inject and nothing binds.
     /// The host takes the client's callbacks and records each by name in Calls. Replies and delays run on
-    /// Runner: tick it (Runner.RunUntil) to let them through.
+    /// Runner: tick it (Runner.RunUntil) to let them through. Server authority predicts plays with
+    /// ServerAuthoritativeGamePredictor, client authority binds the NullGamePredictor.
     /// </summary>
     public class MultiplayerHost : MatchmakingStateUpdateHandler, GameStateUpdateHandler
     {
@@ -112,7 +113,15 @@ namespace BravoNor.Tests
         public void HandleImHereError(ServerErrorResponseDto e) { LastServerError = e; Calls.Add("HandleImHereError"); }
         public void HandleCreateChallengeError(ServerErrorResponseDto e) { LastServerError = e; Calls.Add("HandleCreateChallengeError"); }
 
-        public void HandleGameInitialized() { Calls.Add("HandleGameInitialized"); }
+        /// <summary>
+        /// The predictor (server authority) starts from the state the server sent.
+        /// </summary>
+        public void HandleGameInitialized()
+        {
+            Get<GamePredictor>().CopyCurrentGameState();
+            Calls.Add("HandleGameInitialized");
+        }
+
         public void HandleGameInitializationError(GameError error, ServerErrorResponseDto e) { Record(error, e); Calls.Add("HandleGameInitializationError"); }
         public void HandleSendPlayError(GameError error, ServerErrorResponseDto e) { Record(error, e); Calls.Add("HandleSendPlayError"); }
         public void HandleMessagePollError(GameError error, ServerErrorResponseDto e) { Record(error, e); Calls.Add("HandleMessagePollError"); }

@@ -1,3 +1,4 @@
+using BravoNor.Core.Networking;
 using BravoNor.Core.Serialization;
 using BravoNor.Core.Utilities;
 using BravoNor.Engine.Dtos;

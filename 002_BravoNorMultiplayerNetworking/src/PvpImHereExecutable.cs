@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using BravoNor.Core.Networking;
 using BravoNor.Engine.Utilities;
 
 namespace BravoNor.Multiplayer.Networking

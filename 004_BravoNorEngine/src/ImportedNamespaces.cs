@@ -13,6 +13,7 @@ namespace BravoNor.Engine.Fragments { internal static class NamespaceMarker { } 
 namespace BravoNor.Engine.General.Interfaces { internal static class NamespaceMarker { } }
 namespace BravoNor.Engine.Interfaces { internal static class NamespaceMarker { } }
 namespace BravoNor.Engine.Layouts { internal static class NamespaceMarker { } }
+namespace BravoNor.Engine.Player { internal static class NamespaceMarker { } }
 namespace BravoNor.Engine.Resources { internal static class NamespaceMarker { } }
 namespace BravoNor.Engine.Scripts { internal static class NamespaceMarker { } }
 namespace BravoNor.Engine.Settings { internal static class NamespaceMarker { } }

@@ -42,7 +42,7 @@ namespace BravoNor.Engine.Queries
         {
             foreach (Entity candidate in Model.GetAllEntities())
             {
-                if (candidate.HasComponent<Player>() && candidate.HasComponent(PlayerFactionType))
+                if (candidate.HasComponent<Components.Player>() && candidate.HasComponent(PlayerFactionType))
                 {
                     return candidate.Id;
                 }

@@ -11,7 +11,7 @@ namespace BravoNor.Engine.Queries
 
         public override bool Matches(Entity entity, EntityQueryContext context)
         {
-            return entity.HasComponent<Player>() && entity.Id != SourcePlayerId;
+            return entity.HasComponent<Components.Player>() && entity.Id != SourcePlayerId;
         }
     }
 }
