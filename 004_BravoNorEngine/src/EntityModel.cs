@@ -15,6 +15,7 @@ namespace BravoNor.Engine
         private readonly List<Entity> entities = new List<Entity>();
         private readonly Dictionary<int, Entity> entitiesById = new Dictionary<int, Entity>();
         private int nextId = FirstId;
+        private int lastEffectGroupId = -1;
 
         private const int FirstId = 1;
 
@@ -34,6 +35,15 @@ namespace BravoNor.Engine
         {
             Entity entity;
             return entitiesById.TryGetValue(id, out entity) ? entity : null;
+        }
+
+        /// <summary>
+        /// A new id for a group of effects, never handed out before in this game (copies and deserialized
+        /// models go on from the same number).
+        /// </summary>
+        public int NextEffectGroupId()
+        {
+            return ++lastEffectGroupId;
         }
 
         public bool EntityExists(int id)
@@ -86,10 +96,11 @@ namespace BravoNor.Engine
             entities.Clear();
             entitiesById.Clear();
             nextId = FirstId;
+            lastEffectGroupId = -1;
         }
 
         /// <summary>
-        /// Makes this model a deep copy of the source: same entities with the same ids, same next id.
+        /// Makes this model a deep copy of the source: same entities with the same ids, same next ids.
         /// </summary>
         public void DeepCopyFrom(object source, InstanceManager instances)
         {
@@ -108,6 +119,7 @@ namespace BravoNor.Engine
                 Register(entity);
             }
             nextId = other.nextId;
+            lastEffectGroupId = other.lastEffectGroupId;
         }
 
         /// <summary>

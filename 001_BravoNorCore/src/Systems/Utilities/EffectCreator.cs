@@ -1,4 +1,3 @@
-using System.Threading;
 using BravoNor.Engine;
 using BravoNor.Engine.Components;
 using BravoNor.Engine.Effects;
@@ -12,8 +11,6 @@ namespace BravoNor.Core.Systems.Utilities
     /// </summary>
     public class EffectCreator
     {
-        private static int LastEffectGroupId = -1;
-
         [Inject]
         public InstanceManager Instances { private get; set; }
 
@@ -24,20 +21,12 @@ namespace BravoNor.Core.Systems.Utilities
         public PrimaryTargetEffectCreator PrimaryTargetEffectCreator { private get; set; }
 
         /// <summary>
-        /// A new group id, never handed out before in this process.
-        /// </summary>
-        public static int NextEffectGroupId()
-        {
-            return Interlocked.Increment(ref LastEffectGroupId);
-        }
-
-        /// <summary>
         /// The list comes from the pool and belongs to the caller.
         /// </summary>
         public virtual PoolableList<Effect> CreateEffects(Entity effectEntity, EntityQueryContext context)
         {
             PoolableList<Effect> effects = PrimaryTargetEffectCreator.CreateEffects(effectEntity, context);
-            int effectGroupId = NextEffectGroupId();
+            int effectGroupId = Model.NextEffectGroupId();
             for (int i = 0; i < effects.Count; i++)
             {
                 effects[i].EffectGroupId = effectGroupId;

@@ -72,7 +72,7 @@ namespace BravoNor.Core.Systems.Utilities
 
             Entity source = Entities.GetEntityById(sourceCardId);
             bool strikethrough = EntityUtils.HasGrantableAbility<Strikethrough>(source);
-            int effectGroupId = EffectCreator.NextEffectGroupId();
+            int effectGroupId = Entities.NextEffectGroupId();
             PoolableList<Entity> opponents = FindOpponents(EntityUtils.GetOwnerId(source));
             foreach (Entity opponent in opponents)
             {
