@@ -20,7 +20,7 @@ namespace BravoNor.Tests
     /// One PvP client composed as a host composes it: the game's bindings (ExampleHost.ComposeGame), the three
     /// multiplayer binders on the same injector, and the host's bindings of what they inject and nothing binds.
     /// The host takes the client's callbacks and records each by name in Calls. Replies and delays run on
-    /// Runner: tick it (Runner.RunUntil) to let them through. Server authority predicts plays with
+    /// Runner: tick it (Runner.Tick) to let them through. Server authority predicts plays with
     /// ServerAuthoritativeGamePredictor, client authority binds the NullGamePredictor.
     /// </summary>
     public class MultiplayerHost : MatchmakingStateUpdateHandler, GameStateUpdateHandler

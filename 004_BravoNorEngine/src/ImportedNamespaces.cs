@@ -13,11 +13,13 @@ namespace BravoNor.Engine.Fragments { internal static class NamespaceMarker { } 
 namespace BravoNor.Engine.General.Interfaces { internal static class NamespaceMarker { } }
 namespace BravoNor.Engine.Interfaces { internal static class NamespaceMarker { } }
 namespace BravoNor.Engine.Layouts { internal static class NamespaceMarker { } }
+namespace BravoNor.Engine.LogicCore { internal static class NamespaceMarker { } }
 namespace BravoNor.Engine.Player { internal static class NamespaceMarker { } }
 namespace BravoNor.Engine.Resources { internal static class NamespaceMarker { } }
 namespace BravoNor.Engine.Scripts { internal static class NamespaceMarker { } }
 namespace BravoNor.Engine.Settings { internal static class NamespaceMarker { } }
 namespace BravoNor.Engine.Systems { internal static class NamespaceMarker { } }
+namespace BravoNor.Engine.Utilities.Exceptions { internal static class NamespaceMarker { } }
 namespace BravoNor.Engine.ValueProviders { internal static class NamespaceMarker { } }
 namespace BravoNor.Internal.MessageBus { internal static class NamespaceMarker { } }
 namespace BravoNor.Multiplayer.StateMachine { internal static class NamespaceMarker { } }

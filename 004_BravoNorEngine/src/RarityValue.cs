@@ -2,10 +2,5 @@ namespace BravoNor.Engine
 {
     public enum RarityValue
     {
-        Common,
-        Uncommon,
-        Rare,
-        SuperRare,
-        Legendary
     }
 }

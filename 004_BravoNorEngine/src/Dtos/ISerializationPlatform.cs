@@ -1,5 +1,3 @@
-using System;
-
 namespace BravoNor.Engine.Dtos
 {
     /// <summary>
@@ -11,7 +9,5 @@ namespace BravoNor.Engine.Dtos
         byte[] Serialize(object unserialized);
 
         T Deserialize<T>(byte[] bytes, T toFill);
-
-        object Deserialize(byte[] bytes, object toFill, Type type);
     }
 }

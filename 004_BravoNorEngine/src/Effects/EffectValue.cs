@@ -5,13 +5,5 @@ namespace BravoNor.Engine.Effects
     /// </summary>
     public enum EffectValue
     {
-        None = 0,
-        Amount,
-        DamageAmount,
-        HealAmount,
-        AttackAmount,
-        HealthAmount,
-        SunAmount,
-        CardCount
     }
 }

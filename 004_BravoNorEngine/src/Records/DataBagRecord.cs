@@ -9,11 +9,6 @@ namespace BravoNor.Engine.Records
     {
         public Dictionary<RecordKey, object> Values = new Dictionary<RecordKey, object>();
 
-        public void SetValue(RecordKey key, object value)
-        {
-            Values[key] = value;
-        }
-
         public void SetValue<T>(RecordKey key, T value)
         {
             Values[key] = value;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.Threading;
 
 namespace BravoNor.Engine.Utilities
 {
@@ -51,35 +49,6 @@ namespace BravoNor.Engine.Utilities
                     Routines.Remove(routine);
                 }
             }
-        }
-
-        /// <summary>
-        /// Ticks until the condition holds (true) or the timeout passes (false).
-        /// </summary>
-        public bool RunUntil(Func<bool> condition, TimeSpan timeout)
-        {
-            Stopwatch stopwatch = Stopwatch.StartNew();
-            while (!condition())
-            {
-                if (stopwatch.Elapsed >= timeout)
-                {
-                    return false;
-                }
-                Tick();
-                if (!condition())
-                {
-                    Thread.Sleep(1);
-                }
-            }
-            return true;
-        }
-
-        /// <summary>
-        /// Ticks for the given time.
-        /// </summary>
-        public void RunFor(TimeSpan duration)
-        {
-            RunUntil(() => false, duration);
         }
     }
 }

@@ -14,7 +14,7 @@ namespace BravoNor.Core.AI.AiActions {
                 Subscribe();
                 // Sets the type on the descriptor's own Play without copying it, overriding
                 // whatever type the caller had set.
-                AiActionDescriptor.Play.Type = PlayType.PlaySuperblockCard;
+                AiActionDescriptor.Play.Type = PlayType.PlaySuperblock;
                 PlaySuperblockCardService.Process(AiActionDescriptor.Play);
             } 
         }

@@ -69,8 +69,8 @@ namespace BravoNor.Core.AI.AiActions
                         // A loss and the end of a turn both count as a finished turn.
                         if (current is LoseEffect || current is EndOfTurnBlockingEffect)
                         {
-                            // The top effect stays where it is, so this counter increments once
-                            // per update until the limit is reached.
+                            // A loss stays on top, so this counter then increments once per update
+                            // until the limit is reached.
                             TurnsFinished++;
                             // More turns to play: let the simulation go on past the end of this one.
                             if (current is EndOfTurnBlockingEffect && TurnsFinished < AiActionDescriptor.NumTurnsToFinish)

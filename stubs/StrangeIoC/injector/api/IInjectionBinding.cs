@@ -18,7 +18,6 @@ namespace strange.extensions.injector.api
         Type Concrete { get; }
         bool IsSingleton { get; }
         bool IsValue { get; }
-        bool IsCrossContext { get; }
         /// <summary>The bound value, or the singleton instance once made.</summary>
         object Value { get; set; }
     }

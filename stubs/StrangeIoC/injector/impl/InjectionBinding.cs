@@ -21,8 +21,9 @@ namespace strange.extensions.injector.impl
         public Type Concrete { get; private set; }
         public bool IsSingleton { get; private set; }
         public bool IsValue { get; private set; }
-        public bool IsCrossContext { get; private set; }
         public object Value { get; set; }
+
+        private bool IsCrossContext;
 
         public IInjectionBinding To<T>()
         {
