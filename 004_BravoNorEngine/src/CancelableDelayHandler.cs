@@ -38,6 +38,8 @@ namespace BravoNor.Engine
             public IEnumerator Wait(float seconds, Action done)
             {
                 Stopwatch stopwatch = Stopwatch.StartNew();
+                // At least one frame passes, so the action never runs during the call to Delay.
+                yield return null;
                 while (stopwatch.Elapsed.TotalSeconds < seconds)
                 {
                     if (IsCancelled)

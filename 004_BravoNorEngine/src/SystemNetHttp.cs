@@ -127,8 +127,12 @@ namespace BravoNor.Engine
                 }
             }
 
+            /// <summary>
+            /// Waits at least one frame, so a reply never reaches its handler during the call that sent it.
+            /// </summary>
             public IEnumerator DeliverReply()
             {
+                yield return null;
                 while (!Reply.IsCompleted)
                 {
                     if (IsCancelled)
