@@ -46,16 +46,12 @@ namespace BravoNor.Tests
         }
 
         [Fact]
-        public void MalformedCatalogIsLoggedAndGivesNull()
+        public void MalformedCatalogIsLoggedAndGivesNullAndAnUnknownFulfillmentTypeFailsTheParse()
         {
             var log = new StringWriter();
             Assert.Null(Parser(log).Parse("{ not json", new Dictionary<string, string>()));
             Assert.Contains("CATALOG", log.ToString());
-        }
 
-        [Fact]
-        public void UnknownFulfillmentTypeFailsTheParse()
-        {
             var json = CatalogJson.Replace("\"type\": \"gems\", \"quantity\"", "\"type\": \"coins\", \"quantity\"");
             Assert.Throws<InvalidOperationException>(() => Parser(new StringWriter()).Parse(json, new Dictionary<string, string>()));
         }
@@ -83,6 +79,14 @@ namespace BravoNor.Tests
             int drawnCards = pack.Contents.Count(c => !c.IsHero);
             Assert.Equal(drawnCards, inventory.Cards.Values.Sum());
             Assert.Equal(2, catalog.Lookup("basic").Slots.Count);
+
+            // The slot's groups are drawn by their chances: a group with no chance never comes.
+            var weighted = new PackDefinitionCatalog(PacksJson.Replace("{\"chance\": 50, \"group\": \"common\"}", "{\"chance\": 0, \"group\": \"common\"}"));
+            for (int seed = 0; seed < 20; seed++)
+            {
+                var slotPack = new PackFactory().BuildPack(Cards(), new Random(seed), weighted.Lookup("basic"), new PlayerInventory());
+                Assert.Single(slotPack.Contents, c => c.IsHero);
+            }
         }
 
         [Fact]
