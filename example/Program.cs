@@ -56,8 +56,9 @@ namespace BravoNor.Example
 
             table.Submit(new Play { Type = PlayType.StartGame });
             PlayToTheEnd(table, sides);
-            table.PrintResult(injector.binder.GetInstance<GameStateDataFactory>().CreateGameStateData());
-            return 0;
+            GameStateData state = injector.binder.GetInstance<GameStateDataFactory>().CreateGameStateData();
+            table.PrintResult(state);
+            return state.GetWinningPlayerGuid() != null ? 0 : 1;
         }
 
         private static void PlayToTheEnd(Table table, Dictionary<int, Side> sides)

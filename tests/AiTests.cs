@@ -69,8 +69,9 @@ namespace BravoNor.Tests
             {
                 var runner = Get<PlayerBehaviorRunner>();
                 runner.StartPlay(playerId);
-                while (!runner.UpdatePlay())
+                for (int i = 0; !runner.UpdatePlay(); i++)
                 {
+                    Assert.True(i < 100000);
                 }
             }
 
@@ -161,9 +162,12 @@ namespace BravoNor.Tests
         }
 
         /// <summary>The lethal board, both hands kept: the zombies' main phase waits.</summary>
-        static Game LethalBoard(ExampleAi ai, Action<NodeConfig> arrange = null)
+        static Game LethalBoard(ExampleAi ai, Action<NodeConfig> arrange = null) =>
+            HandsKept(ai, (data, node) => { LethalInTheWaterLane(data, node); arrange?.Invoke(node); });
+
+        static Game HandsKept(ExampleAi ai, Action<ExampleData, NodeConfig> arrange)
         {
-            var game = new Game(3, ai, (data, node) => { LethalInTheWaterLane(data, node); arrange?.Invoke(node); });
+            var game = new Game(3, ai, arrange);
             Assert.True(game.Submit(new Play { Type = PlayType.EndMulligan, PlayerId = game.Plants }));
             Assert.True(game.Submit(new Play { Type = PlayType.EndMulligan, PlayerId = game.Zombies }));
             Assert.Equal(game.Zombies, game.ActingPlayer());
@@ -211,6 +215,47 @@ namespace BravoNor.Tests
             scripted.AiActs(scripted.Zombies);
             Assert.Equal(1, LaneIndex(scripted, scripted.Records<PlayCardToLanesRecord>().Single()));
             Assert.Equal(scripted.Plants, scripted.ActingPlayer());
+        }
+
+        /// <summary>
+        /// Vine Brawlers hold lanes 0-3, a Snorkel Shambler the water lane; the plants hero has 3
+        /// health and no super block; the zombies have 2 sun and draw Brutes and Drummers.
+        /// </summary>
+        static void DrummerLethalNextTurn(ExampleData data, NodeConfig node)
+        {
+            for (int lane = 0; lane < 4; lane++)
+            {
+                node.BoardConfig.LaneEntries[lane].Cards.Add(102);
+            }
+            node.BoardConfig.LaneEntries[4].Cards.Add(205);
+            node.PlayerConfig.Parameters.InitialHealth = 3;
+            node.PlayerConfig.Parameters.SuperBlockTable.ChargeAmounts.Clear();
+            node.OpponentConfig.Parameters.InitialSunCount = 2;
+            List<int> zombieDeck = data.GetDeck("zombie-deck").MainDeckCardIds;
+            for (int i = 0; i < zombieDeck.Count; i++)
+            {
+                zombieDeck[i] = i % 2 == 0 ? 202 : 204;
+            }
+        }
+
+        [Fact]
+        public void ScoringAfterTwoTurnsPlaysTheSimulationOnIntoTheNextTurn()
+        {
+            // Scored at this turn's end the Brute, which hits its Brawler harder, is best; played on
+            // through the next turn, the Drummer's hit at its start lets the Shambler finish the hero.
+            foreach (var (turns, guid) in new[] { (1, 202), (2, 204) })
+            {
+                Game game = HandsKept(new ExampleAi { TurnsToFinish = turns }, DrummerLethalNextTurn);
+                game.AiActs(game.Zombies);
+                int played = game.Records<PlayCardToLanesRecord>().Single().CardId;
+                Assert.Equal(guid, game.Get<EntityModel>().GetComponentByEntityId<Card>(played).Guid);
+            }
+        }
+
+        [Fact]
+        public void TheExamplesRandomSidePlaysAgainstTheAiToAWinner()
+        {
+            Assert.Equal(0, Program.Main(new[] { "1234" }));
         }
 
         static string Snapshot(Game game)
