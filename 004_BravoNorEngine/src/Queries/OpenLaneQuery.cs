@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using BravoNor.Core.Systems.Utilities;
 using BravoNor.Engine.Components;
 
 namespace BravoNor.Engine.Queries
@@ -13,6 +14,9 @@ namespace BravoNor.Engine.Queries
         [Inject]
         public EntityModel Model { get; set; }
 
+        [Inject]
+        public PlayerEntityFinder PlayerEntityFinder { get; set; }
+
         public Type PlayerFactionType;
         public bool IsForTeamupCard;
 
@@ -23,7 +27,7 @@ namespace BravoNor.Engine.Queries
             {
                 return false;
             }
-            IList<int> fighters = lane.GetFightersForPlayer(FindPlayerId());
+            IList<int> fighters = lane.GetFightersForPlayer(PlayerEntityFinder.FindFirstPlayerOfFaction(PlayerFactionType));
             if (fighters == null)
             {
                 return true;
@@ -33,21 +37,6 @@ namespace BravoNor.Engine.Queries
                 return false;
             }
             return IsForTeamupCard || Model.GetEntityById(fighters[0]).HasComponent<Teamup>();
-        }
-
-        /// <summary>
-        /// The first player entity (in id order) with the faction component, or -1.
-        /// </summary>
-        private int FindPlayerId()
-        {
-            foreach (Entity candidate in Model.GetAllEntities())
-            {
-                if (candidate.HasComponent<Components.Player>() && candidate.HasComponent(PlayerFactionType))
-                {
-                    return candidate.Id;
-                }
-            }
-            return -1;
         }
     }
 }
