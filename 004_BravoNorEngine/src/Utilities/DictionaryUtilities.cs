@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using System.Text;
+using System.Linq;
 
 namespace BravoNor.Engine.Utilities
 {
@@ -10,18 +10,7 @@ namespace BravoNor.Engine.Utilities
         /// </summary>
         public static string ToDebugString<TKey, TValue>(IDictionary<TKey, TValue> dictionary)
         {
-            StringBuilder builder = new StringBuilder("{");
-            bool first = true;
-            foreach (KeyValuePair<TKey, TValue> pair in dictionary)
-            {
-                if (!first)
-                {
-                    builder.Append(", ");
-                }
-                builder.Append(pair.Key).Append(": ").Append(pair.Value);
-                first = false;
-            }
-            return builder.Append("}").ToString();
+            return "{" + string.Join(", ", dictionary.Select(pair => pair.Key + ": " + pair.Value)) + "}";
         }
     }
 }

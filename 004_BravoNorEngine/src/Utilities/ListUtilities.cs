@@ -1,5 +1,5 @@
 using System.Collections;
-using System.Text;
+using System.Linq;
 
 namespace BravoNor.Engine.Utilities
 {
@@ -10,22 +10,7 @@ namespace BravoNor.Engine.Utilities
         /// </summary>
         public static string ListToString(IEnumerable list, string separator)
         {
-            if (list == null)
-            {
-                return string.Empty;
-            }
-            StringBuilder builder = new StringBuilder();
-            bool first = true;
-            foreach (object item in list)
-            {
-                if (!first)
-                {
-                    builder.Append(separator);
-                }
-                builder.Append(item);
-                first = false;
-            }
-            return builder.ToString();
+            return list == null ? string.Empty : string.Join(separator, list.Cast<object>());
         }
     }
 }
