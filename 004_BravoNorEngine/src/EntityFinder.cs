@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace BravoNor.Engine
 {
     /// <summary>
@@ -26,11 +28,12 @@ namespace BravoNor.Engine
         {
             PoolableList<Entity> result = Instances.Acquire<PoolableList<Entity>>(false);
             EntityQueryContext queryContext = context ?? GetDefaultContext();
-            foreach (Entity entity in Model.GetAllEntities())
+            IReadOnlyList<Entity> entities = Model.Entities;
+            for (int i = 0; i < entities.Count; i++)
             {
-                if (query.Matches(entity, queryContext))
+                if (query.Matches(entities[i], queryContext))
                 {
-                    result.Add(entity);
+                    result.Add(entities[i]);
                 }
             }
             return result;

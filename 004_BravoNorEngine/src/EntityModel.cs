@@ -80,6 +80,14 @@ namespace BravoNor.Engine
         }
 
         /// <summary>
+        /// The live list of all entities in id order, for readers that do not change the model while they go through it.
+        /// </summary>
+        internal IReadOnlyList<Entity> Entities
+        {
+            get { return entities; }
+        }
+
+        /// <summary>
         /// Removes every entity (returning them to the pool) and restarts the ids; also before a model is
         /// deserialized into this one.
         /// </summary>
