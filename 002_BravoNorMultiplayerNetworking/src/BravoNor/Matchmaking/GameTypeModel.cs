@@ -26,6 +26,7 @@ namespace BravoNor.Matchmaking
             model.UseImplicitZeroDefaults = false;
             model.AutoAddMissingTypes = false;
             Assembly assembly = typeof(EntityModel).Assembly;
+            Type[] assemblyTypes = assembly.GetTypes();
             var pending = new Queue<Type>(new[] { typeof(EntityModel), typeof(GameCommandDto), typeof(RngSeedData),
                 typeof(Play), typeof(PvpEnvelopeMessage), typeof(JoinGameWithTicketCommandDto) });
             var described = new List<Type>();
@@ -43,7 +44,7 @@ namespace BravoNor.Matchmaking
                 }
                 model.Add(type, false);
                 described.Add(type);
-                foreach (Type used in SerializedFields(type).SelectMany(f => DataTypesOf(f.FieldType, assembly)).Concat(SubTypes(type, assembly)))
+                foreach (Type used in SerializedFields(type).SelectMany(f => DataTypesOf(f.FieldType, assembly)).Concat(SubTypes(type, assemblyTypes)))
                 {
                     pending.Enqueue(used);
                 }
@@ -56,7 +57,7 @@ namespace BravoNor.Matchmaking
                 {
                     meta.Add(i + 1, fields[i].Name);
                 }
-                List<Type> subTypes = SubTypes(type, assembly);
+                List<Type> subTypes = SubTypes(type, assemblyTypes);
                 for (int i = 0; i < subTypes.Count; i++)
                 {
                     meta.AddSubType(FirstSubTypeNumber + i, subTypes[i]);
@@ -110,9 +111,9 @@ namespace BravoNor.Matchmaking
         /// <summary>
         /// The classes deriving directly from the type (for an interface: the base classes implementing it).
         /// </summary>
-        private static List<Type> SubTypes(Type type, Assembly assembly)
+        private static List<Type> SubTypes(Type type, Type[] assemblyTypes)
         {
-            return assembly.GetTypes()
+            return assemblyTypes
                 .Where(t => t.BaseType == type || (type.IsInterface && t.BaseType == typeof(object) && type.IsAssignableFrom(t)))
                 .OrderBy(t => t.FullName, StringComparer.Ordinal).ToList();
         }
