@@ -19,6 +19,7 @@ using BravoNor.Engine.Dtos;
 using BravoNor.Example;
 using BravoNor.Matchmaking;
 using BravoNor.Multiplayer.Config;
+using BravoNor.Multiplayer.Networking;
 using strange.extensions.injector.api;
 
 namespace BravoNor.StandIn
@@ -91,7 +92,7 @@ namespace BravoNor.StandIn
         /// </summary>
         public void Answer(string playerId, MpCompleteUrl url, string type)
         {
-            Tell(playerId, url, Reply(("ty", type)));
+            Tell(playerId, url, Reply((PvPDataKey.Type, type)));
         }
 
         /// <summary>
@@ -142,7 +143,8 @@ namespace BravoNor.StandIn
                 {
                     body = reader.ReadToEnd();
                 }
-                (int status, string reply) = Respond(context.Request.Url.AbsolutePath, body, context.Request.Headers["Authorization"]);
+                (int status, string reply) = Respond(context.Request.Url.AbsolutePath, body,
+                    context.Request.Headers[WebRequestFactory.AuthTokenHeader]);
                 byte[] bytes = Encoding.UTF8.GetBytes(reply);
                 context.Response.StatusCode = status;
                 context.Response.ContentType = "application/json";
@@ -197,14 +199,20 @@ namespace BravoNor.StandIn
                     PlayerSelectionData player = ReadSelectionData(request);
                     if (Data.GetDeck(player.DeckId) == null || Data.GetHero(player.HeroId) == null)
                     {
-                        return Reply(("ty", "InvalidDeck"));
+                        return Reply((PvPDataKey.Type, PvpResponseType.INVALID_DECK));
                     }
-                    seat = new Seat { Player = player, SelectionData = Text(request, "sd"), Target = Text(request, "o") };
+                    seat = new Seat
+                    {
+                        Player = player,
+                        SelectionData = Text(request, PvPDataKey.SelectionData),
+                        Target = Text(request, PvPDataKey.OtherPlayerId)
+                    };
                     Waiting[player.PlayerId] = seat;
                     Pair(seat);
-                    return AwaitMatch(seat, "WaitingForMatch");
+                    return AwaitMatch(seat, PvpResponseType.WAITING_FOR_MATCH);
                 case MpCompleteUrl.MatchPoll:
-                    return Waiting.TryGetValue(caller, out seat) ? AwaitMatch(seat, "RepollForMatch") : Reply(("ty", "MatchFailed"));
+                    return Waiting.TryGetValue(caller, out seat)
+                        ? AwaitMatch(seat, PvpResponseType.REPOLL_FOR_MATCH) : Reply((PvPDataKey.Type, PvpResponseType.MATCH_FAILED));
                 case MpCompleteUrl.CancelMatchMaking:
                     if (caller != null && Waiting.TryGetValue(caller, out seat) && seat.Ticket == null)
                     {
@@ -212,20 +220,22 @@ namespace BravoNor.StandIn
                     }
                     return (200, "{}");
                 case MpCompleteUrl.ImHere:
-                    seat = Seats[Text(request, "gi")];
+                    seat = Seats[Text(request, PvPDataKey.GameId)];
                     Waiting.Remove(seat.Player.PlayerId);
-                    return Reply(("ty", "MatchReady"), ("gi", seat.Ticket), ("sd", seat.Opponent.SelectionData));
+                    return Reply((PvPDataKey.Type, PvpResponseType.MATCH_READY), (PvPDataKey.GameId, seat.Ticket),
+                        (PvPDataKey.SelectionData, seat.Opponent.SelectionData));
                 case MpCompleteUrl.InitGame:
-                    return (200, Seats[Text(request, "gi")].InitialState);
+                    return (200, Seats[Text(request, PvPDataKey.GameId)].InitialState);
                 case MpCompleteUrl.PvPPlay:
-                    Seats[Text(request, "gi")].Opponent.Messages.Add(body);
+                    Seats[Text(request, PvPDataKey.GameId)].Opponent.Messages.Add(body);
                     Monitor.PulseAll(Lock);
-                    return Reply(("ty", "PlayResponse"));
+                    return Reply((PvPDataKey.Type, PvpResponseType.PLAY_RESPONSE));
                 case MpCompleteUrl.PvPPoll:
-                    seat = Seats[Text(request, "gi")];
-                    int last = int.Parse(Text(request, "l"));
+                    seat = Seats[Text(request, PvPDataKey.GameId)];
+                    int last = int.Parse(Text(request, PvPDataKey.LastMessageId));
                     Hold(() => seat.Messages.Count > last);
-                    return Reply(("ty", "PvpMessages"), ("m", seat.Messages.Skip(last).ToList()), ("l", seat.Messages.Count));
+                    return Reply((PvPDataKey.Type, PvpResponseType.PVP_MESSAGES), (PvPDataKey.Messages, seat.Messages.Skip(last).ToList()),
+                        (PvPDataKey.LastMessageId, seat.Messages.Count));
                 default:
                     return Error(404, 404, "No such endpoint: " + url);
             }
@@ -238,11 +248,11 @@ namespace BravoNor.StandIn
         private string FindCaller(Dictionary<string, object> request, string authorization)
         {
             Seat seat;
-            if (Text(request, "gi") != null && Seats.TryGetValue(Text(request, "gi"), out seat))
+            if (Text(request, PvPDataKey.GameId) != null && Seats.TryGetValue(Text(request, PvPDataKey.GameId), out seat))
             {
                 return seat.Player.PlayerId;
             }
-            if (Text(request, "sd") != null)
+            if (Text(request, PvPDataKey.SelectionData) != null)
             {
                 return ReadSelectionData(request).PlayerId;
             }
@@ -251,7 +261,7 @@ namespace BravoNor.StandIn
 
         private PlayerSelectionData ReadSelectionData(Dictionary<string, object> request)
         {
-            return SelectionSerializer.Deserialize(Text(request, "sd"));
+            return SelectionSerializer.Deserialize(Text(request, PvPDataKey.SelectionData));
         }
 
         /// <summary>
@@ -281,9 +291,9 @@ namespace BravoNor.StandIn
             game.binder.GetInstance<GameInitializerService>().InitializeGame(plants.Player, zombies.Player, ExampleData.NodeId);
             MtRandom rng = game.binder.GetInstance<MtRandom>();
             var rngSeedData = new RngSeedData { Seed = rng.GetSeed(), Calls = rng.GetCallCount() };
-            (int, string) state = Reply(("ty", "InitialGameState"),
-                ("entityModel", Convert.ToBase64String(Platform.Serialize(game.binder.GetInstance<EntityModel>()))),
-                ("rngSeedData", Convert.ToBase64String(Platform.Serialize(rngSeedData))));
+            (int, string) state = Reply((PvPDataKey.Type, PvpResponseType.GAME_INIT),
+                (GameInitResponse.ENTITY_MODEL_KEY, Convert.ToBase64String(Platform.Serialize(game.binder.GetInstance<EntityModel>()))),
+                (GameInitResponse.RNG_SEED_DATA_KEY, Convert.ToBase64String(Platform.Serialize(rngSeedData))));
             Games++;
             foreach (Seat seat in new[] { plants, zombies })
             {
@@ -299,7 +309,9 @@ namespace BravoNor.StandIn
         private (int, string) AwaitMatch(Seat seat, string waitType)
         {
             Hold(() => seat.Ticket != null);
-            return seat.Ticket != null ? Reply(("ty", "JoinMatch"), ("gi", seat.Ticket)) : Reply(("ty", waitType));
+            return seat.Ticket != null
+                ? Reply((PvPDataKey.Type, PvpResponseType.JOIN_MATCH), (PvPDataKey.GameId, seat.Ticket))
+                : Reply((PvPDataKey.Type, waitType));
         }
 
         /// <summary>
@@ -327,7 +339,8 @@ namespace BravoNor.StandIn
 
         private static (int, string) Error(int status, int errorCode, string detail)
         {
-            return (status, Reply(("ErrorCode", errorCode), ("ErrorDetail", detail)).Item2);
+            return (status, Reply((nameof(ServerErrorResponseDto.ErrorCode), errorCode),
+                (nameof(ServerErrorResponseDto.ErrorDetail), detail)).Item2);
         }
     }
 }
