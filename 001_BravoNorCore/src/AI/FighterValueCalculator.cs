@@ -32,17 +32,8 @@ namespace BravoNor.Core.AI
                 value += ScoringValues.GetAttackBonusForTeamupPosition(orderInLane);
                 value += ScoringValues.GetHealthBonusForTeamupPosition(orderInLane);
             }
-            int guid = CardGuid(fighter);
+            int guid = Card.GetGuid(fighter);
             return value * ScoringValues.GetFighterValueMult(guid) + ScoringValues.GetFighterValueAdd(guid);
-        }
-
-        /// <summary>
-        /// -1 when the entity is not a card.
-        /// </summary>
-        public static int CardGuid(Entity entity)
-        {
-            Card card = entity.GetComponent<Card>();
-            return card == null ? -1 : card.Guid;
         }
     }
 }

@@ -19,7 +19,7 @@ namespace BravoNor.Core.AI
         public virtual float GetValueForCardInHand(Entity cardEntity)
         {
             int sunCost = SunCostCalculator.CalculateSunCost(cardEntity.GetComponent<SunCost>());
-            int guid = FighterValueCalculator.CardGuid(cardEntity);
+            int guid = Card.GetGuid(cardEntity);
             return ScoringValues.GetCardSunValue(sunCost) * ScoringValues.GetHandValueMult(guid) + ScoringValues.GetHandValueAdd(guid);
         }
     }
