@@ -1,3 +1,4 @@
+using BravoNor.Core.Utilities;
 using BravoNor.Engine;
 using BravoNor.Engine.Components;
 using BravoNor.Engine.Effects;
@@ -62,9 +63,7 @@ namespace BravoNor.Core.Systems.Utilities
             effect.EffectEntityId = effectEntityId;
             EffectEntity effectEntityComponent = effectEntity != null ? effectEntity.GetComponent<EffectEntity>() : null;
             effect.SourceId = effectEntityComponent != null ? effectEntityComponent.SourceId : -1;
-            Entity source = Model.GetEntityById(effect.SourceId);
-            Owner owner = source != null ? source.GetComponent<Owner>() : null;
-            effect.PlayerId = owner != null ? owner.OwnerId : -1;
+            effect.PlayerId = EntityUtils.GetOwnerId(Model.GetEntityById(effect.SourceId));
         }
     }
 }
