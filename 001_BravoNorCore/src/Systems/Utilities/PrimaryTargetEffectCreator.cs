@@ -18,9 +18,6 @@ namespace BravoNor.Core.Systems.Utilities
         public TargetEntityFinder TargetFinder { private get; set; }
 
         [Inject]
-        public TriggeredEffectTargetScoper TargetScoper { private get; set; }
-
-        [Inject]
         public TriggeredEffectTargetChooser TargetChooser { private get; set; }
 
         [Inject]
@@ -87,8 +84,7 @@ namespace BravoNor.Core.Systems.Utilities
                 return true;
             }
 
-            PoolableList<int> validTargetIds = TargetFinder.FindValidPrimaryTargets(effectEntity, context);
-            TargetScoper.FilterTargets(filter, validTargetIds);
+            PoolableList<int> validTargetIds = TargetFinder.FindTargets(effectEntity, context);
             targetIds.AddRange(validTargetIds);
             Instances.Return(validTargetIds);
 
