@@ -123,7 +123,11 @@ namespace BravoNor.Example
             Table = table;
         }
 
-        public static void Bind(IInjector injector, TablePlays plays)
+        /// <summary>
+        /// The plays the AI's actions make go to the given services.
+        /// </summary>
+        public static void Bind<T>(IInjector injector, T plays) where T : PlayCardService, EndTurnService, SelectTargetService,
+            MulliganService, EndMulliganService, PlaySuperblockCardService, EndSuperblockService
         {
             injector.binder.Bind<PlayCardService>().ToValue(plays);
             injector.binder.Bind<EndTurnService>().ToValue(plays);

@@ -8,12 +8,10 @@ using BravoNor.Core.AI;
 using BravoNor.Core.Application.Data;
 using BravoNor.Core.Data;
 using BravoNor.Core.Services;
-using BravoNor.Core.Systems.Utilities;
 using BravoNor.Core.Utilities;
 using BravoNor.Engine;
 using BravoNor.Engine.Components;
 using BravoNor.Engine.Dtos;
-using BravoNor.Engine.Effects;
 using BravoNor.Engine.Records;
 using BravoNor.Example;
 using strange.extensions.injector.api;
@@ -27,43 +25,24 @@ namespace BravoNor.Tests
         /// One game as the example composes it (with the AI settings given), its board arranged
         /// before set-up, then started.
         /// </summary>
-        class Game
+        class Game : TestGame
         {
-            public readonly IInjector Injector;
-            public readonly int Zombies, Plants;
+            readonly Table Table;
 
-            public Game(ulong seed, ExampleAi ai, Action<ExampleData, NodeConfig> arrange = null)
+            public Game(ulong seed, ExampleAi ai, Action<ExampleData, NodeConfig> arrange = null) : base(seed, injector =>
             {
-                Injector = ExampleHost.ComposeGame(seed);
-                ExampleHost.AddAiBindings(Injector, ai);
-                var data = (ExampleData)Get<NodeDataService>();
+                ExampleHost.AddAiBindings(injector, ai);
+                var data = (ExampleData)injector.binder.GetInstance<NodeDataService>();
                 arrange?.Invoke(data, data.GetNode(ExampleData.NodeId));
-                GameInitializationData players = ExampleHost.SetUpGame(Injector);
-                Zombies = players.PlayerIds[0].EntityId;
-                Plants = players.PlayerIds[1].EntityId;
+            })
+            {
+                Table = new Table(Injector);
                 Assert.True(Submit(new Play { Type = PlayType.StartGame }));
             }
 
-            public T Get<T>() => Injector.binder.GetInstance<T>();
+            public bool Submit(Play play) => Process(play) == ServiceFailure.None;
 
-            public bool Submit(Play play)
-            {
-                bool ok = false;
-                Service service = Get<ServiceFactory>().GetService(play.Type);
-                Action onSuccess = () => ok = true;
-                service.OnSuccess += onSuccess;
-                service.Process(play);
-                service.OnSuccess -= onSuccess;
-                return ok;
-            }
-
-            public int ActingPlayer()
-            {
-                Effect top = Get<EffectCollection>().Peek();
-                return top is MulliganPhaseBlockingEffect
-                    ? Get<PlayerEntityFinder>().FindFirstPlayerOfFaction(typeof(Mulligan))
-                    : ((BlockingEffect)top).PlayerId;
-            }
+            public int ActingPlayer() => Table.FindActingPlayer();
 
             public void AiActs(int playerId)
             {
@@ -93,14 +72,7 @@ namespace BravoNor.Tests
             {
                 Game = game;
                 Twin = twin;
-                IInjectionBinder binder = game.Injector.binder;
-                binder.Bind<PlayCardService>().ToValue(this);
-                binder.Bind<EndTurnService>().ToValue(this);
-                binder.Bind<SelectTargetService>().ToValue(this);
-                binder.Bind<MulliganService>().ToValue(this);
-                binder.Bind<EndMulliganService>().ToValue(this);
-                binder.Bind<PlaySuperblockCardService>().ToValue(this);
-                binder.Bind<EndSuperblockService>().ToValue(this);
+                TablePlays.Bind(game.Injector, this);
             }
 
             public override void Process(Play play)

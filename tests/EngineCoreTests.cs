@@ -5,7 +5,6 @@ using BravoNor.Core;
 using BravoNor.Core.AI;
 using BravoNor.Core.Application.Data;
 using BravoNor.Core.Data;
-using BravoNor.Core.Services;
 using BravoNor.Core.Systems.Utilities;
 using BravoNor.Core.Utilities;
 using BravoNor.Engine;
@@ -181,15 +180,18 @@ namespace BravoNor.Tests
         /// A started game as the example host composes it: decks, superpowers and turns unshuffled, no
         /// mulligan or superblock, the zombies' only superpower Grave Strike; the zombies' main phase waits.
         /// </summary>
-        private class Game
+        private class Game : TestGame
         {
-            public readonly IInjector Injector = ExampleHost.ComposeGame(1);
-            public readonly int Zombies, Plants;
             public EffectCollection Effects => Get<EffectCollection>();
             public EntityModel Model => Get<EntityModel>();
             public History History => Get<History>();
 
-            public Game(Action<ExampleData> change = null)
+            public Game(Action<ExampleData> change = null) : base(1, injector => UseData(injector, Arranged(change)))
+            {
+                Assert.Equal(ServiceFailure.None, Submit(PlayType.StartGame, -1));
+            }
+
+            private static ExampleData Arranged(Action<ExampleData> change)
             {
                 var data = new ExampleData();
                 NodeConfig node = data.GetNode(ExampleData.NodeId);
@@ -199,29 +201,14 @@ namespace BravoNor.Tests
                 }
                 data.GetHero("zombie-hero").SuperpowerCardIds.RemoveAll(id => id != 251);
                 change?.Invoke(data);
-                Injector.binder.Bind<NodeDataService>().ToValue(data);
-                Injector.binder.Bind<DeckDataService>().ToValue(data);
-                Injector.binder.Bind<HeroDataService>().ToValue(data);
-                GameInitializationData players = ExampleHost.SetUpGame(Injector);
-                (Zombies, Plants) = (players.PlayerIds[0].EntityId, players.PlayerIds[1].EntityId);
-                Assert.Equal(ServiceFailure.None, Submit(PlayType.StartGame, -1));
+                return data;
             }
-
-            public T Get<T>() => Injector.binder.GetInstance<T>();
 
             /// <summary>
             /// Sends the play to its service; None when it succeeds, else the failure.
             /// </summary>
-            public ServiceFailure Submit(PlayType type, int playerId, int cardId = -1, params int[] targets)
-            {
-                var play = new Play { Type = type, PlayerId = playerId, CardId = cardId };
-                play.Targets.AddRange(targets);
-                ServiceFailure? result = null;
-                Service service = Get<ServiceFactory>().GetService(type);
-                new ServiceSubscription().Subscribe(service, () => result = ServiceFailure.None, failure => result = failure);
-                service.Process(play);
-                return result.Value;
-            }
+            public ServiceFailure Submit(PlayType type, int playerId, int cardId = -1, params int[] targets) =>
+                Process(type, playerId, cardId, targets).Value;
 
             public int Guid(int entityId) => Card.GetGuid(Model.GetEntityById(entityId));
             public static List<int> Hand(EntityModel model, int playerId) => PlayerUtils.GetHandFromPlayer(model.GetEntityById(playerId), model).CardIds;

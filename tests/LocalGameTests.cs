@@ -17,7 +17,6 @@ using BravoNor.Engine.Queries;
 using BravoNor.Engine.Records;
 using BravoNor.Engine.Utilities;
 using BravoNor.Example;
-using strange.extensions.injector.api;
 using Xunit;
 
 namespace BravoNor.Tests
@@ -297,29 +296,17 @@ namespace BravoNor.Tests
         /// <summary>
         /// One local game composed and set up as the example host does it, with the test's data.
         /// </summary>
-        private class Game
+        private class Game : TestGame
         {
-            public readonly IInjector Injector;
             public readonly EntityModel Model;
             public readonly EffectCollection Effects;
-            public readonly int Zombies;
-            public readonly int Plants;
             public ServiceFailure Failure;
 
-            public Game(ExampleData data)
+            public Game(ExampleData data) : base(1, injector => UseData(injector, data))
             {
-                Injector = ExampleHost.ComposeGame(1);
-                Injector.binder.Bind<NodeDataService>().ToValue(data);
-                Injector.binder.Bind<DeckDataService>().ToValue(data);
-                Injector.binder.Bind<HeroDataService>().ToValue(data);
                 Model = Get<EntityModel>();
                 Effects = Get<EffectCollection>();
-                GameInitializationData players = ExampleHost.SetUpGame(Injector);
-                Zombies = players.PlayerIds[0].EntityId;
-                Plants = players.PlayerIds[1].EntityId;
             }
-
-            public T Get<T>() => Injector.binder.GetInstance<T>();
 
             public Game Start()
             {
@@ -329,14 +316,9 @@ namespace BravoNor.Tests
 
             public bool Submit(PlayType type, int playerId, int cardId = -1, params int[] targets)
             {
-                var play = new Play { Type = type, PlayerId = playerId, CardId = cardId };
-                play.Targets.AddRange(targets);
-                bool succeeded = false;
-                Failure = ServiceFailure.None;
-                Service service = Get<ServiceFactory>().GetService(type);
-                new ServiceSubscription().Subscribe(service, () => succeeded = true, failure => Failure = failure);
-                service.Process(play);
-                return succeeded;
+                ServiceFailure? answer = Process(type, playerId, cardId, targets);
+                Failure = answer ?? ServiceFailure.None;
+                return answer == ServiceFailure.None;
             }
 
             /// <summary>

@@ -286,11 +286,7 @@ namespace BravoNor.Tests
         /// </summary>
         static bool Process(MultiplayerHost client, Play play)
         {
-            bool succeeded = false;
-            Service service = Remote(client, play.Type);
-            service.OnSuccess += () => succeeded = true;
-            service.Process(play);
-            return succeeded;
+            return TestGame.Process(Remote(client, play.Type), play) == ServiceFailure.None;
         }
 
         static Service Remote(MultiplayerHost client, PlayType type)

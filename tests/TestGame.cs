@@ -1,0 +1,59 @@
+using System;
+using BravoNor.Core.Services;
+using BravoNor.Core.Utilities;
+using BravoNor.Engine;
+using BravoNor.Engine.Dtos;
+using BravoNor.Example;
+using strange.extensions.injector.api;
+
+namespace BravoNor.Tests
+{
+    /// <summary>
+    /// One game composed and set up as the example host does it (ExampleHost), arranged between the two.
+    /// </summary>
+    public class TestGame
+    {
+        public readonly IInjector Injector;
+        public readonly int Zombies, Plants;
+
+        public TestGame(ulong seed, Action<IInjector> arrange)
+        {
+            Injector = ExampleHost.ComposeGame(seed);
+            arrange(Injector);
+            GameInitializationData players = ExampleHost.SetUpGame(Injector);
+            Zombies = players.PlayerIds[0].EntityId;
+            Plants = players.PlayerIds[1].EntityId;
+        }
+
+        /// <summary>The game's node, deck and hero data become the given data.</summary>
+        public static void UseData(IInjector injector, ExampleData data)
+        {
+            injector.binder.Bind<NodeDataService>().ToValue(data);
+            injector.binder.Bind<DeckDataService>().ToValue(data);
+            injector.binder.Bind<HeroDataService>().ToValue(data);
+        }
+
+        public T Get<T>() => Injector.binder.GetInstance<T>();
+
+        public ServiceFailure? Process(PlayType type, int playerId, int cardId = -1, params int[] targets)
+        {
+            var play = new Play { Type = type, PlayerId = playerId, CardId = cardId };
+            play.Targets.AddRange(targets);
+            return Process(play);
+        }
+
+        /// <summary>Sends the play to the service ServiceFactory gives for its type.</summary>
+        public ServiceFailure? Process(Play play) => Process(Get<ServiceFactory>().GetService(play.Type), play);
+
+        /// <summary>
+        /// The service's answer before Process returns: None when it succeeds, else the failure; null without an answer.
+        /// </summary>
+        public static ServiceFailure? Process(Service service, Play play)
+        {
+            ServiceFailure? result = null;
+            new ServiceSubscription().Subscribe(service, () => result = ServiceFailure.None, failure => result = failure);
+            service.Process(play);
+            return result;
+        }
+    }
+}
