@@ -12,15 +12,15 @@ namespace BravoNor.Engine
         [Inject]
         public EffectRouter Router { get; set; }
 
-        private bool processing;
+        private bool Processing;
 
         public virtual void ProcessEffects(EffectCollection effects)
         {
-            if (processing)
+            if (Processing)
             {
                 return;
             }
-            processing = true;
+            Processing = true;
             try
             {
                 while (true)
@@ -48,7 +48,7 @@ namespace BravoNor.Engine
             }
             finally
             {
-                processing = false;
+                Processing = false;
             }
         }
     }

@@ -8,44 +8,44 @@ namespace BravoNor.Engine
     /// </summary>
     public class EffectQueue : EffectCollection
     {
-        private readonly List<List<Effect>> groups = new List<List<Effect>>();
-        private int insertAfterCount;
-        private Effect routedEffect;
+        private readonly List<List<Effect>> Groups = new List<List<Effect>>();
+        private int InsertAfterCount;
+        private Effect RoutedEffect;
 
         public bool CurrentEffectRouted
         {
-            get { return routedEffect != null && ReferenceEquals(routedEffect, Peek()); }
+            get { return RoutedEffect != null && ReferenceEquals(RoutedEffect, Peek()); }
         }
 
         public Effect Peek()
         {
-            return groups.Count == 0 ? null : groups[0][0];
+            return Groups.Count == 0 ? null : Groups[0][0];
         }
 
         public void MarkCurrentEffectRouted()
         {
-            routedEffect = Peek();
+            RoutedEffect = Peek();
         }
 
         public void Shift()
         {
-            if (groups.Count == 0)
+            if (Groups.Count == 0)
             {
                 return;
             }
-            List<Effect> front = groups[0];
+            List<Effect> front = Groups[0];
             front.RemoveAt(0);
             if (front.Count == 0)
             {
-                groups.RemoveAt(0);
-                insertAfterCount = 0;
+                Groups.RemoveAt(0);
+                InsertAfterCount = 0;
             }
-            routedEffect = null;
+            RoutedEffect = null;
         }
 
         public bool ShiftWillChangeGroup()
         {
-            return groups.Count == 0 || groups[0].Count == 1;
+            return Groups.Count == 0 || Groups[0].Count == 1;
         }
 
         public void AddGroup(params Effect[] effects)
@@ -53,7 +53,7 @@ namespace BravoNor.Engine
             List<Effect> group = ToGroup(effects);
             if (group != null)
             {
-                groups.Add(group);
+                Groups.Add(group);
             }
         }
 
@@ -69,18 +69,18 @@ namespace BravoNor.Engine
             {
                 return;
             }
-            if (groups.Count == 0)
+            if (Groups.Count == 0)
             {
-                groups.Add(group);
+                Groups.Add(group);
                 return;
             }
-            int index = 1 + insertAfterCount;
-            if (index > groups.Count)
+            int index = 1 + InsertAfterCount;
+            if (index > Groups.Count)
             {
-                index = groups.Count;
+                index = Groups.Count;
             }
-            groups.Insert(index, group);
-            insertAfterCount++;
+            Groups.Insert(index, group);
+            InsertAfterCount++;
         }
 
         public void AddToCurrentGroup(params Effect[] effects)
@@ -95,12 +95,12 @@ namespace BravoNor.Engine
             {
                 return;
             }
-            if (groups.Count == 0)
+            if (Groups.Count == 0)
             {
-                groups.Add(group);
+                Groups.Add(group);
                 return;
             }
-            groups[0].AddRange(group);
+            Groups[0].AddRange(group);
         }
 
         public void InterruptQueue(params Effect[] effects)
@@ -110,15 +110,15 @@ namespace BravoNor.Engine
             {
                 return;
             }
-            groups.Insert(0, group);
-            insertAfterCount = 0;
+            Groups.Insert(0, group);
+            InsertAfterCount = 0;
         }
 
         public void Reset(InstanceManager instances)
         {
             if (instances != null)
             {
-                foreach (List<Effect> group in groups)
+                foreach (List<Effect> group in Groups)
                 {
                     foreach (Effect effect in group)
                     {
@@ -126,9 +126,9 @@ namespace BravoNor.Engine
                     }
                 }
             }
-            groups.Clear();
-            insertAfterCount = 0;
-            routedEffect = null;
+            Groups.Clear();
+            InsertAfterCount = 0;
+            RoutedEffect = null;
         }
 
         /// <summary>
@@ -144,7 +144,7 @@ namespace BravoNor.Engine
             }
             Reset(instances);
             Dictionary<Effect, Effect> copies = new Dictionary<Effect, Effect>(ReferenceEqualityComparer.Instance);
-            foreach (List<Effect> sourceGroup in other.groups)
+            foreach (List<Effect> sourceGroup in other.Groups)
             {
                 List<Effect> group = new List<Effect>(sourceGroup.Count);
                 foreach (Effect effect in sourceGroup)
@@ -157,10 +157,10 @@ namespace BravoNor.Engine
                     }
                     group.Add(copy);
                 }
-                groups.Add(group);
+                Groups.Add(group);
             }
-            insertAfterCount = other.insertAfterCount;
-            routedEffect = other.CurrentEffectRouted ? Peek() : null;
+            InsertAfterCount = other.InsertAfterCount;
+            RoutedEffect = other.CurrentEffectRouted ? Peek() : null;
         }
 
         private static List<Effect> ToGroup(IEnumerable<Effect> effects)

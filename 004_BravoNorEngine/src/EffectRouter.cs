@@ -9,8 +9,8 @@ namespace BravoNor.Engine
     /// </summary>
     public class EffectRouter
     {
-        private readonly List<KeyValuePair<Type, Action<Effect>>> handlers = new List<KeyValuePair<Type, Action<Effect>>>();
-        private readonly Dictionary<Type, Action<Effect>[]> handlersByType = new Dictionary<Type, Action<Effect>[]>();
+        private readonly List<KeyValuePair<Type, Action<Effect>>> Handlers = new List<KeyValuePair<Type, Action<Effect>>>();
+        private readonly Dictionary<Type, Action<Effect>[]> HandlersByType = new Dictionary<Type, Action<Effect>[]>();
 
         public void RegisterForEffect<T>(Action<T> handler) where T : Effect
         {
@@ -41,17 +41,17 @@ namespace BravoNor.Engine
 
         private void Register(Type effectType, Action<Effect> handler)
         {
-            handlers.Add(new KeyValuePair<Type, Action<Effect>>(effectType, handler));
-            handlersByType.Clear();
+            Handlers.Add(new KeyValuePair<Type, Action<Effect>>(effectType, handler));
+            HandlersByType.Clear();
         }
 
         private Action<Effect>[] GetHandlers(Type effectType)
         {
             Action<Effect>[] result;
-            if (!handlersByType.TryGetValue(effectType, out result))
+            if (!HandlersByType.TryGetValue(effectType, out result))
             {
                 List<Action<Effect>> matching = new List<Action<Effect>>();
-                foreach (KeyValuePair<Type, Action<Effect>> entry in handlers)
+                foreach (KeyValuePair<Type, Action<Effect>> entry in Handlers)
                 {
                     if (entry.Key == null || entry.Key == effectType)
                     {
@@ -59,7 +59,7 @@ namespace BravoNor.Engine
                     }
                 }
                 result = matching.ToArray();
-                handlersByType[effectType] = result;
+                HandlersByType[effectType] = result;
             }
             return result;
         }

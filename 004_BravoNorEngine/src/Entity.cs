@@ -13,9 +13,9 @@ namespace BravoNor.Engine
     {
         public int Id { get; set; }
 
-        private readonly List<Component> components = new List<Component>();
-        private readonly Dictionary<Type, Component> componentsByType = new Dictionary<Type, Component>();
-        private InstanceManager instances;
+        private readonly List<Component> Components = new List<Component>();
+        private readonly Dictionary<Type, Component> ComponentsByType = new Dictionary<Type, Component>();
+        private InstanceManager Instances;
 
         public Entity()
         {
@@ -24,7 +24,7 @@ namespace BravoNor.Engine
 
         public void SetInstanceManager(InstanceManager instanceManager)
         {
-            instances = instanceManager;
+            Instances = instanceManager;
         }
 
         /// <summary>
@@ -38,7 +38,7 @@ namespace BravoNor.Engine
         public Component GetComponent(Type type)
         {
             Component component;
-            if (type != null && componentsByType.TryGetValue(type, out component))
+            if (type != null && ComponentsByType.TryGetValue(type, out component))
             {
                 return component;
             }
@@ -47,12 +47,12 @@ namespace BravoNor.Engine
 
         public bool HasComponent<T>()
         {
-            return componentsByType.ContainsKey(typeof(T));
+            return ComponentsByType.ContainsKey(typeof(T));
         }
 
         public bool HasComponent(Type type)
         {
-            return type != null && componentsByType.ContainsKey(type);
+            return type != null && ComponentsByType.ContainsKey(type);
         }
 
         /// <summary>
@@ -72,11 +72,11 @@ namespace BravoNor.Engine
             {
                 return null;
             }
-            if (componentsByType.ContainsKey(type))
+            if (ComponentsByType.ContainsKey(type))
             {
                 throw new InvalidOperationException("Entity " + Id + " already has a " + type.Name);
             }
-            Component component = (Component)(instances != null ? instances.Acquire(type) : Activator.CreateInstance(type, true));
+            Component component = (Component)(Instances != null ? Instances.Acquire(type) : Activator.CreateInstance(type, true));
             Attach(component);
             return component;
         }
@@ -106,11 +106,11 @@ namespace BravoNor.Engine
             {
                 return;
             }
-            componentsByType.Remove(type);
-            components.Remove(component);
-            if (instances != null)
+            ComponentsByType.Remove(type);
+            Components.Remove(component);
+            if (Instances != null)
             {
-                instances.Return(component);
+                Instances.Return(component);
             }
         }
 
@@ -119,10 +119,10 @@ namespace BravoNor.Engine
         /// </summary>
         public PoolableList<Component> GetComponents<T>()
         {
-            PoolableList<Component> result = instances != null
-                ? instances.Acquire<PoolableList<Component>>(false)
+            PoolableList<Component> result = Instances != null
+                ? Instances.Acquire<PoolableList<Component>>(false)
                 : new PoolableList<Component>();
-            foreach (Component component in components)
+            foreach (Component component in Components)
             {
                 if (component is T)
                 {
@@ -137,7 +137,7 @@ namespace BravoNor.Engine
         /// </summary>
         public T GetAssignableComponent<T>()
         {
-            foreach (Component component in components)
+            foreach (Component component in Components)
             {
                 if (component is T)
                 {
@@ -166,13 +166,13 @@ namespace BravoNor.Engine
             {
                 return;
             }
-            if (this.instances == null)
+            if (Instances == null)
             {
-                this.instances = instances;
+                Instances = instances;
             }
-            ReturnComponents(this.instances);
+            ReturnComponents(Instances);
             Id = other.Id;
-            foreach (Component component in other.components)
+            foreach (Component component in other.Components)
             {
                 Component copy = (Component)(instances != null ? instances.Acquire(component.GetType()) : Activator.CreateInstance(component.GetType(), true));
                 copy.DeepCopyFrom(component, instances);
@@ -199,29 +199,29 @@ namespace BravoNor.Engine
         [ProtoAfterDeserialization]
         private void IndexComponents()
         {
-            foreach (Component component in components)
+            foreach (Component component in Components)
             {
-                componentsByType[component.GetType()] = component;
+                ComponentsByType[component.GetType()] = component;
             }
         }
 
         private void Attach(Component component)
         {
-            components.Add(component);
-            componentsByType[component.GetType()] = component;
+            Components.Add(component);
+            ComponentsByType[component.GetType()] = component;
         }
 
         private void ReturnComponents(InstanceManager instanceManager)
         {
             if (instanceManager != null)
             {
-                foreach (Component component in components)
+                foreach (Component component in Components)
                 {
                     instanceManager.Return(component);
                 }
             }
-            components.Clear();
-            componentsByType.Clear();
+            Components.Clear();
+            ComponentsByType.Clear();
         }
     }
 }

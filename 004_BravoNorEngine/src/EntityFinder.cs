@@ -14,7 +14,7 @@ namespace BravoNor.Engine
         [Inject]
         public InstanceManager Instances { get; set; }
 
-        private EntityQueryContext defaultContext;
+        private EntityQueryContext DefaultContext;
 
         public PoolableList<Entity> FindEntities(EntityQuery query)
         {
@@ -41,11 +41,11 @@ namespace BravoNor.Engine
 
         private EntityQueryContext GetDefaultContext()
         {
-            if (defaultContext == null)
+            if (DefaultContext == null)
             {
-                defaultContext = new EntityQueryContext { Model = Model };
+                DefaultContext = new EntityQueryContext { Model = Model };
             }
-            return defaultContext;
+            return DefaultContext;
         }
     }
 }

@@ -12,17 +12,17 @@ namespace BravoNor.Engine
         [Inject]
         public InstanceManager Instances { get; set; }
 
-        private readonly List<Entity> entities = new List<Entity>();
-        private readonly Dictionary<int, Entity> entitiesById = new Dictionary<int, Entity>();
-        private int nextId = FirstId;
-        private int lastEffectGroupId = -1;
+        private readonly List<Entity> BackingEntities = new List<Entity>();
+        private readonly Dictionary<int, Entity> EntitiesById = new Dictionary<int, Entity>();
+        private int NextId = FirstId;
+        private int LastEffectGroupId = -1;
 
         private const int FirstId = 1;
 
         public Entity CreateEntity()
         {
             Entity entity = Instances != null ? Instances.Acquire<Entity>(false) : new Entity();
-            entity.Id = nextId++;
+            entity.Id = NextId++;
             entity.SetInstanceManager(Instances);
             Register(entity);
             return entity;
@@ -34,7 +34,7 @@ namespace BravoNor.Engine
         public Entity GetEntityById(int id)
         {
             Entity entity;
-            return entitiesById.TryGetValue(id, out entity) ? entity : null;
+            return EntitiesById.TryGetValue(id, out entity) ? entity : null;
         }
 
         /// <summary>
@@ -43,12 +43,12 @@ namespace BravoNor.Engine
         /// </summary>
         public int NextEffectGroupId()
         {
-            return ++lastEffectGroupId;
+            return ++LastEffectGroupId;
         }
 
         public bool EntityExists(int id)
         {
-            return entitiesById.ContainsKey(id);
+            return EntitiesById.ContainsKey(id);
         }
 
         public T GetComponentByEntityId<T>(int id)
@@ -63,12 +63,12 @@ namespace BravoNor.Engine
         public void RemoveEntity(Entity entity)
         {
             Entity registered;
-            if (entity == null || !entitiesById.TryGetValue(entity.Id, out registered))
+            if (entity == null || !EntitiesById.TryGetValue(entity.Id, out registered))
             {
                 return;
             }
-            entitiesById.Remove(entity.Id);
-            entities.Remove(registered);
+            EntitiesById.Remove(entity.Id);
+            BackingEntities.Remove(registered);
         }
 
         /// <summary>
@@ -76,7 +76,7 @@ namespace BravoNor.Engine
         /// </summary>
         public IEnumerable<Entity> GetAllEntities()
         {
-            return entities.ToArray();
+            return BackingEntities.ToArray();
         }
 
         /// <summary>
@@ -84,7 +84,7 @@ namespace BravoNor.Engine
         /// </summary>
         internal IReadOnlyList<Entity> Entities
         {
-            get { return entities; }
+            get { return BackingEntities; }
         }
 
         /// <summary>
@@ -96,15 +96,15 @@ namespace BravoNor.Engine
         {
             if (Instances != null)
             {
-                foreach (Entity entity in entities)
+                foreach (Entity entity in BackingEntities)
                 {
                     Instances.Return(entity);
                 }
             }
-            entities.Clear();
-            entitiesById.Clear();
-            nextId = FirstId;
-            lastEffectGroupId = -1;
+            BackingEntities.Clear();
+            EntitiesById.Clear();
+            NextId = FirstId;
+            LastEffectGroupId = -1;
         }
 
         /// <summary>
@@ -119,15 +119,15 @@ namespace BravoNor.Engine
             }
             Reset();
             InstanceManager target = instances ?? Instances;
-            foreach (Entity sourceEntity in other.entities)
+            foreach (Entity sourceEntity in other.BackingEntities)
             {
                 Entity entity = target != null ? target.Acquire<Entity>(false) : new Entity();
                 entity.SetInstanceManager(target);
                 entity.DeepCopyFrom(sourceEntity, instances);
                 Register(entity);
             }
-            nextId = other.nextId;
-            lastEffectGroupId = other.lastEffectGroupId;
+            NextId = other.NextId;
+            LastEffectGroupId = other.LastEffectGroupId;
         }
 
         /// <summary>
@@ -136,21 +136,21 @@ namespace BravoNor.Engine
         [ProtoAfterDeserialization]
         private void IndexEntities()
         {
-            foreach (Entity entity in entities)
+            foreach (Entity entity in BackingEntities)
             {
-                entitiesById[entity.Id] = entity;
+                EntitiesById[entity.Id] = entity;
             }
         }
 
         private void Register(Entity entity)
         {
-            entitiesById[entity.Id] = entity;
-            int index = entities.Count;
-            while (index > 0 && entities[index - 1].Id > entity.Id)
+            EntitiesById[entity.Id] = entity;
+            int index = BackingEntities.Count;
+            while (index > 0 && BackingEntities[index - 1].Id > entity.Id)
             {
                 index--;
             }
-            entities.Insert(index, entity);
+            BackingEntities.Insert(index, entity);
         }
     }
 }

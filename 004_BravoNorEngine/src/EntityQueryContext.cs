@@ -11,16 +11,16 @@ namespace BravoNor.Engine
 
         public int SelfId { get; set; } = -1;
 
-        private EffectContext effectContext = new EffectContext();
-        private int effectEntityId = -1;
+        private EffectContext BackingEffectContext = new EffectContext();
+        private int EffectEntityId = -1;
 
         /// <summary>
         /// Never null: setting null puts a fresh context in place.
         /// </summary>
         public EffectContext EffectContext
         {
-            get { return effectContext; }
-            set { effectContext = value ?? new EffectContext(); }
+            get { return BackingEffectContext; }
+            set { BackingEffectContext = value ?? new EffectContext(); }
         }
 
         public int TargetId
@@ -45,7 +45,7 @@ namespace BravoNor.Engine
         /// </summary>
         public void SetSelfIdFromEffectEntity(Entity effectEntity)
         {
-            effectEntityId = effectEntity.Id;
+            EffectEntityId = effectEntity.Id;
             Components.EffectEntity component = effectEntity.GetComponent<Components.EffectEntity>();
             SelfId = component != null ? component.SourceId : -1;
         }
@@ -55,7 +55,7 @@ namespace BravoNor.Engine
         /// </summary>
         public Entity GetEffectEntity()
         {
-            return GetEntity(effectEntityId != -1 ? effectEntityId : EffectContext.EffectEntityId);
+            return GetEntity(EffectEntityId != -1 ? EffectEntityId : EffectContext.EffectEntityId);
         }
 
         public Entity GetSourceEntity()
@@ -83,8 +83,8 @@ namespace BravoNor.Engine
         public void HandleReturnToPool(InstanceManager instanceManager)
         {
             SelfId = -1;
-            effectEntityId = -1;
-            effectContext = new EffectContext();
+            EffectEntityId = -1;
+            BackingEffectContext = new EffectContext();
         }
     }
 }

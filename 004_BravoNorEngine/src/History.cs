@@ -12,11 +12,11 @@ namespace BravoNor.Engine
         [Inject]
         public InstanceManager Instances { get; set; }
 
-        private readonly List<Record> records = new List<Record>();
+        private readonly List<Record> BackingRecords = new List<Record>();
 
         public IReadOnlyList<Record> Records
         {
-            get { return records; }
+            get { return BackingRecords; }
         }
 
         /// <summary>
@@ -25,25 +25,25 @@ namespace BravoNor.Engine
         public T AddRecord<T>() where T : Record
         {
             T record = Instances != null ? Instances.Acquire<T>(false) : (T)Activator.CreateInstance(typeof(T), true);
-            records.Add(record);
+            BackingRecords.Add(record);
             return record;
         }
 
         public void AddRecord(Record record)
         {
-            records.Add(record);
+            BackingRecords.Add(record);
         }
 
         public void RemoveAllRecords()
         {
             if (Instances != null)
             {
-                foreach (Record record in records)
+                foreach (Record record in BackingRecords)
                 {
                     Instances.Return(record);
                 }
             }
-            records.Clear();
+            BackingRecords.Clear();
         }
     }
 }

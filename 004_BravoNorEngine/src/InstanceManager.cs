@@ -15,9 +15,9 @@ namespace BravoNor.Engine
         [Inject]
         public IInjector Injector { get; set; }
 
-        private readonly Dictionary<Type, Stack<object>> pools = new Dictionary<Type, Stack<object>>();
-        private readonly HashSet<object> pooled = new HashSet<object>(ReferenceEqualityComparer.Instance);
-        private readonly ConditionalWeakTable<object, object> injected = new ConditionalWeakTable<object, object>();
+        private readonly Dictionary<Type, Stack<object>> Pools = new Dictionary<Type, Stack<object>>();
+        private readonly HashSet<object> Pooled = new HashSet<object>(ReferenceEqualityComparer.Instance);
+        private readonly ConditionalWeakTable<object, object> Injected = new ConditionalWeakTable<object, object>();
         private static readonly object InjectedMark = new object();
 
         public T Acquire<T>()
@@ -39,10 +39,10 @@ namespace BravoNor.Engine
         {
             object instance = null;
             Stack<object> pool;
-            if (pools.TryGetValue(type, out pool) && pool.Count > 0)
+            if (Pools.TryGetValue(type, out pool) && pool.Count > 0)
             {
                 instance = pool.Pop();
-                pooled.Remove(instance);
+                Pooled.Remove(instance);
             }
             else
             {
@@ -51,10 +51,10 @@ namespace BravoNor.Engine
             if (inject && Injector != null)
             {
                 object mark;
-                if (!injected.TryGetValue(instance, out mark))
+                if (!Injected.TryGetValue(instance, out mark))
                 {
                     Injector.Inject(instance);
-                    injected.AddOrUpdate(instance, InjectedMark);
+                    Injected.AddOrUpdate(instance, InjectedMark);
                 }
             }
             return instance;
@@ -66,20 +66,20 @@ namespace BravoNor.Engine
         /// </summary>
         public void Return(Poolable obj)
         {
-            if (obj == null || pooled.Contains(obj))
+            if (obj == null || Pooled.Contains(obj))
             {
                 return;
             }
             obj.HandleReturnToPool(this);
             Type type = obj.GetType();
             Stack<object> pool;
-            if (!pools.TryGetValue(type, out pool))
+            if (!Pools.TryGetValue(type, out pool))
             {
                 pool = new Stack<object>();
-                pools[type] = pool;
+                Pools[type] = pool;
             }
             pool.Push(obj);
-            pooled.Add(obj);
+            Pooled.Add(obj);
         }
     }
 }

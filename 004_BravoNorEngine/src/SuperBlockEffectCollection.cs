@@ -7,16 +7,16 @@ namespace BravoNor.Engine
     /// </summary>
     public class SuperBlockEffectCollection : DeepCopyable
     {
-        private readonly List<Effect> effects = new List<Effect>();
+        private readonly List<Effect> Effects = new List<Effect>();
 
         public void Add(Effect effect)
         {
-            effects.Add(effect);
+            Effects.Add(effect);
         }
 
         public IList<Effect> GetEffects()
         {
-            return effects;
+            return Effects;
         }
 
         /// <summary>
@@ -25,13 +25,13 @@ namespace BravoNor.Engine
         public void ClearUpTo(int index)
         {
             int count = index + 1;
-            if (count > effects.Count)
+            if (count > Effects.Count)
             {
-                count = effects.Count;
+                count = Effects.Count;
             }
             if (count > 0)
             {
-                effects.RemoveRange(0, count);
+                Effects.RemoveRange(0, count);
             }
         }
 
@@ -42,10 +42,10 @@ namespace BravoNor.Engine
             {
                 return;
             }
-            effects.Clear();
-            foreach (Effect effect in other.effects)
+            Effects.Clear();
+            foreach (Effect effect in other.Effects)
             {
-                effects.Add((Effect)ObjectCopier.CopyValue(effect, instances));
+                Effects.Add((Effect)ObjectCopier.CopyValue(effect, instances));
             }
         }
     }

@@ -7,22 +7,22 @@ namespace BravoNor.Engine
     /// </summary>
     public class TriggeredEffectCollection : DeepCopyable
     {
-        private readonly Dictionary<TriggerData, List<Effect>> triggeredEffects = new Dictionary<TriggerData, List<Effect>>();
+        private readonly Dictionary<TriggerData, List<Effect>> TriggeredEffects = new Dictionary<TriggerData, List<Effect>>();
 
         public void Add(TriggerData data, Effect effect)
         {
             List<Effect> effects;
-            if (!triggeredEffects.TryGetValue(data, out effects))
+            if (!TriggeredEffects.TryGetValue(data, out effects))
             {
                 effects = new List<Effect>();
-                triggeredEffects[data] = effects;
+                TriggeredEffects[data] = effects;
             }
             effects.Add(effect);
         }
 
         public Dictionary<TriggerData, List<Effect>> GetTriggeredEffects()
         {
-            return triggeredEffects;
+            return TriggeredEffects;
         }
 
         /// <summary>
@@ -32,12 +32,12 @@ namespace BravoNor.Engine
         {
             if (instances != null)
             {
-                foreach (TriggerData data in triggeredEffects.Keys)
+                foreach (TriggerData data in TriggeredEffects.Keys)
                 {
                     instances.Return(data);
                 }
             }
-            triggeredEffects.Clear();
+            TriggeredEffects.Clear();
         }
 
         public void DeepCopyFrom(object source, InstanceManager instances)
@@ -48,7 +48,7 @@ namespace BravoNor.Engine
                 return;
             }
             Clear(instances);
-            foreach (KeyValuePair<TriggerData, List<Effect>> entry in other.triggeredEffects)
+            foreach (KeyValuePair<TriggerData, List<Effect>> entry in other.TriggeredEffects)
             {
                 TriggerData data = instances.Acquire<TriggerData>(false);
                 data.EffectEntityId = entry.Key.EffectEntityId;
@@ -58,7 +58,7 @@ namespace BravoNor.Engine
                 {
                     effects.Add((Effect)ObjectCopier.CopyValue(effect, instances));
                 }
-                triggeredEffects[data] = effects;
+                TriggeredEffects[data] = effects;
             }
         }
     }
