@@ -10,7 +10,7 @@ namespace BravoNor.Engine
     public class EffectCollectionProcessor
     {
         [Inject]
-        public EffectRouter Router { get; set; }
+        public EffectRouter Router { private get; set; }
 
         private bool Processing;
 

@@ -9,10 +9,10 @@ namespace BravoNor.Engine
     public class EntityFinder
     {
         [Inject]
-        public EntityModel Model { get; set; }
+        public EntityModel Model { private get; set; }
 
         [Inject]
-        public InstanceManager Instances { get; set; }
+        public InstanceManager Instances { private get; set; }
 
         private EntityQueryContext DefaultContext;
 

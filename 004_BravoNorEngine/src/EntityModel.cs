@@ -10,7 +10,7 @@ namespace BravoNor.Engine
     public class EntityModel : DeepCopyable
     {
         [Inject]
-        public InstanceManager Instances { get; set; }
+        public InstanceManager Instances { private get; set; }
 
         private readonly List<Entity> BackingEntities = new List<Entity>();
         private readonly Dictionary<int, Entity> EntitiesById = new Dictionary<int, Entity>();

@@ -7,7 +7,7 @@ namespace BravoNor.Engine
     public class EntityQueryContext : Poolable
     {
         [Inject]
-        public EntityModel Model { get; set; }
+        public EntityModel Model { private get; set; }
 
         public int SelfId { get; set; } = -1;
 

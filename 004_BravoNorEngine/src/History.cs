@@ -10,7 +10,7 @@ namespace BravoNor.Engine
     public class History
     {
         [Inject]
-        public InstanceManager Instances { get; set; }
+        public InstanceManager Instances { private get; set; }
 
         private readonly List<Record> BackingRecords = new List<Record>();
 

@@ -13,7 +13,7 @@ namespace BravoNor.Engine
     public class InstanceManager
     {
         [Inject]
-        public IInjector Injector { get; set; }
+        public IInjector Injector { private get; set; }
 
         private readonly Dictionary<Type, Stack<object>> Pools = new Dictionary<Type, Stack<object>>();
         private readonly HashSet<object> Pooled = new HashSet<object>(ReferenceEqualityComparer.Instance);

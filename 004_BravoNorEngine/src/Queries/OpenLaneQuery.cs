@@ -12,10 +12,10 @@ namespace BravoNor.Engine.Queries
     public class OpenLaneQuery : EntityQuery
     {
         [Inject]
-        public EntityModel Model { get; set; }
+        public EntityModel Model { private get; set; }
 
         [Inject]
-        public PlayerEntityFinder PlayerEntityFinder { get; set; }
+        public PlayerEntityFinder PlayerEntityFinder { private get; set; }
 
         public Type PlayerFactionType;
         public bool IsForTeamupCard;
