@@ -16,7 +16,12 @@ namespace BravoNor.Core.Utilities
         PvpNetworkError = 5,
         PvpServerError = 6,
         PvpInvalidPlayError = 7,
-        CriticalProblem = 8, PLAY_REQUEST_INVALID = 9, PLAY_REQUEST_FAILED = 10, MESSAGE_POLL_FAILED = 11, SEND_PLAY_FAILED = 12, Cheating = 13,
+        CriticalProblem = 8,
+        PLAY_REQUEST_INVALID = 9,
+        PLAY_REQUEST_FAILED = 10,
+        MESSAGE_POLL_FAILED = 11,
+        SEND_PLAY_FAILED = 12,
+        Cheating = 13,
     };
 
     public interface FindFailure
