@@ -1,10 +1,7 @@
 namespace BravoNor.Engine.Records
 {
-    public class BlockRecord : Record
+    public class BlockRecord : EffectIdsRecord
     {
-        public int SourceId = -1;
-        public int TargetId = -1;
-        public int EffectEntityId = -1;
         public int DamageAmount;
         public int BlocksRemaining;
         public int EffectGroupId = -1;

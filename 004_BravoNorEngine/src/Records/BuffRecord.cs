@@ -2,11 +2,8 @@ using BravoNor.Engine.Components;
 
 namespace BravoNor.Engine.Records
 {
-    public class BuffRecord : Record
+    public class BuffRecord : EffectIdsRecord
     {
-        public int SourceId = -1;
-        public int TargetId = -1;
-        public int EffectEntityId = -1;
         public int HealthDelta;
         public int AttackDelta;
         public EffectDuration BuffDuration;

@@ -1,10 +1,7 @@
 namespace BravoNor.Engine.Records
 {
-    public class CardMoveRecord : Record
+    public class CardMoveRecord : EffectIdsRecord
     {
-        public int SourceId = -1;
-        public int TargetId = -1;
-        public int EffectEntityId = -1;
         public int LaneId = -1;
         public int OldLaneId = -1;
         public int OrderInLane;

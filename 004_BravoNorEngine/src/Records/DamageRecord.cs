@@ -2,11 +2,8 @@ using System.Collections.Generic;
 
 namespace BravoNor.Engine.Records
 {
-    public class DamageRecord : Record
+    public class DamageRecord : EffectIdsRecord
     {
-        public int SourceId = -1;
-        public int TargetId = -1;
-        public int EffectEntityId = -1;
         public int AbsoluteHealth;
         public int DamageAmount;
         public int EffectGroupId = -1;

@@ -2,11 +2,8 @@ using BravoNor.Engine.Components;
 
 namespace BravoNor.Engine.Records
 {
-    public class ModifySunCostRecord : Record
+    public class ModifySunCostRecord : EffectIdsRecord
     {
-        public int SourceId = -1;
-        public int TargetId = -1;
-        public int EffectEntityId = -1;
         public EffectDuration BuffDuration;
         public int SunCostDelta;
     }

@@ -1,16 +1,6 @@
 namespace BravoNor.Engine.Records
 {
-    public class SlowRecord : Record
+    public class SlowRecord : EffectIdsRecord
     {
-        public int SourceId = -1;
-        public int TargetId = -1;
-        public int EffectEntityId = -1;
-
-        public void SetDefaultIdsFromEffect(Effect effect)
-        {
-            SourceId = effect.SourceId;
-            TargetId = effect.TargetId;
-            EffectEntityId = effect.EffectEntityId;
-        }
     }
 }
