@@ -64,14 +64,9 @@ namespace BravoNor.Engine
 
         public void AddAfterCurrentGroup(IEnumerable<Effect> effects)
         {
-            List<Effect> group = ToGroup(effects);
+            List<Effect> group = GroupBesideCurrent(effects);
             if (group == null)
             {
-                return;
-            }
-            if (Groups.Count == 0)
-            {
-                Groups.Add(group);
                 return;
             }
             int index = 1 + InsertAfterCount;
@@ -90,14 +85,9 @@ namespace BravoNor.Engine
 
         public void AddToCurrentGroup(IEnumerable<Effect> effects)
         {
-            List<Effect> group = ToGroup(effects);
+            List<Effect> group = GroupBesideCurrent(effects);
             if (group == null)
             {
-                return;
-            }
-            if (Groups.Count == 0)
-            {
-                Groups.Add(group);
                 return;
             }
             Groups[0].AddRange(group);
@@ -161,6 +151,21 @@ namespace BravoNor.Engine
             }
             InsertAfterCount = other.InsertAfterCount;
             RoutedEffect = other.CurrentEffectRouted ? Peek() : null;
+        }
+
+        /// <summary>
+        /// The effects as a group to place beside the current group. Null when there are none, and when
+        /// there is no current group: the group is then added as the only one.
+        /// </summary>
+        private List<Effect> GroupBesideCurrent(IEnumerable<Effect> effects)
+        {
+            List<Effect> group = ToGroup(effects);
+            if (group != null && Groups.Count == 0)
+            {
+                Groups.Add(group);
+                return null;
+            }
+            return group;
         }
 
         private static List<Effect> ToGroup(IEnumerable<Effect> effects)
