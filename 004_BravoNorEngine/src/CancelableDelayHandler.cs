@@ -21,37 +21,12 @@ namespace BravoNor.Engine
             return delay;
         }
 
-        private class DelayCancelable : Cancelable
+        private class DelayCancelable : CancelableWait
         {
-            private bool IsCancelled;
-
-            public bool IsRetrying
-            {
-                get { return false; }
-            }
-
-            public void Cancel()
-            {
-                IsCancelled = true;
-            }
-
             public IEnumerator Wait(float seconds, Action done)
             {
                 Stopwatch stopwatch = Stopwatch.StartNew();
-                // At least one frame passes, so the action never runs during the call to Delay.
-                yield return null;
-                while (stopwatch.Elapsed.TotalSeconds < seconds)
-                {
-                    if (IsCancelled)
-                    {
-                        yield break;
-                    }
-                    yield return null;
-                }
-                if (!IsCancelled)
-                {
-                    done();
-                }
+                return WaitUntil(() => stopwatch.Elapsed.TotalSeconds >= seconds, done);
             }
         }
     }

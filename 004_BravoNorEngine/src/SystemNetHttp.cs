@@ -101,28 +101,22 @@ namespace BravoNor.Engine
             }
         }
 
-        private class PendingRequest : Cancelable
+        private class PendingRequest : CancelableWait
         {
             public readonly CancellationTokenSource Cancellation = new CancellationTokenSource();
             public Task<Reply> Reply;
             private readonly HttpResponseDelegate Callback;
-            private bool IsCancelled;
 
             public PendingRequest(HttpResponseDelegate callback)
             {
                 Callback = callback;
             }
 
-            public bool IsRetrying
-            {
-                get { return false; }
-            }
-
-            public void Cancel()
+            public override void Cancel()
             {
                 if (!IsCancelled)
                 {
-                    IsCancelled = true;
+                    base.Cancel();
                     Cancellation.Cancel();
                 }
             }
@@ -132,19 +126,7 @@ namespace BravoNor.Engine
             /// </summary>
             public IEnumerator DeliverReply()
             {
-                yield return null;
-                while (!Reply.IsCompleted)
-                {
-                    if (IsCancelled)
-                    {
-                        yield break;
-                    }
-                    yield return null;
-                }
-                if (!IsCancelled)
-                {
-                    Callback(Reply.Result.Status, Reply.Result.Body);
-                }
+                return WaitUntil(() => Reply.IsCompleted, () => Callback(Reply.Result.Status, Reply.Result.Body));
             }
         }
     }
