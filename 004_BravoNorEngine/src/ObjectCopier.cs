@@ -6,8 +6,8 @@ using System.Reflection;
 namespace BravoNor.Engine
 {
     /// <summary>
-    /// Reflection-based reset and deep copy for pooled engine objects. Members marked [Inject]
-    /// (fields, or the backing fields of properties) are left alone by both: they belong to the injector.
+    /// Reflection-based reset and deep copy for pooled engine objects. The backing fields of properties
+    /// marked [Inject] are left alone by both: they belong to the injector.
     /// </summary>
     public static class ObjectCopier
     {
@@ -202,7 +202,7 @@ namespace BravoNor.Engine
                 }
                 foreach (FieldInfo field in current.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (field.IsDefined(typeof(Inject), true) || injectedBackingFields.Contains(field.Name))
+                    if (injectedBackingFields.Contains(field.Name))
                     {
                         continue;
                     }
