@@ -21,11 +21,7 @@ namespace FullSerializer
         public fsData(Dictionary<string, fsData> value) { Value = value; }
 
         public bool IsNull { get { return Value == null; } }
-        public bool IsBool { get { return Value is bool; } }
-        public bool IsDouble { get { return Value is double; } }
         public bool IsInt64 { get { return Value is long; } }
-        public bool IsString { get { return Value is string; } }
-        public bool IsList { get { return Value is List<fsData>; } }
         public bool IsDictionary { get { return Value is Dictionary<string, fsData>; } }
 
         public bool AsBool { get { return (bool) Value; } }

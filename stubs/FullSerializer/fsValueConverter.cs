@@ -1,4 +1,4 @@
-// Part of the FullSerializer stand-in: reflective conversion of member values (numbers, strings, bools, enums,
+// Part of the FullSerializer stand-in: reflective conversion of member values (numbers, strings, bools,
 // lists, string-keyed dictionaries and plain objects by their public fields and properties) to and from fsData.
 using System;
 using System.Collections;
@@ -19,8 +19,7 @@ namespace FullSerializer
             var type = value.GetType();
             if (value is bool) return new fsData((bool) value);
             if (value is string) return new fsData((string) value);
-            if (type.IsEnum) return new fsData(value.ToString());
-            if (value is float || value is double || value is decimal) return new fsData(System.Convert.ToDouble(value));
+            if (value is float || value is double) return new fsData(System.Convert.ToDouble(value));
             if (type.IsPrimitive) return new fsData(System.Convert.ToInt64(value));
 
             var dictionary = value as IDictionary;
@@ -78,15 +77,9 @@ namespace FullSerializer
                 return type.IsValueType ? Activator.CreateInstance(type) : null;
             }
 
-            var nullable = Nullable.GetUnderlyingType(type);
-            if (nullable != null) type = nullable;
-
-            if (type == typeof(object)) return RawValue(data);
-
             if (type == typeof(string)) return data.AsString;
             if (type == typeof(bool)) return data.AsBool;
-            if (type.IsEnum) return Enum.Parse(type, data.AsString);
-            if (type.IsPrimitive || type == typeof(decimal))
+            if (type.IsPrimitive)
             {
                 object number = data.IsInt64 ? (object) data.AsInt64 : data.AsDouble;
                 return System.Convert.ChangeType(number, type, System.Globalization.CultureInfo.InvariantCulture);
@@ -94,32 +87,19 @@ namespace FullSerializer
 
             if (typeof(IDictionary).IsAssignableFrom(type))
             {
-                var types = ElementTypes(type);
+                var types = type.GetGenericArguments();
                 var dictionary = (IDictionary) Activator.CreateInstance(type);
                 foreach (var entry in data.AsDictionary)
                 {
-                    var key = types[0].IsEnum
-                        ? Enum.Parse(types[0], entry.Key)
-                        : System.Convert.ChangeType(entry.Key, types[0], System.Globalization.CultureInfo.InvariantCulture);
+                    var key = System.Convert.ChangeType(entry.Key, types[0], System.Globalization.CultureInfo.InvariantCulture);
                     dictionary[key] = Read(entry.Value, types[1]);
                 }
                 return dictionary;
             }
 
-            if (type.IsArray)
-            {
-                var items = data.AsList;
-                var array = Array.CreateInstance(type.GetElementType(), items.Count);
-                for (int i = 0; i < items.Count; i++)
-                {
-                    array.SetValue(Read(items[i], type.GetElementType()), i);
-                }
-                return array;
-            }
-
             if (typeof(IList).IsAssignableFrom(type))
             {
-                var elementType = type.IsGenericType ? type.GetGenericArguments()[0] : typeof(object);
+                var elementType = type.GetGenericArguments()[0];
                 var list = (IList) Activator.CreateInstance(type);
                 foreach (var item in data.AsList)
                 {
@@ -149,21 +129,6 @@ namespace FullSerializer
                 }
             }
             return instance;
-        }
-
-        private static object RawValue(fsData data)
-        {
-            if (data.IsBool) return data.AsBool;
-            if (data.IsInt64) return data.AsInt64;
-            if (data.IsDouble) return data.AsDouble;
-            if (data.IsString) return data.AsString;
-            if (data.IsList) return Read(data, typeof(List<object>));
-            return Read(data, typeof(Dictionary<string, object>));
-        }
-
-        private static Type[] ElementTypes(Type dictionaryType)
-        {
-            return dictionaryType.IsGenericType ? dictionaryType.GetGenericArguments() : new[] { typeof(string), typeof(object) };
         }
 
         private static IEnumerable<MemberInfo> Members(Type type)
