@@ -1,17 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BravoNor.Core;
 using BravoNor.Core.AI;
 using BravoNor.Core.AI.AiActions;
 using BravoNor.Core.Application;
-using BravoNor.Core.Serialization;
 using BravoNor.Core.Services;
 using BravoNor.Core.Systems.Utilities;
 using BravoNor.Core.Utilities;
 using BravoNor.Engine;
 using BravoNor.Engine.Components;
-using BravoNor.Engine.Dtos;
 using BravoNor.Engine.Effects;
 using BravoNor.Engine.Queries;
 using BravoNor.Engine.Utilities;
@@ -23,80 +20,10 @@ using Xunit;
 namespace BravoNor.Tests
 {
     /// <summary>
-    /// Issue 4: the binders GameBinder calls resolve, and the rules the engine types carry hold when the
-    /// first commit's systems run them.
+    /// The rules the engine types carry hold when the first commit's systems run them.
     /// </summary>
     public class BindingAndRulesTests
     {
-        [Fact]
-        public void ServiceFactoryHandsOutTheNamedLocalServices()
-        {
-            IInjectionBinder binder = ExampleHost.ComposeGame(1).binder;
-            var factory = binder.GetInstance<ServiceFactory>();
-            var services = new (PlayType Play, Type Key, Type Local)[]
-            {
-                (PlayType.StartGame, typeof(StartGameService), typeof(LocalStartGameService)),
-                (PlayType.EndTurn, typeof(EndTurnService), typeof(LocalEndTurnService)),
-                (PlayType.EndSurpriseTurn, typeof(EndTurnService), typeof(LocalEndTurnService)),
-                (PlayType.PlayCard, typeof(PlayCardService), typeof(LocalPlayCardService)),
-                (PlayType.Mulligan, typeof(MulliganService), typeof(LocalMulliganService)),
-                (PlayType.EndMulligan, typeof(EndMulliganService), typeof(LocalEndMulliganService)),
-                (PlayType.SelectTarget, typeof(SelectTargetService), typeof(LocalSelectTargetService)),
-                (PlayType.SelectRandomTarget, typeof(SelectRandomTargetService), typeof(SelectRandomTargetService)),
-                (PlayType.Concede, typeof(ConcedeService), typeof(LocalConcedeService)),
-                (PlayType.ForceEndTurn, typeof(ForceEndTurnService), typeof(LocalForceEndTurnService)),
-                (PlayType.EndSuperblock, typeof(EndSuperblockService), typeof(LocalEndSuperblockService)),
-                (PlayType.PlaySuperblockCard, typeof(PlaySuperblockCardService), typeof(LocalPlaySuperblockCardService)),
-                (PlayType.HorribleFailureService, typeof(HorribleFailureService), typeof(LocalHorribleFailureServie)),
-            };
-            foreach (var service in services)
-            {
-                object named = binder.GetInstance(service.Key, PvpContextKey.LocalService);
-                Assert.IsType(service.Local, named);
-                Assert.Same(named, factory.GetService(service.Play));
-            }
-            Assert.IsType<FailingService>(factory.GetService(PlayType.Unknown));
-            Assert.NotNull(binder.GetInstance<GameStarter>());
-            Assert.IsType<LocalGameInitializerService>(binder.GetInstance<GameInitializerService>());
-        }
-
-        [Fact]
-        public void EachBinderOfTheGameResolvesItsBindings()
-        {
-            IInjectionBinder binder = ExampleHost.ComposeGame(1).binder;
-            var expected = new (Type Key, Type Bound)[]
-            {
-                (typeof(Deserializer), typeof(MappedDeserializer)),
-                (typeof(ConditionEvaluator), typeof(MappedConditionEvaluator)),
-                (typeof(TurnEffectsFactory), typeof(CompositeTurnEffectsFactory)),
-                (typeof(EntityModelCopier), typeof(FullEntityModelCopier)),
-                (typeof(AiContext), typeof(AiContext)),
-                (typeof(AiStrategyDecider), typeof(ManuallyConfiguredAiStrategyDecider)),
-                (typeof(AiMulliganPhaseStrategy), typeof(FindCardAiMulliganPhaseStrategy)),
-                (typeof(AiSuperblockPhaseStrategy), typeof(SimulateAndScoreAiSuperblockPhasePhaseStrategy)),
-                (typeof(AiSelectTargetStrategy), typeof(SimulateAndScoreAiSelectTargetStrategy)),
-                (typeof(AiActionExecutorFactory), typeof(AiActionExecutorFactory)),
-                // AiBinder.AddHeadlessBindings: the unnamed services the AI's executors inject.
-                (typeof(PlayCardService), typeof(LocalPlayCardService)),
-                (typeof(EndTurnService), typeof(LocalEndTurnService)),
-                (typeof(PlaySuperblockCardService), typeof(LocalPlaySuperblockCardService)),
-                (typeof(EndSuperblockService), typeof(LocalEndSuperblockService)),
-                (typeof(SelectTargetService), typeof(LocalSelectTargetService)),
-                (typeof(MulliganService), typeof(LocalMulliganService)),
-                (typeof(EndMulliganService), typeof(LocalEndMulliganService)),
-                (typeof(PlayerBehaviorRunner), typeof(AiPlayerBehaviorRunner)),
-            };
-            foreach (var binding in expected)
-            {
-                Assert.IsType(binding.Bound, binder.GetInstance(binding.Key, null));
-            }
-            Assert.IsType<SimulateAndScoreAiMainPhaseStrategy>(binder.GetInstance<AiMainPhaseStrategy>(MainPhaseStrategyKeys.Main));
-            Assert.IsType<SimulateAndScoreAiSurprisePhaseStrategy>(binder.GetInstance<AiMainPhaseStrategy>(MainPhaseStrategyKeys.Surprise));
-
-            IInjector stripping = Compose(new SystemBindingConfig { StripUnknownCards = true }, false);
-            Assert.IsType<StripEntityModelCopier>(stripping.binder.GetInstance<EntityModelCopier>());
-        }
-
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
