@@ -21,7 +21,7 @@ using Xunit;
 namespace BravoNor.Tests
 {
     /// <summary>
-    /// Issue 9: the multiplayer jobs, each run by two clients (MultiplayerHost, one injector each) against the
+    /// The multiplayer jobs, each run by two clients (MultiplayerHost, one injector each) against the
     /// stand-in game server on a free loopback port. Every wait ticks all clients' loops and has a timeout.
     /// </summary>
     public class MultiplayerEndToEndTests : IDisposable
@@ -158,13 +158,21 @@ namespace BravoNor.Tests
             RunUntil(() => applied && Updates(serverZombies) == 1, "the accepted play");
             Assert.NotEqual(initial, Snapshot(serverPlants));
             Assert.Equal(Snapshot(serverPlants), Snapshot(serverZombies));
+            // The next prediction starts from the game with the accepted play applied.
+            Assert.Equal(Snapshot(serverPlants), Convert.ToBase64String(Platform.Serialize(serverPlants.Get<GamePredictor>().CreateDependencyWrapper().Model)));
             Assert.DoesNotContain("HandleFailure", plants.Calls.Concat(zombies.Calls).Concat(serverPlants.Calls).Concat(serverZombies.Calls));
         }
 
-        [Fact]
-        public void BothGamesStayTheSameThroughMulliganTurnsAndConcede()
+        /// <summary>
+        /// Under server authority each player's own plays are predicted on a copy that starts again from the game
+        /// once its accepted play is applied, so a play that follows another of its own is judged on the real hand.
+        /// </summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void BothGamesStayTheSameThroughMulliganTurnsAndConcede(bool serverAuthority)
         {
-            var (plants, zombies) = StartedGame();
+            var (plants, zombies) = StartedGame(serverAuthority);
             int plantsId = plants.Get<GameModel>().LocalPlayerId;
             int zombiesId = zombies.Get<GameModel>().LocalPlayerId;
             Relay(plants, zombies, new Play { Type = PlayType.StartGame });
@@ -275,8 +283,12 @@ namespace BravoNor.Tests
         void Relay(MultiplayerHost actor, MultiplayerHost opponent, Play play)
         {
             int updates = Updates(opponent);
-            Assert.True(Process(actor, play), play.Type + " refused");
-            RunUntil(() => Updates(opponent) > updates, play.Type + " at the opponent");
+            ServiceFailure? answer = null;
+            Service service = Remote(actor, play.Type);
+            new ServiceSubscription().Subscribe(service, () => answer = ServiceFailure.None, failure => answer = failure);
+            service.Process(play);
+            RunUntil(() => answer != null && (answer != ServiceFailure.None || Updates(opponent) > updates), play.Type + " at the opponent");
+            Assert.True(answer == ServiceFailure.None, play.Type + " refused: " + answer);
             Assert.DoesNotContain("HandleFailure", opponent.Calls);
             Assert.Equal(Snapshot(actor), Snapshot(opponent));
         }

@@ -61,8 +61,13 @@ namespace BravoNor.Multiplayer.Networking
 			ServiceProcessor.Process(Play, HandleLocalServiceSuccess, HandleLocalServiceFailure);
 		}
 
+		/// <summary>
+		/// The prediction starts again from the state with the accepted play applied, as after the
+		/// opponent's plays.
+		/// </summary>
 		private void HandleLocalServiceSuccess()
 		{
+			GamePredictor.CopyCurrentGameState();
 			RemoteService.HandlePlaySuccess();
 		}
 
