@@ -8,6 +8,7 @@ using BravoNor.Core.AI;
 using BravoNor.Core.Application.Data;
 using BravoNor.Core.Data;
 using BravoNor.Core.Services;
+using BravoNor.Core.Systems.Utilities;
 using BravoNor.Core.Utilities;
 using BravoNor.Engine;
 using BravoNor.Engine.Components;
@@ -163,6 +164,24 @@ namespace BravoNor.Tests
             Game direct = LethalBoard(new ExampleAi());
             Assert.True(direct.Submit(new Play { Type = PlayType.PlayCard, PlayerId = direct.Zombies, CardId = played.CardId, Targets = { played.LaneIds[0] } }));
             Assert.Equal(Snapshot(direct), Snapshot(scored));
+        }
+
+        [Fact]
+        public void ASimulationSeesItsOwnPlayersFaceDownCardsAndTheOpponentsAsPlaceholders()
+        {
+            // A Tank (4/5) of the zombies' lies face down in lane 2.
+            Game game = HandsKept(new ExampleAi(), (data, node) => node.BoardConfig.LaneEntries[2].Cards.Add(203));
+            Entity lane = game.Get<PlayableLocationEntityFinder>().FindLaneEntitiesInCombatOrder()[2];
+            int tank = lane.GetComponent<Lane>().FighterIds.Single();
+            game.Get<EntityModel>().GetEntityById(tank).AddComponent<FaceDown>();
+
+            foreach (var (player, stats) in new[] { (game.Zombies, (4, 5)), (game.Plants, (2, 2)) })
+            {
+                IInjector simulation = game.Get<AiContext>().GetOrCreateSimulationInjector(player);
+                game.Get<GameStateCopier>().CopyGameStateTo(simulation);
+                Entity copy = simulation.binder.GetInstance<EntityModel>().GetEntityById(tank);
+                Assert.Equal(stats, (copy.GetComponent<Attack>().AttackValue.BaseValue, copy.GetComponent<Health>().MaxHealth.BaseValue));
+            }
         }
 
         [Fact]

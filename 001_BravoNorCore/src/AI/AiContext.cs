@@ -28,11 +28,21 @@ namespace BravoNor.Core.AI
 
         private int SimulationDepth;
 
+        private int SimulatingPlayerId = -1;
+
         private readonly Dictionary<int, IInjector> SimulationInjectors = new Dictionary<int, IInjector>();
 
         public virtual int GetSimulationDepth()
         {
             return SimulationDepth;
+        }
+
+        /// <summary>
+        /// The player whose simulations this injector runs; -1 in the game itself.
+        /// </summary>
+        public virtual int GetSimulatingPlayerId()
+        {
+            return SimulatingPlayerId;
         }
 
         /// <summary>
@@ -48,7 +58,9 @@ namespace BravoNor.Core.AI
                 simulationInjector = SimulatedGameSpawner.CreateSimulation(Injector, Injector.binder.GetInstance<RngProvider>());
                 // The turn phases let a simulation play on into the next turn.
                 GameBinder.AddTurnStructure(simulationInjector, false);
-                simulationInjector.binder.GetInstance<AiContext>().SimulationDepth = SimulationDepth + 1;
+                AiContext simulationContext = simulationInjector.binder.GetInstance<AiContext>();
+                simulationContext.SimulationDepth = SimulationDepth + 1;
+                simulationContext.SimulatingPlayerId = playerId;
                 SimulationInjectors[playerId] = simulationInjector;
             }
             return simulationInjector;
