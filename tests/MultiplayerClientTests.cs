@@ -8,6 +8,7 @@ using BravoNor.Core.Utilities;
 using BravoNor.Engine;
 using BravoNor.Engine.Dtos;
 using BravoNor.Example;
+using BravoNor.Matchmaking;
 using BravoNor.Multiplayer.Networking;
 using strange.extensions.injector.api;
 using Xunit;
@@ -76,7 +77,7 @@ namespace BravoNor.Tests
             IInjector server = ExampleHost.ComposeGame(5);
             var players = ExampleHost.SetUpGame(server);
             server.binder.GetInstance<ServiceFactory>().GetService(PlayType.StartGame).Process(new Play { Type = PlayType.StartGame });
-            ISerializationPlatform platform = MultiplayerHost.CreateSerializationPlatform();
+            ISerializationPlatform platform = new ModelSerializationPlatform(GameTypeModel.Create());
             EntityModel served = server.binder.GetInstance<EntityModel>();
             MtRandom rng = server.binder.GetInstance<MtRandom>();
             var reply = new Dictionary<string, object>

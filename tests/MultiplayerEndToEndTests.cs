@@ -28,7 +28,6 @@ namespace BravoNor.Tests
     {
         const int HoldMilliseconds = 100;
         static readonly TimeSpan Timeout = TimeSpan.FromSeconds(20);
-        static readonly ISerializationPlatform Platform = MultiplayerHost.CreateSerializationPlatform();
         static readonly Dictionary<PlayType, Type> RemoteServices = new Dictionary<PlayType, Type>
         {
             { PlayType.StartGame, typeof(StartGameService) }, { PlayType.PlayCard, typeof(PlayCardService) },
@@ -159,7 +158,7 @@ namespace BravoNor.Tests
             Assert.NotEqual(initial, Snapshot(serverPlants));
             Assert.Equal(Snapshot(serverPlants), Snapshot(serverZombies));
             // The next prediction starts from the game with the accepted play applied.
-            Assert.Equal(Snapshot(serverPlants), Convert.ToBase64String(Platform.Serialize(serverPlants.Get<GamePredictor>().CreateDependencyWrapper().Model)));
+            Assert.Equal(Snapshot(serverPlants), Snapshot(serverPlants, serverPlants.Get<GamePredictor>().CreateDependencyWrapper().Model));
             Assert.DoesNotContain("HandleFailure", plants.Calls.Concat(zombies.Calls).Concat(serverPlants.Calls).Concat(serverZombies.Calls));
         }
 
@@ -335,9 +334,10 @@ namespace BravoNor.Tests
             return client.Calls.Count(call => call == "HandleGameStateUpdated");
         }
 
-        static string Snapshot(MultiplayerHost client)
+        /// <summary>The client's game (or the given model) as the client serializes game data.</summary>
+        static string Snapshot(MultiplayerHost client, EntityModel model = null)
         {
-            return Convert.ToBase64String(Platform.Serialize(client.Get<EntityModel>()));
+            return Convert.ToBase64String(client.Get<ISerializationPlatform>().Serialize(model ?? client.Get<EntityModel>()));
         }
 
         Dictionary<string, object> Post(string path, Dictionary<string, object> body)

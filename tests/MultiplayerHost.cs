@@ -1,14 +1,10 @@
 using System.Collections.Generic;
-using BravoNor.Core;
-using BravoNor.Core.AI;
 using BravoNor.Core.Serialization;
 using BravoNor.Core.Utilities;
 using BravoNor.Engine;
-using BravoNor.Engine.Data;
 using BravoNor.Engine.Dtos;
 using BravoNor.Engine.Utilities;
 using BravoNor.Example;
-using BravoNor.Matchmaking;
 using BravoNor.Multiplayer.Config;
 using BravoNor.Multiplayer.Identity;
 using BravoNor.Multiplayer.Networking;
@@ -18,7 +14,7 @@ namespace BravoNor.Tests
 {
     /// <summary>
     /// One PvP client composed as a host composes it: the game's bindings (ExampleHost.ComposeGame), the three
-    /// multiplayer binders on the same injector, and the host's bindings of what they inject and nothing binds.
+    /// multiplayer binders on the same injector, and the host's own bindings of what they inject (README, Multiplayer).
     /// The host takes the client's callbacks and records each by name in Calls. Replies and delays run on
     /// Runner: tick it (Runner.Tick) to let them through. Server authority predicts plays with
     /// ServerAuthoritativeGamePredictor, client authority binds the NullGamePredictor.
@@ -49,20 +45,12 @@ namespace BravoNor.Tests
             binder.Bind<MultiplayerUrlFactory>().ToValue(new MultiplayerUrlFactory { BaseUrl = baseUrl });
             binder.Bind<IRoutineRunner>().ToValue(Runner);
             binder.Bind<HttpFactory>().ToSingleton();
-            binder.Bind<CancelableDelayHandler>().ToSingleton();
             binder.Bind<ChannelLogger>().ToSingleton();
-            binder.Bind<ServerRequestErrorLogger>().ToSingleton();
-            binder.Bind<JsonClassDeserializationWrapper>().ToSingleton();
             binder.Bind<JsonWrapper>().ToValue(JsonWrapper.GetInstance());
             binder.Bind<ValidAuthTokenChecker>().ToValue(AuthToken);
             binder.Bind<ISyncCoordinator>().ToValue(Sync);
             binder.Bind<PvpAuthorityDecider>().ToValue(Authority);
-            binder.Bind<PvpCheaterMetrics>().ToSingleton();
-            binder.Bind<PvpRetryParametersFactory>().To<DefaultPvpRetryParametersFactory>().ToSingleton();
-            binder.Bind<ISerializationPlatform>().ToValue(CreateSerializationPlatform());
             binder.Bind<GameModel>().ToSingleton();
-            binder.Bind<SimulatedGameSpawner>().ToSingleton();
-            binder.Bind<DefaultRngProvider>().ToSingleton();
             if (serverAuthority)
             {
                 binder.Bind<GamePredictor>().To<ServerAuthoritativeGamePredictor>().ToSingleton();
@@ -89,14 +77,6 @@ namespace BravoNor.Tests
                 DeckId = plants ? "plant-deck" : "zombie-deck", HeroId = plants ? "plant-hero" : "zombie-hero",
                 HeroAssetId = plants ? "plant-hero" : "zombie-hero", Deck = new Dictionary<string, Dictionary<int, int>>(),
             };
-        }
-
-        /// <summary>
-        /// The serialization of game data both ends use (the server builds the initial state with it too).
-        /// </summary>
-        public static ISerializationPlatform CreateSerializationPlatform()
-        {
-            return new ModelSerializationPlatform(GameTypeModel.Create());
         }
 
         public T Get<T>()

@@ -1,7 +1,11 @@
 namespace BravoNor.Multiplayer.Networking
 {
+    using BravoNor.Core;
+    using BravoNor.Core.AI;
     using BravoNor.Core.Services;
     using BravoNor.Core.Utilities;
+    using BravoNor.Engine.Dtos;
+    using BravoNor.Matchmaking;
     using strange.extensions.injector.api;
 
     public class PvpClientBinder
@@ -27,6 +31,14 @@ namespace BravoNor.Multiplayer.Networking
             injector.binder.Bind<PlaySimulatorDecider>().ToSingleton();
             injector.binder.Bind<PlayServiceProcessor>().ToSingleton();
             injector.binder.Bind<GameCommandSerializer>().ToSingleton();
+            // The game data's serialization must be the other client's and the server's, so it is
+            // no choice of the host's; neither are the retries, the cheater count and what the
+            // server-authority predictor builds its game with.
+            injector.binder.Bind<ISerializationPlatform>().ToValue(new ModelSerializationPlatform(GameTypeModel.Create()));
+            injector.binder.Bind<PvpRetryParametersFactory>().To<DefaultPvpRetryParametersFactory>().ToSingleton();
+            injector.binder.Bind<PvpCheaterMetrics>().ToSingleton();
+            injector.binder.Bind<SimulatedGameSpawner>().ToSingleton();
+            injector.binder.Bind<DefaultRngProvider>().ToSingleton();
         }
 
         /// <summary>

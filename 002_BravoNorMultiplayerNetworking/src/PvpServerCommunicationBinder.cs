@@ -1,6 +1,8 @@
 namespace BravoNor.Multiplayer.Networking
 {
     using BravoNor.Core.Utilities;
+    using BravoNor.Engine;
+    using BravoNor.Engine.Data;
     using strange.extensions.injector.api;
 
     public class PvpServerCommunicationBinder
@@ -28,6 +30,10 @@ namespace BravoNor.Multiplayer.Networking
             injector.binder.Bind<DeckValidationServerSyncResponseHolder>().ToSingleton();
             injector.binder.Bind<PlayerSelectionDataSerializer>().To<PlayerSelectionDataSerializer>();
             injector.binder.Bind<SelectionDataDictionaryBuilder>().To<SelectionDataDictionaryBuilder>();
+            // What the requests and replies use that is no choice of the host's.
+            injector.binder.Bind<CancelableDelayHandler>().ToSingleton();
+            injector.binder.Bind<ServerRequestErrorLogger>().ToSingleton();
+            injector.binder.Bind<JsonClassDeserializationWrapper>().ToSingleton();
         }
     }
 }
