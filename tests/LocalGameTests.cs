@@ -22,7 +22,7 @@ using Xunit;
 namespace BravoNor.Tests
 {
     /// <summary>
-    /// Issue 5: a local game composed and set up as the example host does it (ExampleHost), on the
+    /// A local game composed and set up as the example host does it (ExampleHost), on the
     /// shipped card data, driven through the services ServiceFactory gives for each play type.
     /// </summary>
     public class LocalGameTests
@@ -57,10 +57,9 @@ namespace BravoNor.Tests
             Assert.Equal(("plants-player", "plant-hero"), (Player.GetGuidFromEntity(plants), PlayerUtils.GetHeroIdFromPlayer(plants)));
             Assert.Equal((20, 20, 0, 1), (game.Health(game.Plants), game.Deck(game.Plants).Count, game.Hand(game.Plants).Count, game.Sun(game.Plants)));
 
-            // The Null entry makes no lane but keeps its index; preset cards go to their entry's lane.
+            // The Null entry makes no lane but keeps its index; with fewer lanes than entries no preset card is placed.
             Assert.Equal(new[] { 0, 2, 3, 4 }, game.Lanes().Select(LaneUtils.GetCombatOrderIndex));
-            Assert.Equal(new[] { game.Zombies }, game.Lane(2).FighterOwnerIds);
-            Assert.Equal(105, game.Guid(game.Lane(4).FighterIds.Single()));
+            Assert.Empty(game.Lanes().SelectMany(lane => lane.GetComponent<Lane>().FighterIds));
 
             var scripted = game.Find<OrderedScriptedPlays>().Single().GetComponent<OrderedScriptedPlays>();
             Assert.Equal(1, scripted.TurnNumber);

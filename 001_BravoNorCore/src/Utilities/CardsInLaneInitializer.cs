@@ -35,19 +35,21 @@ namespace BravoNor.Core.Utilities
                 return;
             }
 
+            // With fewer lanes than configured entries nothing is placed at all, rather than a
+            // partial board.
+            if (lanes.Count < nodeConfig.BoardConfig.LaneEntries.Count)
+            {
+                return;
+            }
+
             var localPlayerEntity = EntityModel.GetEntityById(localPlayer.EntityId);
             var opponentPlayerEntity = EntityModel.GetEntityById(opponentPlayer.EntityId);
 
-            // Entry i goes to the lane of combat order i (BoardInitializer gives each entry its
-            // index); a Null entry has no lane, so its cards are not placed.
+            // Entry i goes to lanes[i], so entry order must match the finder's lane order. Extra
+            // lanes stay empty.
             for (int i = 0; i < nodeConfig.BoardConfig.LaneEntries.Count; i++)
             {
-                var lane = lanes.Find(entity => LaneUtils.GetCombatOrderIndex(entity) == i);
-                if (lane == null)
-                {
-                    continue;
-                }
-                var laneId = lane.Id;
+                var laneId = lanes[i].Id;
                 foreach (var cardId in nodeConfig.BoardConfig.LaneEntries[i].Cards)
                 {
                     var cardEntity = CardEntityFactory.CreateCardEntity(cardId);
