@@ -90,7 +90,6 @@ namespace BravoNor.Example
         /// Below this depth the AI's simulations score the active player's plays and targets too.
         /// </summary>
         public int MaxScoredDepth = 1;
-        public int TurnsToFinish = 1;
         public float MulliganThreshold = 0f;
 
         public AiConfiguration GetAiConfigurationForFaction(FactionType faction) { return this; }
@@ -98,7 +97,7 @@ namespace BravoNor.Example
         public int GetMaxSimulationDepthForScoredPlays() { return MaxScoredDepth; }
         public int GetMaxSimulationDepthForScoredTargeting() { return MaxScoredDepth; }
         public int GetMaxPlaysToLookAhead() { return 2; }
-        public int GetNumberOfTurnsToFinishBeforeScoringPlays() { return TurnsToFinish; }
+        public int GetNumberOfTurnsToFinishBeforeScoringPlays() { return 1; }
         public int GetNumberOfTurnsToFinishBeforeScoringTargets() { return 1; }
         public bool ReserveSurpriseCards() { return false; }
         public bool IsDeckStrippingEnabled() { return true; }

@@ -208,41 +208,6 @@ namespace BravoNor.Tests
             Assert.Equal(scripted.Plants, scripted.ActingPlayer());
         }
 
-        /// <summary>
-        /// Vine Brawlers hold lanes 0-3, a Snorkel Shambler the water lane; the plants hero has 3
-        /// health and no super block; the zombies have 2 sun and draw Brutes and Drummers.
-        /// </summary>
-        static void DrummerLethalNextTurn(ExampleData data, NodeConfig node)
-        {
-            for (int lane = 0; lane < 4; lane++)
-            {
-                node.BoardConfig.LaneEntries[lane].Cards.Add(102);
-            }
-            node.BoardConfig.LaneEntries[4].Cards.Add(205);
-            node.PlayerConfig.Parameters.InitialHealth = 3;
-            node.PlayerConfig.Parameters.SuperBlockTable.ChargeAmounts.Clear();
-            node.OpponentConfig.Parameters.InitialSunCount = 2;
-            List<int> zombieDeck = data.GetDeck("zombie-deck").MainDeckCardIds;
-            for (int i = 0; i < zombieDeck.Count; i++)
-            {
-                zombieDeck[i] = i % 2 == 0 ? 202 : 204;
-            }
-        }
-
-        [Fact]
-        public void ScoringAfterTwoTurnsPlaysTheSimulationOnIntoTheNextTurn()
-        {
-            // Scored at this turn's end the Brute, which hits its Brawler harder, is best; played on
-            // through the next turn, the Drummer's hit at its start lets the Shambler finish the hero.
-            foreach (var (turns, guid) in new[] { (1, 202), (2, 204) })
-            {
-                Game game = HandsKept(new ExampleAi { TurnsToFinish = turns }, DrummerLethalNextTurn);
-                game.AiActs(game.Zombies);
-                int played = game.Records<PlayCardToLanesRecord>().Single().CardId;
-                Assert.Equal(guid, game.Get<EntityModel>().GetComponentByEntityId<Card>(played).Guid);
-            }
-        }
-
         [Fact]
         public void TheExamplesRandomSidePlaysAgainstTheAiToAWinner()
         {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using BravoNor.Core.AI.AiActions;
-using BravoNor.Core.Application;
 using strange.extensions.injector.api;
 
 namespace BravoNor.Core.AI
@@ -56,8 +55,6 @@ namespace BravoNor.Core.AI
             if (!SimulationInjectors.TryGetValue(playerId, out simulationInjector))
             {
                 simulationInjector = SimulatedGameSpawner.CreateSimulation(Injector, Injector.binder.GetInstance<RngProvider>());
-                // The turn phases let a simulation play on into the next turn.
-                GameBinder.AddTurnStructure(simulationInjector, false);
                 AiContext simulationContext = simulationInjector.binder.GetInstance<AiContext>();
                 simulationContext.SimulationDepth = SimulationDepth + 1;
                 simulationContext.SimulatingPlayerId = playerId;

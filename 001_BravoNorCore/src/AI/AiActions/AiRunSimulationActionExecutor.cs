@@ -69,15 +69,9 @@ namespace BravoNor.Core.AI.AiActions
                         // A loss and the end of a turn both count as a finished turn.
                         if (current is LoseEffect || current is EndOfTurnBlockingEffect)
                         {
-                            // A loss stays on top, so this counter then increments once per update
-                            // until the limit is reached.
+                            // The top effect stays where it is, so this counter increments once
+                            // per update until the limit is reached.
                             TurnsFinished++;
-                            // More turns to play: let the simulation go on past the end of this one.
-                            if (current is EndOfTurnBlockingEffect && TurnsFinished < AiActionDescriptor.NumTurnsToFinish)
-                            {
-                                current.Resolve();
-                                context.binder.GetInstance<EffectCollectionProcessor>().ProcessEffects(gameState);
-                            }
                         }
                         else
                         {
