@@ -117,6 +117,14 @@ namespace BravoNor.Tests
             unknownDeck.Get<IMatchmakingClient>().FindMatchAsync();
             RunUntil(() => unknownDeck.Calls.Contains("HandleMakeMatchError"), "the failed match");
             Assert.Equal(1, unknownDeck.Sync.SyncCount);
+
+            // A failed resync fails the match though the server would take the deck now.
+            var failedSync = Client("failed-sync-player", FactionType.Plant);
+            failedSync.Sync.Status = SyncStatus.FAILED;
+            Server.Answer("failed-sync-player", MpCompleteUrl.MatchMaking, "InvalidDeck");
+            failedSync.Get<IMatchmakingClient>().FindMatchAsync();
+            RunUntil(() => failedSync.Calls.Contains("HandleMakeMatchError"), "the failed sync");
+            Assert.Equal(1, failedSync.Sync.SyncCount);
         }
 
         [Fact]
