@@ -2,12 +2,12 @@ using System;
 
 namespace BravoNor.Multiplayer.Networking
 {
-    public interface EventNotifier
-    {
-        void SubscribeForEvent(string connectionEvent, Action action);
+	public interface EventNotifier
+	{
+		void SubscribeForEvent(string connectionEvent, Action action);
 
-        void UnsubscribeFromEvent(string connectionEvent, Action action);
+		void UnsubscribeFromEvent(string connectionEvent, Action action);
 
-        void NotifyOfEvent(string key);
-    }
+		void NotifyOfEvent(string key);
+	}
 }

@@ -4,27 +4,27 @@ using BravoNor.Engine.Dtos;
 
 namespace BravoNor.Multiplayer.Networking
 {
-    /// <summary>
-    /// The host's callbacks for a PvP game in progress.
-    /// </summary>
-    public interface GameStateUpdateHandler
-    {
-        void HandleGameInitialized();
+	/// <summary>
+	/// The host's callbacks for a PvP game in progress.
+	/// </summary>
+	public interface GameStateUpdateHandler
+	{
+		void HandleGameInitialized();
 
-        void HandleGameInitializationError(GameError error, ServerErrorResponseDto serverError);
+		void HandleGameInitializationError(GameError error, ServerErrorResponseDto serverError);
 
-        void HandleSendPlayError(GameError error, ServerErrorResponseDto serverError);
+		void HandleSendPlayError(GameError error, ServerErrorResponseDto serverError);
 
-        void HandleMessagePollError(GameError error, ServerErrorResponseDto serverError);
+		void HandleMessagePollError(GameError error, ServerErrorResponseDto serverError);
 
-        void HandleFailure(ServiceFailure failure);
+		void HandleFailure(ServiceFailure failure);
 
-        void HandleDuplicatePlayReceived();
+		void HandleDuplicatePlayReceived();
 
-        void HandleGameStateUpdated();
+		void HandleGameStateUpdated();
 
-        void HandleOpponentGameStateInvalid();
+		void HandleOpponentGameStateInvalid();
 
-        void HandlePredictionSuccess(Play play);
-    }
+		void HandlePredictionSuccess(Play play);
+	}
 }

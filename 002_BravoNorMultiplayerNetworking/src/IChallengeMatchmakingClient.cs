@@ -1,7 +1,7 @@
 namespace BravoNor.Multiplayer.Networking
 {
-    public interface IChallengeMatchmakingClient
-    {
-        void CreateChallengeAsync(string otherPlayerId);
-    }
+	public interface IChallengeMatchmakingClient
+	{
+		void CreateChallengeAsync(string otherPlayerId);
+	}
 }

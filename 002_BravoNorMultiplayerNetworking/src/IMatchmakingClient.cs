@@ -1,13 +1,13 @@
 namespace BravoNor.Multiplayer.Networking
 {
-    public interface IMatchmakingClient
-    {
-        void FindMatchAsync();
+	public interface IMatchmakingClient
+	{
+		void FindMatchAsync();
 
-        void PollForMatch();
+		void PollForMatch();
 
-        void SendImHereRequest(string gameId);
+		void SendImHereRequest(string gameId);
 
-        void CancelMatchmaking();
-    }
+		void CancelMatchmaking();
+	}
 }

@@ -3,25 +3,25 @@ using BravoNor.Engine.Dtos;
 
 namespace BravoNor.Multiplayer.Networking
 {
-    /// <summary>
-    /// The host's callbacks for matchmaking and challenges.
-    /// </summary>
-    public interface MatchmakingStateUpdateHandler
-    {
-        void HandleMatchMade();
+	/// <summary>
+	/// The host's callbacks for matchmaking and challenges.
+	/// </summary>
+	public interface MatchmakingStateUpdateHandler
+	{
+		void HandleMatchMade();
 
-        void HandleImHereStart();
+		void HandleImHereStart();
 
-        void HandleMakeMatchError();
+		void HandleMakeMatchError();
 
-        void HandleError(GameError error);
+		void HandleError(GameError error);
 
-        void HandleMakeMatchNetworkingError(ServerErrorResponseDto serverError);
+		void HandleMakeMatchNetworkingError(ServerErrorResponseDto serverError);
 
-        void HandleMatchPollingError(ServerErrorResponseDto serverError);
+		void HandleMatchPollingError(ServerErrorResponseDto serverError);
 
-        void HandleImHereError(ServerErrorResponseDto serverError);
+		void HandleImHereError(ServerErrorResponseDto serverError);
 
-        void HandleCreateChallengeError(ServerErrorResponseDto serverError);
-    }
+		void HandleCreateChallengeError(ServerErrorResponseDto serverError);
+	}
 }

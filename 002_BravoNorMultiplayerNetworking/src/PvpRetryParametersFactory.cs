@@ -1,9 +1,9 @@
 namespace BravoNor.Multiplayer.Networking
 {
-    public interface PvpRetryParametersFactory
-    {
-        RetryParameters GetPlayPollingRetryParameters();
+	public interface PvpRetryParametersFactory
+	{
+		RetryParameters GetPlayPollingRetryParameters();
 
-        RetryParameters GetPlaySendingRetryParameters();
-    }
+		RetryParameters GetPlaySendingRetryParameters();
+	}
 }

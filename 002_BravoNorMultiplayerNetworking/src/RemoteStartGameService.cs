@@ -3,10 +3,10 @@ using BravoNor.Engine;
 
 namespace BravoNor.Multiplayer.Networking
 {
-    /// <summary>
-    /// Game start sent through the shared remote play flow.
-    /// </summary>
-    public class RemoteStartGameService : RemotePlayService, StartGameService, Service
-    {
-    }
+	/// <summary>
+	/// Game start sent through the shared remote play flow.
+	/// </summary>
+	public class RemoteStartGameService : RemotePlayService, StartGameService, Service
+	{
+	}
 }

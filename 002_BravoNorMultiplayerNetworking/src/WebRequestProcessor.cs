@@ -1,7 +1,7 @@
 namespace BravoNor.Multiplayer.Networking
 {
-    public interface WebRequestProcessor
-    {
-        Cancelable Process(WebRequest request);
-    }
+	public interface WebRequestProcessor
+	{
+		Cancelable Process(WebRequest request);
+	}
 }

@@ -1,10 +1,10 @@
 namespace BravoNor.Multiplayer.Networking
 {
-    /// <summary>
-    /// Names of WebRequestProcessor bindings.
-    /// </summary>
-    public enum WebRequestProcessorNamedType
-    {
-        AuthChecked
-    }
+	/// <summary>
+	/// Names of WebRequestProcessor bindings.
+	/// </summary>
+	public enum WebRequestProcessorNamedType
+	{
+		AuthChecked
+	}
 }
