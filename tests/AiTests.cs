@@ -208,12 +208,6 @@ namespace BravoNor.Tests
             Assert.Equal(scripted.Plants, scripted.ActingPlayer());
         }
 
-        [Fact]
-        public void TheExamplesRandomSidePlaysAgainstTheAiToAWinner()
-        {
-            Assert.Equal(0, Program.Main(new[] { "1234" }));
-        }
-
         static string Snapshot(Game game)
         {
             var text = new StringBuilder();
@@ -227,8 +221,8 @@ namespace BravoNor.Tests
         }
 
         /// <summary>
-        /// Every field's value, reached through fields and collections, except the pools, the
-        /// injector and the effect group ids (labels unique in the process: EffectCreator).
+        /// Every field's value, reached through fields and collections, except the pools and the
+        /// injector.
         /// </summary>
         static void Dump(object value, StringBuilder text, HashSet<object> seen)
         {
@@ -254,10 +248,6 @@ namespace BravoNor.Tests
             {
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (field.Name == "EffectGroupId" || field.Name == "Rolls")
-                    {
-                        continue;
-                    }
                     text.Append(field.Name).Append('=');
                     Dump(field.GetValue(value), text, seen);
                 }

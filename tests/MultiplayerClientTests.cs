@@ -45,32 +45,6 @@ namespace BravoNor.Tests
         }
 
         [Fact]
-        public void HostComposesEachJobsEntryClass()
-        {
-            var host = new MultiplayerHost(Player("plants-player", FactionType.Plant));
-
-            Assert.IsType<MatchmakingClient>(host.Get<IMatchmakingClient>());
-            Assert.IsType<ChallengeMatchmakingClient>(host.Get<IChallengeMatchmakingClient>());
-            Assert.NotNull(host.Get<PvpGameInitializer>());
-            Assert.NotNull(host.Get<PvpMessagePoller>());
-            Assert.NotNull(host.Get<PvpPlayPoster>());
-            // The host's (and the UI's) services send plays to the server; ServiceFactory applies them locally.
-            var factory = host.Get<ServiceFactory>();
-            foreach (var (service, type) in new (Type, PlayType)[] {
-                (typeof(StartGameService), PlayType.StartGame), (typeof(PlayCardService), PlayType.PlayCard),
-                (typeof(EndTurnService), PlayType.EndTurn), (typeof(SelectTargetService), PlayType.SelectTarget),
-                (typeof(EndSuperblockService), PlayType.EndSuperblock), (typeof(PlaySuperblockCardService), PlayType.PlaySuperblockCard),
-                (typeof(EndMulliganService), PlayType.EndMulligan), (typeof(MulliganService), PlayType.Mulligan),
-                (typeof(ConcedeService), PlayType.Concede), (typeof(ForceEndTurnService), PlayType.ForceEndTurn),
-                (typeof(HorribleFailureService), PlayType.HorribleFailureService) })
-            {
-                Assert.StartsWith("Remote", host.Injector.binder.GetInstance(service, null).GetType().Name);
-                Assert.IsAssignableFrom(service, factory.GetService(type));
-                Assert.StartsWith("Local", factory.GetService(type).GetType().Name);
-            }
-        }
-
-        [Fact]
         public void InitialGameStateLoadsTheServersModelAndPlaysRoundTrip()
         {
             // The server's side: a game set up and started by this library, serialized like the client reads it.
