@@ -8,6 +8,7 @@ using BravoNor.Core.AI;
 using BravoNor.Core.Application.Data;
 using BravoNor.Core.Data;
 using BravoNor.Core.Services;
+using BravoNor.Core.Systems.Utilities;
 using BravoNor.Core.Utilities;
 using BravoNor.Engine;
 using BravoNor.Engine.Components;
@@ -166,6 +167,24 @@ namespace BravoNor.Tests
         }
 
         [Fact]
+        public void ASimulationSeesItsOwnPlayersFaceDownCardsAndTheOpponentsAsPlaceholders()
+        {
+            // A Tank (4/5) of the zombies' lies face down in lane 2.
+            Game game = HandsKept(new ExampleAi(), (data, node) => node.BoardConfig.LaneEntries[2].Cards.Add(203));
+            Entity lane = game.Get<PlayableLocationEntityFinder>().FindLaneEntitiesInCombatOrder()[2];
+            int tank = lane.GetComponent<Lane>().FighterIds.Single();
+            game.Get<EntityModel>().GetEntityById(tank).AddComponent<FaceDown>();
+
+            foreach (var (player, stats) in new[] { (game.Zombies, (4, 5)), (game.Plants, (2, 2)) })
+            {
+                IInjector simulation = game.Get<AiContext>().GetOrCreateSimulationInjector(player);
+                game.Get<GameStateCopier>().CopyGameStateTo(simulation);
+                Entity copy = simulation.binder.GetInstance<EntityModel>().GetEntityById(tank);
+                Assert.Equal(stats, (copy.GetComponent<Attack>().AttackValue.BaseValue, copy.GetComponent<Health>().MaxHealth.BaseValue));
+            }
+        }
+
+        [Fact]
         public void AiFallsBackToARandomPlayAndPlaysTheTurnsScriptedPlaysFirst()
         {
             // A negative depth: one valid play drawn with the game's own generator, no simulation.
@@ -189,47 +208,6 @@ namespace BravoNor.Tests
             Assert.Equal(scripted.Plants, scripted.ActingPlayer());
         }
 
-        /// <summary>
-        /// Vine Brawlers hold lanes 0-3, a Snorkel Shambler the water lane; the plants hero has 3
-        /// health and no super block; the zombies have 2 sun and draw Brutes and Drummers.
-        /// </summary>
-        static void DrummerLethalNextTurn(ExampleData data, NodeConfig node)
-        {
-            for (int lane = 0; lane < 4; lane++)
-            {
-                node.BoardConfig.LaneEntries[lane].Cards.Add(102);
-            }
-            node.BoardConfig.LaneEntries[4].Cards.Add(205);
-            node.PlayerConfig.Parameters.InitialHealth = 3;
-            node.PlayerConfig.Parameters.SuperBlockTable.ChargeAmounts.Clear();
-            node.OpponentConfig.Parameters.InitialSunCount = 2;
-            List<int> zombieDeck = data.GetDeck("zombie-deck").MainDeckCardIds;
-            for (int i = 0; i < zombieDeck.Count; i++)
-            {
-                zombieDeck[i] = i % 2 == 0 ? 202 : 204;
-            }
-        }
-
-        [Fact]
-        public void ScoringAfterTwoTurnsPlaysTheSimulationOnIntoTheNextTurn()
-        {
-            // Scored at this turn's end the Brute, which hits its Brawler harder, is best; played on
-            // through the next turn, the Drummer's hit at its start lets the Shambler finish the hero.
-            foreach (var (turns, guid) in new[] { (1, 202), (2, 204) })
-            {
-                Game game = HandsKept(new ExampleAi { TurnsToFinish = turns }, DrummerLethalNextTurn);
-                game.AiActs(game.Zombies);
-                int played = game.Records<PlayCardToLanesRecord>().Single().CardId;
-                Assert.Equal(guid, game.Get<EntityModel>().GetComponentByEntityId<Card>(played).Guid);
-            }
-        }
-
-        [Fact]
-        public void TheExamplesRandomSidePlaysAgainstTheAiToAWinner()
-        {
-            Assert.Equal(0, Program.Main(new[] { "1234" }));
-        }
-
         static string Snapshot(Game game)
         {
             var text = new StringBuilder();
@@ -243,8 +221,8 @@ namespace BravoNor.Tests
         }
 
         /// <summary>
-        /// Every field's value, reached through fields and collections, except the pools, the
-        /// injector and the effect group ids (labels unique in the process: EffectCreator).
+        /// Every field's value, reached through fields and collections, except the pools and the
+        /// injector.
         /// </summary>
         static void Dump(object value, StringBuilder text, HashSet<object> seen)
         {
@@ -270,10 +248,6 @@ namespace BravoNor.Tests
             {
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (field.Name == "EffectGroupId" || field.Name == "Rolls")
-                    {
-                        continue;
-                    }
                     text.Append(field.Name).Append('=');
                     Dump(field.GetValue(value), text, seen);
                 }

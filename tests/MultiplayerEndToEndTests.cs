@@ -21,14 +21,13 @@ using Xunit;
 namespace BravoNor.Tests
 {
     /// <summary>
-    /// Issue 9: the multiplayer jobs, each run by two clients (MultiplayerHost, one injector each) against the
+    /// The multiplayer jobs, each run by two clients (MultiplayerHost, one injector each) against the
     /// stand-in game server on a free loopback port. Every wait ticks all clients' loops and has a timeout.
     /// </summary>
     public class MultiplayerEndToEndTests : IDisposable
     {
         const int HoldMilliseconds = 100;
         static readonly TimeSpan Timeout = TimeSpan.FromSeconds(20);
-        static readonly ISerializationPlatform Platform = MultiplayerHost.CreateSerializationPlatform();
         static readonly Dictionary<PlayType, Type> RemoteServices = new Dictionary<PlayType, Type>
         {
             { PlayType.StartGame, typeof(StartGameService) }, { PlayType.PlayCard, typeof(PlayCardService) },
@@ -118,6 +117,14 @@ namespace BravoNor.Tests
             unknownDeck.Get<IMatchmakingClient>().FindMatchAsync();
             RunUntil(() => unknownDeck.Calls.Contains("HandleMakeMatchError"), "the failed match");
             Assert.Equal(1, unknownDeck.Sync.SyncCount);
+
+            // A failed resync fails the match though the server would take the deck now.
+            var failedSync = Client("failed-sync-player", FactionType.Plant);
+            failedSync.Sync.Status = SyncStatus.FAILED;
+            Server.Answer("failed-sync-player", MpCompleteUrl.MatchMaking, "InvalidDeck");
+            failedSync.Get<IMatchmakingClient>().FindMatchAsync();
+            RunUntil(() => failedSync.Calls.Contains("HandleMakeMatchError"), "the failed sync");
+            Assert.Equal(1, failedSync.Sync.SyncCount);
         }
 
         [Fact]
@@ -158,13 +165,21 @@ namespace BravoNor.Tests
             RunUntil(() => applied && Updates(serverZombies) == 1, "the accepted play");
             Assert.NotEqual(initial, Snapshot(serverPlants));
             Assert.Equal(Snapshot(serverPlants), Snapshot(serverZombies));
+            // The next prediction starts from the game with the accepted play applied.
+            Assert.Equal(Snapshot(serverPlants), Snapshot(serverPlants, serverPlants.Get<GamePredictor>().CreateDependencyWrapper().Model));
             Assert.DoesNotContain("HandleFailure", plants.Calls.Concat(zombies.Calls).Concat(serverPlants.Calls).Concat(serverZombies.Calls));
         }
 
-        [Fact]
-        public void BothGamesStayTheSameThroughMulliganTurnsAndConcede()
+        /// <summary>
+        /// Under server authority each player's own plays are predicted on a copy that starts again from the game
+        /// once its accepted play is applied, so a play that follows another of its own is judged on the real hand.
+        /// </summary>
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void BothGamesStayTheSameThroughMulliganTurnsAndConcede(bool serverAuthority)
         {
-            var (plants, zombies) = StartedGame();
+            var (plants, zombies) = StartedGame(serverAuthority);
             int plantsId = plants.Get<GameModel>().LocalPlayerId;
             int zombiesId = zombies.Get<GameModel>().LocalPlayerId;
             Relay(plants, zombies, new Play { Type = PlayType.StartGame });
@@ -275,8 +290,12 @@ namespace BravoNor.Tests
         void Relay(MultiplayerHost actor, MultiplayerHost opponent, Play play)
         {
             int updates = Updates(opponent);
-            Assert.True(Process(actor, play), play.Type + " refused");
-            RunUntil(() => Updates(opponent) > updates, play.Type + " at the opponent");
+            ServiceFailure? answer = null;
+            Service service = Remote(actor, play.Type);
+            new ServiceSubscription().Subscribe(service, () => answer = ServiceFailure.None, failure => answer = failure);
+            service.Process(play);
+            RunUntil(() => answer != null && (answer != ServiceFailure.None || Updates(opponent) > updates), play.Type + " at the opponent");
+            Assert.True(answer == ServiceFailure.None, play.Type + " refused: " + answer);
             Assert.DoesNotContain("HandleFailure", opponent.Calls);
             Assert.Equal(Snapshot(actor), Snapshot(opponent));
         }
@@ -323,9 +342,10 @@ namespace BravoNor.Tests
             return client.Calls.Count(call => call == "HandleGameStateUpdated");
         }
 
-        static string Snapshot(MultiplayerHost client)
+        /// <summary>The client's game (or the given model) as the client serializes game data.</summary>
+        static string Snapshot(MultiplayerHost client, EntityModel model = null)
         {
-            return Convert.ToBase64String(Platform.Serialize(client.Get<EntityModel>()));
+            return Convert.ToBase64String(client.Get<ISerializationPlatform>().Serialize(model ?? client.Get<EntityModel>()));
         }
 
         Dictionary<string, object> Post(string path, Dictionary<string, object> body)

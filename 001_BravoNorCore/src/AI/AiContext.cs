@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using BravoNor.Core.AI.AiActions;
-using BravoNor.Core.Application;
 using strange.extensions.injector.api;
 
 namespace BravoNor.Core.AI
@@ -28,11 +27,21 @@ namespace BravoNor.Core.AI
 
         private int SimulationDepth;
 
+        private int SimulatingPlayerId = -1;
+
         private readonly Dictionary<int, IInjector> SimulationInjectors = new Dictionary<int, IInjector>();
 
         public virtual int GetSimulationDepth()
         {
             return SimulationDepth;
+        }
+
+        /// <summary>
+        /// The player whose simulations this injector runs; -1 in the game itself.
+        /// </summary>
+        public virtual int GetSimulatingPlayerId()
+        {
+            return SimulatingPlayerId;
         }
 
         /// <summary>
@@ -46,9 +55,9 @@ namespace BravoNor.Core.AI
             if (!SimulationInjectors.TryGetValue(playerId, out simulationInjector))
             {
                 simulationInjector = SimulatedGameSpawner.CreateSimulation(Injector, Injector.binder.GetInstance<RngProvider>());
-                // The turn phases let a simulation play on into the next turn.
-                GameBinder.AddTurnStructure(simulationInjector, false);
-                simulationInjector.binder.GetInstance<AiContext>().SimulationDepth = SimulationDepth + 1;
+                AiContext simulationContext = simulationInjector.binder.GetInstance<AiContext>();
+                simulationContext.SimulationDepth = SimulationDepth + 1;
+                simulationContext.SimulatingPlayerId = playerId;
                 SimulationInjectors[playerId] = simulationInjector;
             }
             return simulationInjector;
