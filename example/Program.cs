@@ -1,11 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using BravoNor.Core.AI;
-using BravoNor.Core.Application;
-using BravoNor.Core.Application.Data;
-using BravoNor.Core.Data;
-using BravoNor.Core.Serialization;
 using BravoNor.Core.Services;
 using BravoNor.Core.Systems.Utilities;
 using BravoNor.Core.Utilities;
@@ -13,9 +7,7 @@ using BravoNor.Engine;
 using BravoNor.Engine.Components;
 using BravoNor.Engine.Dtos;
 using BravoNor.Engine.Effects;
-using BravoNor.Engine.Utilities;
 using strange.extensions.injector.api;
-using strange.extensions.injector.impl;
 
 namespace BravoNor.Example
 {
@@ -205,18 +197,8 @@ namespace BravoNor.Example
 
         private void PlayCardOrEndTurn(int playerId)
         {
-            PoolableList<Play> plays = Table.State.GetValidPlays(playerId);
-            int pick = Rng.Next(plays.Count + 1);
-            if (pick < plays.Count)
-            {
-                plays[pick].Type = PlayType.PlayCard;
-                Table.Submit(plays[pick]);
-            }
-            else
-            {
-                Table.Submit(new Play { Type = Table.State.GetCurrentEndTurnPlayType(), PlayerId = playerId });
-            }
-            Table.Return(plays);
+            SubmitOneOf(Table.State.GetValidPlays(playerId), PlayType.PlayCard,
+                new Play { Type = Table.State.GetCurrentEndTurnPlayType(), PlayerId = playerId });
         }
 
         private void SelectTarget(int playerId, ChooseTargetBlockingEffect choice)
@@ -235,16 +217,24 @@ namespace BravoNor.Example
 
         private void PlayOrKeepSuperblockCard(int playerId)
         {
-            PoolableList<Play> plays = Table.State.GetValidPlaysForSuperblock(playerId);
+            SubmitOneOf(Table.State.GetValidPlaysForSuperblock(playerId), PlayType.PlaySuperblockCard,
+                new Play { Type = PlayType.EndSuperblock, PlayerId = playerId, CardId = Table.State.GetSuperblockCardId() });
+        }
+
+        /// <summary>
+        /// Submits, as the given type, one of the valid plays, or the way out of the phase.
+        /// </summary>
+        private void SubmitOneOf(PoolableList<Play> plays, PlayType type, Play wayOut)
+        {
             int pick = Rng.Next(plays.Count + 1);
             if (pick < plays.Count)
             {
-                plays[pick].Type = PlayType.PlaySuperblockCard;
+                plays[pick].Type = type;
                 Table.Submit(plays[pick]);
             }
             else
             {
-                Table.Submit(new Play { Type = PlayType.EndSuperblock, PlayerId = playerId, CardId = Table.State.GetSuperblockCardId() });
+                Table.Submit(wayOut);
             }
             Table.Return(plays);
         }
