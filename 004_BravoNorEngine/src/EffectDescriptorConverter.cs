@@ -43,6 +43,7 @@ namespace BravoNor.Engine
         {
             Effect effect = descriptor.ToEffect(Instances, effectEntity);
             SetIds(effect, targetId, sourceId, effectEntity);
+            descriptor.SetTargetValues(effect, Model);
             return effect;
         }
 

@@ -3,9 +3,10 @@ using BravoNor.Engine.Effects;
 namespace BravoNor.Engine.Components
 {
     /// <summary>
-    /// Describes a buff of attack and health, for the given duration, on each target.
+    /// Describes a buff of attack and health, for the given duration, on each target; its removal
+    /// takes back the attack and health it added.
     /// </summary>
-    public class BuffEffectDescriptor : EffectDescriptor
+    public class BuffEffectDescriptor : RemovableEffectDescriptor
     {
         public int AttackDelta;
         public int HealthDelta;
@@ -17,6 +18,14 @@ namespace BravoNor.Engine.Components
             effect.AttackDelta = AttackDelta;
             effect.HealthDelta = HealthDelta;
             effect.BuffDuration = BuffDuration;
+            effect.GroupId = GetGroupId(effectEntity);
+            return effect;
+        }
+
+        public override Effect ToRemovalEffect(InstanceManager instances, Entity effectEntity)
+        {
+            RemoveBuffEffect effect = instances.Acquire<RemoveBuffEffect>();
+            effect.GroupId = GetGroupId(effectEntity);
             return effect;
         }
     }

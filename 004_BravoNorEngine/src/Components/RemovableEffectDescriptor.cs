@@ -10,5 +10,14 @@ namespace BravoNor.Engine.Components
         /// target.
         /// </summary>
         public abstract Effect ToRemovalEffect(InstanceManager instances, Entity effectEntity);
+
+        /// <summary>
+        /// The group of the modifiers an effect entity's effects add, so that its removal effects
+        /// take back those and no others.
+        /// </summary>
+        protected static string GetGroupId(Entity effectEntity)
+        {
+            return effectEntity.Id.ToString();
+        }
     }
 }
