@@ -153,8 +153,8 @@ namespace BravoNor.Example
                 Guid = "zombie-hero", AssetId = "zombie-hero", Faction = FactionType.Zombies, Colors = CardColor.Purple,
                 SuperpowerCardIds = { 251, 252, 253 }
             };
-            Decks["plant-deck"] = CreateDeck("Plants", (101, 4), (102, 4), (103, 2), (104, 3), (105, 2), (110, 3), (120, 2));
-            Decks["zombie-deck"] = CreateDeck("Zombies", (201, 4), (202, 4), (203, 2), (204, 3), (205, 2), (210, 3), (220, 2));
+            Decks["plant-deck"] = CreateDeck("Plants", (101, 4), (102, 3), (103, 2), (104, 3), (105, 2), (106, 2), (110, 1), (111, 2), (120, 1));
+            Decks["zombie-deck"] = CreateDeck("Zombies", (201, 4), (202, 4), (203, 2), (204, 2), (205, 2), (210, 2), (211, 3), (220, 1));
 
             var node = new NodeConfig
             {
