@@ -7,8 +7,8 @@ namespace BravoNor.Core.Application
 {
     /// <summary>
     /// Binds ConditionEvaluator to one MappedConditionEvaluator that knows every condition type. A
-    /// plain EntityFilter is judged on the context's self entity; its subclasses pick the entity
-    /// named after them.
+    /// plain EntityFilter is judged on the context's self entity, a TargetFilter on the triggering
+    /// effect's target.
     /// </summary>
     public static class ConditionEvaluatorBinder
     {
@@ -16,10 +16,7 @@ namespace BravoNor.Core.Application
         {
             var evaluator = new MappedConditionEvaluator();
             evaluator.RegisterEvaluator<EntityFilter>(CreateContextEvaluator(injector, new SelfEntityProvider()));
-            evaluator.RegisterEvaluator<SourceFilter>(CreateContextEvaluator(injector, new SourceEntityProvider()));
             evaluator.RegisterEvaluator<TargetFilter>(CreateContextEvaluator(injector, new TargetEntityProvider()));
-            evaluator.RegisterEvaluator<EffectEntityFilter>(CreateContextEvaluator(injector, new EffectEntityProvider()));
-            evaluator.RegisterEvaluator<EffectEntitySourceFilter>(CreateContextEvaluator(injector, new EffectEntitySourceProvider()));
             evaluator.RegisterEvaluator<QueryEntityCondition>(Inject(injector, new QueryEntityConditionEvaluator()));
             evaluator.RegisterEvaluator<PlayerInfoCondition>(Inject(injector, new PlayerInfoConditionEvaluator()));
             evaluator.RegisterEvaluator<EffectValueCondition>(new EffectValueConditionEvaluator());
