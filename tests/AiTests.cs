@@ -54,8 +54,6 @@ namespace BravoNor.Tests
                     Assert.True(i < 100000);
                 }
             }
-
-            public IEnumerable<T> Records<T>() => Get<History>().Records.OfType<T>();
         }
 
         /// <summary>

@@ -26,7 +26,7 @@ namespace BravoNor.Tests
             var game = new Game(new[] { 211 }, new[] { 111 }, new[] { 101 }, new[] { 203, 102 }, new[] { 202 });
             int guard = game.Fighter(0, game.Plants), tank = game.Fighter(1, game.Zombies), brute = game.Fighter(2, game.Zombies);
             Entity zombies = game.Model.GetEntityById(game.Zombies), plants = game.Model.GetEntityById(game.Plants);
-            int zombieDeck = game.Deck(zombies).Count, zombiePowers = game.Powers(zombies).Count;
+            int zombieDeck = game.Deck(game.Zombies).Count, zombiePowers = game.Powers(zombies).Count;
 
             // Harvest Rite on the Brute.
             game.Submit(PlayType.EndTurn, game.Zombies);
@@ -42,7 +42,7 @@ namespace BravoNor.Tests
             Assert.Equal(1, plants.GetComponent<SuperBlocker>().MeterValue);
             int discarded = game.Records<DiscardFromDeckRecord>().Single().TargetId;
             int power = game.Records<DiscardSuperpowerCardRecord>().Single().CardId;
-            Assert.Equal((zombieDeck - 1, zombiePowers - 1), (game.Deck(zombies).Count, game.Powers(zombies).Count));
+            Assert.Equal((zombieDeck - 1, zombiePowers - 1), (game.Deck(game.Zombies).Count, game.Powers(zombies).Count));
             Assert.Equal(new[] { discarded, power }, PlayerUtils.GetDiscardPileFromPlayer(zombies, game.Model).CardIds);
 
             // Restless Graves in the surprise phase, on the Tank.
@@ -93,11 +93,8 @@ namespace BravoNor.Tests
         /// </summary>
         private class Game : TestGame
         {
-            public readonly EntityModel Model;
-
             public Game(int[] zombieCards, int[] plantCards, params int[][] lanes) : base(1, injector => UseData(injector, Arranged(zombieCards, plantCards, lanes)))
             {
-                Model = Get<EntityModel>();
                 Submit(PlayType.StartGame, -1);
             }
 
@@ -124,20 +121,9 @@ namespace BravoNor.Tests
             public void Submit(PlayType type, int playerId, int cardId = -1, params int[] targets) =>
                 Assert.Equal(ServiceFailure.None, Process(type, playerId, cardId, targets));
 
-            public IEnumerable<T> Records<T>() => Get<History>().Records.OfType<T>();
-            public int LaneId(int combatOrder) =>
-                Get<PlayableLocationEntityFinder>().FindLaneEntities().Single(lane => LaneUtils.GetCombatOrderIndex(lane) == combatOrder).Id;
-            public Lane Lane(int combatOrder) => Model.GetEntityById(LaneId(combatOrder)).GetComponent<Lane>();
             public int Fighter(int combatOrder, int playerId) => Lane(combatOrder).GetFightersForPlayer(playerId).Single();
-            public List<int> Hand(int playerId) => PlayerUtils.GetHandFromPlayer(Model.GetEntityById(playerId), Model).CardIds;
-            public int InHand(int playerId, int guid) => Hand(playerId).First(card => Guid(card) == guid);
-            public int Guid(int entityId) => Card.GetGuid(Model.GetEntityById(entityId));
-            public int Health(int entityId) => Model.GetEntityById(entityId).GetComponent<Health>().CalculateHealth();
             public int Attack(int entityId) => Get<AttackCalculator>().CalculateAttack(Model.GetEntityById(entityId).GetComponent<Attack>());
             public int SunCost(int cardId) => Get<SunCostCalculator>().CalculateSunCost(Model.GetEntityById(cardId).GetComponent<SunCost>());
-            public int Sun(int playerId) => Get<SunCountCalculator>().GetAvailableSun(Model.GetEntityById(playerId).GetComponent<SunCounter>());
-            public List<CardPoolEntry> Deck(Entity player) =>
-                PlayerUtils.GetDeckEntityFromPlayer(player, Model).GetComponent<OrderedCardPool>().Entries;
             public List<CardPoolEntry> Powers(Entity player) =>
                 PlayerUtils.GetSuperpowerPoolEntityFromPlayer(player, Model).GetComponent<OrderedCardPool>().Entries;
         }

@@ -183,7 +183,6 @@ namespace BravoNor.Tests
         private class Game : TestGame
         {
             public EffectCollection Effects => Get<EffectCollection>();
-            public EntityModel Model => Get<EntityModel>();
             public History History => Get<History>();
 
             public Game(Action<ExampleData> change = null) : base(1, injector => UseData(injector, Arranged(change)))
@@ -210,9 +209,6 @@ namespace BravoNor.Tests
             public ServiceFailure Submit(PlayType type, int playerId, int cardId = -1, params int[] targets) =>
                 Process(type, playerId, cardId, targets).Value;
 
-            public int Guid(int entityId) => Card.GetGuid(Model.GetEntityById(entityId));
-            public static List<int> Hand(EntityModel model, int playerId) => PlayerUtils.GetHandFromPlayer(model.GetEntityById(playerId), model).CardIds;
-            public int Health(int entityId) => Model.GetEntityById(entityId).GetComponent<Health>().CalculateHealth();
         }
     }
 }

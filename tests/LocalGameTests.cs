@@ -297,13 +297,11 @@ namespace BravoNor.Tests
         /// </summary>
         private class Game : TestGame
         {
-            public readonly EntityModel Model;
             public readonly EffectCollection Effects;
             public ServiceFailure Failure;
 
             public Game(ExampleData data) : base(1, injector => UseData(injector, data))
             {
-                Model = Get<EntityModel>();
                 Effects = Get<EffectCollection>();
             }
 
@@ -361,18 +359,7 @@ namespace BravoNor.Tests
                 }
             }
 
-            public IEnumerable<T> Records<T>() => Get<History>().Records.OfType<T>();
             public List<Entity> Find<T>() => Get<EntityFinder>().FindEntities(new HasComponentQuery(typeof(T)));
-            public List<Entity> Lanes() => Get<PlayableLocationEntityFinder>().FindLaneEntitiesInCombatOrder();
-            public int LaneId(int combatOrder) => Lanes().Single(lane => LaneUtils.GetCombatOrderIndex(lane) == combatOrder).Id;
-            public Lane Lane(int combatOrder) => Model.GetEntityById(LaneId(combatOrder)).GetComponent<Lane>();
-            public List<int> Hand(int playerId) => PlayerUtils.GetHandFromPlayer(Model.GetEntityById(playerId), Model).CardIds;
-            public int InHand(int playerId, int guid) => Hand(playerId).First(card => Guid(card) == guid);
-            public int Guid(int entityId) => Card.GetGuid(Model.GetEntityById(entityId));
-            public int Health(int entityId) => Model.GetEntityById(entityId).GetComponent<Health>().CalculateHealth();
-            public int Sun(int playerId) => Get<SunCountCalculator>().GetAvailableSun(Model.GetEntityById(playerId).GetComponent<SunCounter>());
-            public List<CardPoolEntry> Deck(int playerId) =>
-                PlayerUtils.GetDeckEntityFromPlayer(Model.GetEntityById(playerId), Model).GetComponent<OrderedCardPool>().Entries;
 
             public (GameOverState, string) Result()
             {

@@ -1,7 +1,12 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using BravoNor.Core.Services;
+using BravoNor.Core.Systems.Utilities;
 using BravoNor.Core.Utilities;
 using BravoNor.Engine;
+using BravoNor.Engine.Components;
+using BravoNor.Engine.Components.Data;
 using BravoNor.Engine.Dtos;
 using BravoNor.Example;
 using strange.extensions.injector.api;
@@ -34,6 +39,19 @@ namespace BravoNor.Tests
         }
 
         public T Get<T>() => Injector.binder.GetInstance<T>();
+        public EntityModel Model => Get<EntityModel>();
+        public IEnumerable<T> Records<T>() => Get<History>().Records.OfType<T>();
+        public static List<int> Hand(EntityModel model, int playerId) => PlayerUtils.GetHandFromPlayer(model.GetEntityById(playerId), model).CardIds;
+        public List<int> Hand(int playerId) => Hand(Model, playerId);
+        public int InHand(int playerId, int guid) => Hand(playerId).First(card => Guid(card) == guid);
+        public int Guid(int entityId) => Card.GetGuid(Model.GetEntityById(entityId));
+        public int Health(int entityId) => Model.GetEntityById(entityId).GetComponent<Health>().CalculateHealth();
+        public int Sun(int playerId) => Get<SunCountCalculator>().GetAvailableSun(Model.GetEntityById(playerId).GetComponent<SunCounter>());
+        public List<CardPoolEntry> Deck(int playerId) =>
+            PlayerUtils.GetDeckEntityFromPlayer(Model.GetEntityById(playerId), Model).GetComponent<OrderedCardPool>().Entries;
+        public List<Entity> Lanes() => Get<PlayableLocationEntityFinder>().FindLaneEntitiesInCombatOrder();
+        public int LaneId(int combatOrder) => Lanes().Single(lane => LaneUtils.GetCombatOrderIndex(lane) == combatOrder).Id;
+        public Lane Lane(int combatOrder) => Model.GetEntityById(LaneId(combatOrder)).GetComponent<Lane>();
 
         public ServiceFailure? Process(PlayType type, int playerId, int cardId = -1, params int[] targets)
         {
