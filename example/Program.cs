@@ -132,7 +132,7 @@ namespace BravoNor.Example
 
         public override void Process(Play play)
         {
-            if (Table.Submit(play))
+            if (Submit(play))
             {
                 DispatchSuccessDelegate();
             }
@@ -140,6 +140,11 @@ namespace BravoNor.Example
             {
                 DispatchFailureDelegate(ServiceFailure.UnknownFailure);
             }
+        }
+
+        protected virtual bool Submit(Play play)
+        {
+            return Table.Submit(play);
         }
     }
 

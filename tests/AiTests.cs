@@ -1,11 +1,7 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
-using System.Text;
 using BravoNor.Core.AI;
-using BravoNor.Core.Application.Data;
 using BravoNor.Core.Data;
 using BravoNor.Core.Services;
 using BravoNor.Core.Systems.Utilities;
@@ -28,7 +24,7 @@ namespace BravoNor.Tests
         /// </summary>
         class Game : TestGame
         {
-            readonly Table Table;
+            public readonly Table Table;
 
             public Game(ulong seed, ExampleAi ai, Action<ExampleData, NodeConfig> arrange = null) : base(seed, injector =>
             {
@@ -57,36 +53,30 @@ namespace BravoNor.Tests
         }
 
         /// <summary>
-        /// The services the AI's actions call: each play goes to the game's own services and, the
-        /// same play, to a twin game that no AI looks at.
+        /// The services the AI's actions call: each play goes through the game's table and, the same
+        /// play, to a twin game that no AI looks at.
         /// </summary>
-        class TwinPlays : BaseService, PlayCardService, EndTurnService, SelectTargetService, MulliganService,
-            EndMulliganService, PlaySuperblockCardService, EndSuperblockService
+        class TwinPlays : TablePlays
         {
-            public readonly Game Game, Twin;
+            public readonly Game Twin;
             public readonly List<PlayType> Made = new List<PlayType>();
             public readonly List<string> Refused = new List<string>();
 
-            public TwinPlays(Game game, Game twin)
+            public TwinPlays(Game game, Game twin) : base(game.Table)
             {
-                Game = game;
                 Twin = twin;
-                TablePlays.Bind(game.Injector, this);
+                Bind(game.Injector, this);
             }
 
-            public override void Process(Play play)
+            protected override bool Submit(Play play)
             {
                 Made.Add(play.Type);
-                bool accepted = Twin.Submit(play) & Game.Submit(play);
-                if (accepted)
-                {
-                    DispatchSuccessDelegate();
-                }
-                else
+                bool accepted = Twin.Submit(play) & base.Submit(play);
+                if (!accepted)
                 {
                     Refused.Add(play.Type + " " + play.CardId);
-                    DispatchFailureDelegate(ServiceFailure.UnknownFailure);
                 }
+                return accepted;
             }
         }
 
@@ -206,51 +196,7 @@ namespace BravoNor.Tests
             Assert.Equal(scripted.Plants, scripted.ActingPlayer());
         }
 
-        static string Snapshot(Game game)
-        {
-            var text = new StringBuilder();
-            var seen = new HashSet<object>(ReferenceEqualityComparer.Instance);
-            foreach (object part in new object[] { game.Get<EntityModel>(), game.Get<EffectCollection>(), game.Get<TriggeredEffectCollection>(),
-                game.Get<SuperBlockEffectCollection>(), game.Get<History>(), game.Get<MtRandom>() })
-            {
-                Dump(part, text, seen);
-            }
-            return text.ToString();
-        }
-
-        /// <summary>
-        /// Every field's value, reached through fields and collections, except the pools and the
-        /// injector.
-        /// </summary>
-        static void Dump(object value, StringBuilder text, HashSet<object> seen)
-        {
-            if (value == null || value.GetType().IsPrimitive || value.GetType().IsEnum || value is string)
-            {
-                text.Append(value).Append(';');
-                return;
-            }
-            if (value is InstanceManager || value is IInjector || value is Delegate || value is Type || !seen.Add(value))
-            {
-                text.Append("^;");
-                return;
-            }
-            text.Append(value.GetType().Name).Append('{');
-            if (value is IEnumerable items)
-            {
-                foreach (object item in items)
-                {
-                    Dump(item, text, seen);
-                }
-            }
-            for (Type type = value.GetType(); !(value is IEnumerable) && type != null; type = type.BaseType)
-            {
-                foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    text.Append(field.Name).Append('=');
-                    Dump(field.GetValue(value), text, seen);
-                }
-            }
-            text.Append('}');
-        }
+        static string Snapshot(Game game) => TestGame.Dump(game.Get<EntityModel>(), game.Get<EffectCollection>(), game.Get<TriggeredEffectCollection>(),
+            game.Get<SuperBlockEffectCollection>(), game.Get<History>(), game.Get<MtRandom>());
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using BravoNor.Core;
 using BravoNor.Core.AI;
-using BravoNor.Core.Application.Data;
 using BravoNor.Core.Data;
 using BravoNor.Core.Systems.Utilities;
 using BravoNor.Core.Utilities;

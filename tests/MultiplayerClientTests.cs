@@ -1,9 +1,6 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
-using BravoNor.Core.Services;
 using BravoNor.Core.Utilities;
 using BravoNor.Engine;
 using BravoNor.Engine.Dtos;
@@ -69,14 +66,14 @@ namespace BravoNor.Tests
             Assert.Equal(new[] { "HandleGameInitialized" }, host.Calls);
             Assert.Equal(players.PlayerIds[1].EntityId, host.Get<GameModel>().LocalPlayerId);
             Assert.Equal(players.PlayerIds[0].EntityId, host.Get<GameModel>().OpponentPlayerId);
-            AssertSameData(served, host.Get<EntityModel>(), "model");
+            Assert.Equal(TestGame.Dump(served), TestGame.Dump(host.Get<EntityModel>()));
             Assert.Equal(rng.Next(), host.Get<MtRandom>().Next());
 
             var play = new Play { Type = PlayType.PlayCard, PlayerId = 2, CardId = 17, Targets = { 4, 9 }, OrderInTargetLocation = 1 };
             byte[] sent = host.Get<GameCommandSerializer>().SerializePlay(play);
             var received = host.Get<PvpPlaySerializationUtil>().Deserialize<GameCommandDto>(
                 new Dictionary<string, object> { { "p", Convert.ToBase64String(sent) } });
-            AssertSameData(play, received.Play, "play");
+            Assert.Equal(TestGame.Dump(play), TestGame.Dump(received.Play));
         }
 
         [Fact]
@@ -128,55 +125,6 @@ namespace BravoNor.Tests
             }
 
             Assert.Equal(new[] { "HandleGameStateUpdated", "HandleOpponentGameStateInvalid", "HandleDuplicatePlayReceived" }, host.Calls);
-        }
-
-        /// <summary>
-        /// Every field of both object graphs holds the same data (the pools and the model an object was
-        /// injected with are the receiver's own).
-        /// </summary>
-        static void AssertSameData(object expected, object actual, string path)
-        {
-            if (expected is InstanceManager || actual is InstanceManager || (expected is EntityModel && path != "model"))
-            {
-                return;
-            }
-            if (expected == null || actual == null)
-            {
-                Assert.True(expected == actual, path + " is null on one side only");
-                return;
-            }
-            Type type = expected.GetType();
-            Assert.True(type == actual.GetType(), path + ": " + type + " != " + actual.GetType());
-            if (type.IsPrimitive || type.IsEnum || expected is string || expected is Type)
-            {
-                Assert.True(expected.Equals(actual), path + ": " + expected + " != " + actual);
-            }
-            else if (expected is IDictionary dictionary)
-            {
-                Assert.True(dictionary.Count == ((IDictionary)actual).Count, path + " count");
-                foreach (DictionaryEntry entry in dictionary)
-                {
-                    AssertSameData(entry.Value, ((IDictionary)actual)[entry.Key], path + "[" + entry.Key + "]");
-                }
-            }
-            else if (expected is IList list)
-            {
-                Assert.True(list.Count == ((IList)actual).Count, path + " count");
-                for (int i = 0; i < list.Count; i++)
-                {
-                    AssertSameData(list[i], ((IList)actual)[i], path + "[" + i + "]");
-                }
-            }
-            else
-            {
-                for (Type t = type; t != typeof(object); t = t.BaseType)
-                {
-                    foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    {
-                        AssertSameData(field.GetValue(expected), field.GetValue(actual), path + "." + field.Name);
-                    }
-                }
-            }
         }
     }
 }

@@ -1,6 +1,9 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Text;
 using BravoNor.Core.Services;
 using BravoNor.Core.Systems.Utilities;
 using BravoNor.Core.Utilities;
@@ -72,6 +75,52 @@ namespace BravoNor.Tests
             new ServiceSubscription().Subscribe(service, () => result = ServiceFailure.None, failure => result = failure);
             service.Process(play);
             return result;
+        }
+
+        /// <summary>
+        /// The data of the given object graphs as text: every field's value, reached through fields and
+        /// collections, except the pools and the injector.
+        /// </summary>
+        public static string Dump(params object[] parts)
+        {
+            var text = new StringBuilder();
+            var seen = new HashSet<object>(ReferenceEqualityComparer.Instance);
+            foreach (object part in parts)
+            {
+                Dump(part, text, seen);
+            }
+            return text.ToString();
+        }
+
+        private static void Dump(object value, StringBuilder text, HashSet<object> seen)
+        {
+            if (value == null || value.GetType().IsPrimitive || value.GetType().IsEnum || value is string)
+            {
+                text.Append(value).Append(';');
+                return;
+            }
+            if (value is InstanceManager || value is IInjector || value is Delegate || value is Type || !seen.Add(value))
+            {
+                text.Append("^;");
+                return;
+            }
+            text.Append(value.GetType().Name).Append('{');
+            if (value is IEnumerable items)
+            {
+                foreach (object item in items)
+                {
+                    Dump(item, text, seen);
+                }
+            }
+            for (Type type = value.GetType(); !(value is IEnumerable) && type != null; type = type.BaseType)
+            {
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    text.Append(field.Name).Append('=');
+                    Dump(field.GetValue(value), text, seen);
+                }
+            }
+            text.Append('}');
         }
     }
 }
