@@ -20,7 +20,7 @@ using Xunit;
 namespace BravoNor.Tests
 {
     /// <summary>
-    /// Issue 3: the engine's effect processing, routing and copying, driven through the first commit's
+    /// The engine's effect processing, routing and copying, driven through the first commit's
     /// systems and services in a game composed as the example host does it.
     /// </summary>
     public class EngineCoreTests
