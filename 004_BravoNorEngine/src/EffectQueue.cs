@@ -64,8 +64,8 @@ namespace BravoNor.Engine
 
         public void AddAfterCurrentGroup(IEnumerable<Effect> effects)
         {
-            List<Effect> group = GroupBesideCurrent(effects);
-            if (group == null)
+            List<Effect> group = ToGroup(effects);
+            if (group == null || AddedAsOnlyGroup(group))
             {
                 return;
             }
@@ -85,8 +85,8 @@ namespace BravoNor.Engine
 
         public void AddToCurrentGroup(IEnumerable<Effect> effects)
         {
-            List<Effect> group = GroupBesideCurrent(effects);
-            if (group == null)
+            List<Effect> group = ToGroup(effects);
+            if (group == null || AddedAsOnlyGroup(group))
             {
                 return;
             }
@@ -154,18 +154,16 @@ namespace BravoNor.Engine
         }
 
         /// <summary>
-        /// The effects as a group to place beside the current group. Null when there are none, and when
-        /// there is no current group: the group is then added as the only one.
+        /// With no current group, the group becomes the only one; then there is nothing to place beside it.
         /// </summary>
-        private List<Effect> GroupBesideCurrent(IEnumerable<Effect> effects)
+        private bool AddedAsOnlyGroup(List<Effect> group)
         {
-            List<Effect> group = ToGroup(effects);
-            if (group != null && Groups.Count == 0)
+            if (Groups.Count > 0)
             {
-                Groups.Add(group);
-                return null;
+                return false;
             }
-            return group;
+            Groups.Add(group);
+            return true;
         }
 
         private static List<Effect> ToGroup(IEnumerable<Effect> effects)
