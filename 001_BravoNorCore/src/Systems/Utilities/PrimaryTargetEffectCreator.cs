@@ -88,8 +88,7 @@ namespace BravoNor.Core.Systems.Utilities
             targetIds.AddRange(validTargetIds);
             Instances.Return(validTargetIds);
 
-            if (ChooseTargetEffectCreator.ShouldAddChooseTargetEffects(filter, targetIds)
-                || (filter.SelectionType == TargetSelectionType.Selection && targetIds.Count > 1))
+            if (SecondaryTargetEffectCreator.MustChooseAmong(filter, targetIds))
             {
                 return false;
             }

@@ -71,8 +71,17 @@ namespace BravoNor.Core.Systems.Utilities
             {
                 return false;
             }
-            return ChooseTargetEffectCreator.ShouldAddChooseTargetEffects(filter, secondaryTargets)
-                || (filter.SelectionType == TargetSelectionType.Selection && secondaryTargets.Count > 1);
+            return MustChooseAmong(filter, secondaryTargets);
+        }
+
+        /// <summary>
+        /// True when the player has to pick among the targets of either targeting phase: a choice, or a
+        /// selection, among more than one.
+        /// </summary>
+        public virtual bool MustChooseAmong(TargetEntityFilter filter, ICollection<int> targets)
+        {
+            return ChooseTargetEffectCreator.ShouldAddChooseTargetEffects(filter, targets)
+                || (filter.SelectionType == TargetSelectionType.Selection && targets.Count > 1);
         }
 
         public virtual PoolableList<Effect> CreateChooseTargetEffects(Entity effectEntity, EntityQueryContext context)
