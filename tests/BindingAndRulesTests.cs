@@ -82,6 +82,16 @@ namespace BravoNor.Tests
             game.Run(heal);
             Assert.Equal(1, health.CalculateHealth());
             Assert.Empty(plant.GetComponent<LethalDamageList>().SourceIds);
+
+            // Armor 2: of 3 damage 1 gets through, untagged; 2 damage is fully absorbed and cancelled.
+            Entity armored = game.PlaceFighter(102, game.Plants);
+            armored.AddComponent<Armor>().ArmorValue.BaseValue = 2;
+            DamageEffect partly = Damage(game, zombie, armored, 3), fully = Damage(game, zombie, armored, 2);
+            game.Run(partly);
+            game.Run(fully);
+            Assert.Equal(2, armored.GetComponent<Health>().CalculateHealth());
+            Assert.DoesNotContain(EffectTagType.FullyAbsorbed, partly.Tags);
+            Assert.Contains(EffectTagType.FullyAbsorbed, fully.Tags);
         }
 
         [Fact]
@@ -95,8 +105,8 @@ namespace BravoNor.Tests
             Entity deadlyHit = game.PlaceFighter(103, game.Plants);
             Entity survivor = game.PlaceFighter(102, game.Plants);
 
-            game.Run(Damage(game, zombie, lethallyHit, 2), Damage(game, deadlyZombie, deadlyHit, 1), Damage(game, zombie, survivor, 1));
-            Assert.Equal(4, deadlyHit.GetComponent<Health>().CalculateHealth());
+            game.Run(Damage(game, zombie, lethallyHit, 2), Damage(game, deadlyZombie, deadlyHit, 1), Damage(game, deadlyZombie, deadlyHit, 1), Damage(game, zombie, survivor, 1));
+            Assert.Equal(3, deadlyHit.GetComponent<Health>().CalculateHealth());
             Assert.True(deadlyHit.HasComponent<DeadlyDamage>());
 
             game.Run(game.Acquire<CheckDeathEffect>());

@@ -185,6 +185,18 @@ namespace BravoNor.Tests
             Assert.Throws<SerializationException>(() => Load("{\"components\":[{\"$type\":\"BravoNor.Engine.Components.Card, BravoNor\"}]}"));
         }
 
+        public struct Spot { public int X; }
+        public class SpotHolder { public Spot Field; public Spot Property { get; set; } }
+
+        [Fact]
+        public void StructMembersKeepWhatIsDeserializedIntoThem()
+        {
+            var holder = new SpotHolder();
+            ExampleHost.ComposeGame(7).binder.GetInstance<Deserializer>().Deserialize(holder,
+                (Dictionary<string, object>)JsonWrapper.GetInstance().Deserialize("{\"Field\":{\"X\":3},\"Property\":{\"$data\":{\"X\":4}}}"));
+            Assert.Equal((3, 4), (holder.Field.X, holder.Property.X));
+        }
+
         [Fact]
         public void SelectionDataRoundTripsAndBadInputThrows()
         {

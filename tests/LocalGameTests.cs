@@ -119,8 +119,9 @@ namespace BravoNor.Tests
         {
             ExampleData data = Arranged();
             data.GetDeck("plant-deck").MainDeckCardIds.InsertRange(0, new[] { 110, 120, 101 });
-            data.GetDeck("zombie-deck").MainDeckCardIds.InsertRange(0, new[] { 201, 220, 210, 203 });
+            data.GetDeck("zombie-deck").MainDeckCardIds.InsertRange(0, new[] { 201, 220, 210, 203, 220 });
             Node(data).PlayerConfig.Parameters.InitialSunCount = Node(data).OpponentConfig.Parameters.InitialSunCount = 3;
+            Node(data).PlayerConfig.Parameters.InitialCardsToDrawFromDeck = Node(data).OpponentConfig.Parameters.InitialCardsToDrawFromDeck = 5;
             var game = new Game(data).Start();
             int shambler = game.InHand(game.Zombies, 201), street = game.InHand(game.Zombies, 220), tank = game.InHand(game.Zombies, 203);
 
@@ -150,6 +151,12 @@ namespace BravoNor.Tests
             game.Refused(ServiceFailure.InvalidZoneForCard, PlayType.PlayCard, game.Zombies, tank, game.LaneId(3));
             game.Model.GetEntityById(game.Zombies).AddComponent<CanPlayFighterInSurprisePhase>();
             game.Refused(ServiceFailure.InvalidSun, PlayType.PlayCard, game.Zombies, tank, game.LaneId(3));
+
+            // Where environments cancel out, the new one and the one it meets both go, and the lane has none.
+            game.Lane(2).CancelsEnvironmentOnPlay = true;
+            Assert.True(game.Submit(PlayType.EndSurpriseTurn, game.Zombies));
+            Assert.True(game.Submit(PlayType.PlayCard, game.Zombies, game.InHand(game.Zombies, 220), game.LaneId(2)));
+            Assert.Equal(-1, game.Lane(2).EnvironmentId);
         }
 
         [Fact]

@@ -23,12 +23,18 @@ namespace BravoNor.Tests
         class FakeHttp : HttpFactory, IHttp
         {
             public readonly List<(string Url, string Body, HttpResponseDelegate Reply)> Posts = new List<(string, string, HttpResponseDelegate)>();
+            /// <summary>When set, a POST is answered with this body before Post returns.</summary>
+            public string AnswerAtOnce;
 
             public override IHttp CreateWithoutUsingUnity() { return this; }
             public Cancelable Get(string url, HttpResponseDelegate callback, Dictionary<string, string> headers) { throw new NotSupportedException(); }
             public Cancelable Post(string url, string body, HttpResponseDelegate callback, Dictionary<string, string> headers)
             {
                 Posts.Add((url, body, callback));
+                if (AnswerAtOnce != null)
+                {
+                    callback(200, AnswerAtOnce);
+                }
                 return NullCancelable.Instance;
             }
         }
@@ -108,6 +114,13 @@ namespace BravoNor.Tests
             Assert.Equal("second", http.Posts[1].Body);
             http.Posts[1].Reply(200, "{\"ty\":\"PlayResponse\"}");
             Assert.Equal(new[] { "first failed", "second sent" }, results);
+
+            // A retry whose send is answered at once ends the request there.
+            host.Get<PvpDataPoster>().Post("http://127.0.0.1:8780/PvPPlay", "third", e => results.Add("third failed"), new RetryParameters { RetryCount = 1 });
+            http.AnswerAtOnce = "{\"ty\":\"PlayResponse\"}";
+            http.Posts[2].Reply(500, "");
+            Assert.Equal(4, http.Posts.Count);
+            Assert.Equal(2, results.Count);
         }
 
         [Fact]

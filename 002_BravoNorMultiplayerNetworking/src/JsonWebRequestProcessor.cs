@@ -50,7 +50,11 @@ namespace BravoNor.Multiplayer.Networking
             OutstandingWebRequests[request] = state;
 
             var innerCancelable = SendRequest(request);
-            cancelable.Cancelable = innerCancelable;
+            // A retry started during the send has put its newer attempt in the wrapper already.
+            if (cancelable.Cancelable == null)
+            {
+                cancelable.Cancelable = innerCancelable;
+            }
             
             return cancelable;
         }
@@ -116,10 +120,16 @@ namespace BravoNor.Multiplayer.Networking
                 throw new Exception("Attempting to re-process a WebRequest that is not in-flight");
             }
 
+            // The wrapper is taken before sending: a send that finishes at once removes the entry,
+            // and one that retries at once puts its newer attempt in the wrapper, which stays.
+            var wrapper = OutstandingWebRequests[request].CurrentCancelableHttpRequest;
+            wrapper.IsRetrying = true;
+            var previous = wrapper.Cancelable;
             var innerCancelable = SendRequest(request);
-            var state = OutstandingWebRequests[request];
-            state.CurrentCancelableHttpRequest.IsRetrying = true;
-            state.CurrentCancelableHttpRequest.Cancelable = innerCancelable;
+            if (wrapper.Cancelable == previous)
+            {
+                wrapper.Cancelable = innerCancelable;
+            }
         }
 
         /// <summary>

@@ -39,11 +39,10 @@ namespace ValidationAndParsing
                 return Id;
             }
 			
-            string skuId = "";
+            string skuId = null;
             if (PlatformIdentifiers != null)
             {
-                // TryGetValue sets skuId to null on a miss, overwriting the empty-string initial
-                // value.
+                // TryGetValue sets skuId to null on a miss, as without identifiers.
                 PlatformIdentifiers.TryGetValue(purchasingPlatform, out skuId);
             }
 			

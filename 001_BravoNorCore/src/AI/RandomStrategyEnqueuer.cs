@@ -26,13 +26,13 @@ namespace BravoNor.Core.AI
             where PlayActionType : AiActionDescriptor, PlayCardActionDescriptor
         {
             PoolableList<Play> plays = GameStateUtils.GetValidPlays(playerId);
-            // With no valid plays the only legal move is ending the turn; the list is not returned
-            // on this path.
+            // With no valid plays the only legal move is ending the turn.
             if (plays.Count == 0)
             {
                 EndActionType endTurn = InstanceManager.Acquire<EndActionType>(true);
                 endTurn.PlayerId = playerId;
                 queue.EnqueueAction(endTurn);
+                InstanceManager.Return(plays);
                 return;
             }
 
@@ -51,6 +51,7 @@ namespace BravoNor.Core.AI
             {
                 InstanceManager.Return(play);
             }
+            InstanceManager.Return(plays);
         }
 
     }

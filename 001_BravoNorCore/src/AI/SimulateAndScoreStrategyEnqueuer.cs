@@ -147,12 +147,13 @@ namespace BravoNor.Core.AI
                     }
                 }
             }
-            // Removal runs from the back so earlier indices stay valid. The removed plays are not
+            // Removal runs from the back so earlier indices stay valid. The removed plays are
             // returned to the pool.
             for (int i = plays.Count - 1; i >= 0; i--)
             {
                 if (indicesToRemove.Contains(i))
                 {
+                    InstanceManager.Return(plays[i]);
                     plays.RemoveAt(i);
                 }
             }

@@ -21,6 +21,9 @@ namespace BravoNor.Core.AI
         [Inject]
         public EntityFinder EntityFinder { private get; set; }
 
+        [Inject]
+        public InstanceManager InstanceManager { private get; set; }
+
         /// <summary>
         /// Every player defaults to passive strategies: end turn, a random target, and keeping
         /// superblock cards. Only the active player gets scoring strategies where the flags allow.
@@ -68,13 +71,16 @@ namespace BravoNor.Core.AI
         public virtual float ScoreGameState(IInjector simulatedInjector, int playerId)
         {
             EntityModel model = simulatedInjector.binder.GetInstance<EntityModel>();
-            // The query comes from the simulation's own pool while EntityFinder is the outer one.
-            // Neither the query nor the result list is returned here.
-            OpponentQuery query = simulatedInjector.binder.GetInstance<InstanceManager>().Acquire<OpponentQuery>(true);
+            // The query comes from the simulation's own pool while EntityFinder is the outer one;
+            // each goes back to the pool it came from.
+            InstanceManager simulationInstances = simulatedInjector.binder.GetInstance<InstanceManager>();
+            OpponentQuery query = simulationInstances.Acquire<OpponentQuery>(true);
             query.SourcePlayerId = playerId;
 
             PoolableList<Entity> entities = EntityFinder.FindEntities(query);
             int heroId = entities [0].Id;
+            simulationInstances.Return(query);
+            InstanceManager.Return(entities);
 
             return simulatedInjector.binder.GetInstance<BoardStateValueCalculator>().CalculateBoardState(model, playerId, heroId);
         }

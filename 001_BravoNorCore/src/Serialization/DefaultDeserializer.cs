@@ -72,6 +72,11 @@ namespace BravoNor.Core.Serialization
             else
             {
                 ReferenceTypeDeserializer.Deserialize(propertyInstance, value);
+                // A struct's getter gives a boxed copy, so the filled copy is written back.
+                if(property.PropertyType.IsValueType)
+                {
+                    property.SetValue(objectToDeserialize, propertyInstance, null);
+                }
             }
         }
 
@@ -91,8 +96,8 @@ namespace BravoNor.Core.Serialization
         private void SetReferenceTypeField(object objectToDeserialize, object value, FieldInfo field)
         {
             // An existing field value is populated straight from the value as a plain member
-            // dictionary, without the $type/$data envelope. A null field gets a new object built
-            // from an envelope.
+            // dictionary, without the $type/$data envelope; a struct's boxed copy is then written
+            // back. A null field gets a new object built from an envelope.
             var fieldValue = field.GetValue(objectToDeserialize);
             if(fieldValue == null)
             {
@@ -101,6 +106,10 @@ namespace BravoNor.Core.Serialization
             else
             {
                 Deserializer.Deserialize(fieldValue, (Dictionary<string, object>)value);
+                if(field.FieldType.IsValueType)
+                {
+                    field.SetValue(objectToDeserialize, fieldValue);
+                }
             }
         }
 

@@ -62,12 +62,12 @@ namespace BravoNor.Core.Systems
 		}
 
 		/// <summary>
-		/// Tagged whenever armor lowered the damage at all, even when some damage still gets
-		/// through.
+		/// Tagged only when armor lowered the damage to nothing; damage that still gets through is
+		/// not fully absorbed.
 		/// </summary>
 		private static void TagEffectIfDamageIsReduced(DamageEffect effect, int attemptedDamage)
 		{
-			if (effect.DamageAmount < attemptedDamage)
+			if (effect.DamageAmount < attemptedDamage && effect.DamageAmount <= 0)
 			{
 				effect.Tags.Add(EffectTagType.FullyAbsorbed);
 			}

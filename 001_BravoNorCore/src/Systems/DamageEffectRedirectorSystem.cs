@@ -219,6 +219,7 @@ namespace BravoNor.Core.Systems
 
             if (triggerDatas.Count == 0)
             {
+                this.Instances.Return(triggerDatas);
                 return null;
             }
 

@@ -39,8 +39,8 @@ namespace BravoNor.Core.Systems
             }
 
             // The damage amount is left unchanged. DeadlyDamage is only a marker, which the death
-            // system turns into MarkedForDeath.
-            target.AddComponent<DeadlyDamage>();
+            // system turns into MarkedForDeath. A second deadly hit before that finds it in place.
+            target.GetOrAddComponent<DeadlyDamage>();
             effect.Tags.Add(EffectTagType.DeadlyDamage);
             KillerRecorder.MarkPotentialKiller(effect);
             RecordDeadlyDamage(source, target);

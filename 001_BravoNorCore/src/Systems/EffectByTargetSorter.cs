@@ -24,11 +24,10 @@ namespace BravoNor.Core.Systems
             
             var card1 = Model.GetEntityById(effect1.TargetId);
             
-            // When only the second target is gone this gives 1. When both are gone the first check
-            // gives -1, so the result depends on argument order.
+            // When only the second target is gone this gives 1, and when both are gone 0.
             if (card1 == null)
             {
-                return -1;
+                return Model.GetEntityById(effect2.TargetId) == null ? 0 : -1;
             }
 
             var card2 = Model.GetEntityById(effect2.TargetId);

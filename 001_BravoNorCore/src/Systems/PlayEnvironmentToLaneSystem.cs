@@ -66,8 +66,9 @@ namespace BravoNor.Core.Systems
 			if (cancelledOut)
 			{
 				// When cancelled out, both the old and the new environment go to their owners'
-				// discard piles and the lane keeps its old id value.
+				// discard piles and the lane is left without an environment.
 				DiscardEnvironment(cardEntity.Id);
+				laneData.EnvironmentId = -1;
 			}
 			else
 			{

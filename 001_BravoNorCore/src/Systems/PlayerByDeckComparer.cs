@@ -5,8 +5,8 @@ using System.Collections.Generic;
 namespace BravoNor.Core.Systems
 {
     /// <summary>
-    /// Sorts entities that have Plants before those that do not. Two entities without Plants
-    /// compare as 1, not 0.
+    /// Sorts entities that have Plants before those that do not. Two entities alike in that
+    /// compare as 0.
     /// </summary>
     public class PlayerByDeckComparer : Comparer<Entity>
     {
@@ -15,7 +15,7 @@ namespace BravoNor.Core.Systems
             bool player1HasDeck = player1.HasComponent<Plants>();
             bool player2HasDeck = player2.HasComponent<Plants>();
 
-            if (player1HasDeck && player2HasDeck)
+            if (player1HasDeck == player2HasDeck)
             {
                 return 0;
             }

@@ -98,10 +98,14 @@ namespace BravoNor.Core.Utilities
 
         /// <summary>
         /// Faction defaults to Zombies for anything without Plants, so two non-plant entities count
-        /// as allies.
+        /// as allies. An id with no entity is no one's ally.
         /// </summary>
         public virtual bool AreAllies(int entityId1, int entityId2)
         {
+            if (Model.GetEntityById(entityId1) == null || Model.GetEntityById(entityId2) == null)
+            {
+                return false;
+            }
             var entity1Faction = FactionUtils.GetFactionType(Model, entityId1);
             var entity2Faction = FactionUtils.GetFactionType(Model, entityId2);
             return entity1Faction == entity2Faction;

@@ -113,7 +113,10 @@ namespace BravoNor.Core.Utilities
 
         public virtual bool HasPlayableCards(int playerId)
         {
-            return GetPlayableCards(playerId).Count > 0;
+            PoolableList<int> playableCards = GetPlayableCards(playerId);
+            bool hasPlayableCards = playableCards.Count > 0;
+            Instances.Return(playableCards);
+            return hasPlayableCards;
         }
 
         /// <summary>
@@ -139,6 +142,7 @@ namespace BravoNor.Core.Utilities
             {
                 PoolableList<Play> playsForCard = GetValidPlaysForCard(player.Id, cardId, validator);
                 validPlays.AddRange(playsForCard);
+                Instances.Return(playsForCard);
             }
 
             Instances.Return(validator);
@@ -151,8 +155,9 @@ namespace BravoNor.Core.Utilities
         public virtual PoolableList<int> GetPlayableCards(int playerId)
         {
             PoolableList<int> validCardIds = Instances.Acquire<PoolableList<int>>();
+            PoolableList<Play> validPlays = GetValidPlays(playerId);
             //Filtering out duplicated card IDs
-            foreach (Play validPlay in GetValidPlays(playerId))
+            foreach (Play validPlay in validPlays)
             {
                 if (!validCardIds.Contains(validPlay.CardId))
                 {
@@ -160,6 +165,7 @@ namespace BravoNor.Core.Utilities
                 }
                 Instances.Return(validPlay);
             }
+            Instances.Return(validPlays);
             return validCardIds;
         }
 
@@ -192,6 +198,10 @@ namespace BravoNor.Core.Utilities
                     if (validator.Validate(play, failureReasons))
                     {
                         validPlays.Add(play);
+                    }
+                    else
+                    {
+                        Instances.Return(play);
                     }
                     Instances.Return(failureReasons);
                 }

@@ -26,9 +26,10 @@ namespace BravoNor.Core.Utilities
         public void Complete(bool isSuccess, string result)
         {
             // Throws NullReferenceException if no GetString call is pending. The callback is
-            // cleared after it runs, so a handler that starts a new GetString is then overwritten.
-            OnComplete(isSuccess, result);
+            // cleared before it runs, so a handler may start a new GetString.
+            var onComplete = OnComplete;
             OnComplete = null;
+            onComplete(isSuccess, result);
         }
     }
 }

@@ -34,12 +34,14 @@ namespace BravoNor.Core.AI.AiActions {
             } else if (effect is MainPhaseBlockingEffect) {
                 var scriptedPlaysForTurn = ScriptedPlayFinder.FindOrderedScriptedPlaysForCurrentTurn(false);
                 if (TryPlayScriptedEvents(scriptedPlaysForTurn, playerId)) {
+                    PerfTracker.EndEvent();
                     return;
                 }
                 AiStrategyDecider.ChooseMainPhaseStrategy(playerId).EnqueueAiActions(playerId, AiActionQueue);
             } else if (effect is SurprisePhaseBlockingEffect) {
                 var scriptedPlaysForTurn = ScriptedPlayFinder.FindOrderedScriptedPlaysForCurrentTurn(true);
                 if (TryPlayScriptedEvents(scriptedPlaysForTurn, playerId)) {
+                    PerfTracker.EndEvent();
                     return;
                     
                 }
