@@ -2,9 +2,18 @@ using BravoNor.Core.Systems.Utilities;
 using BravoNor.Engine;
 using BravoNor.Engine.Components;
 using System.Collections.Generic;
+using BravoNor.Engine.Dtos;
 
 namespace BravoNor.Core.Systems
 {
+    public interface TriggeredEffectSystem : EffectSystem
+    {
+        /// <summary>
+        /// Write-only, so the finder is supplied from outside and cannot be read back.
+        /// </summary>
+        EffectEntityFinder Finder { set; }
+    }
+
     /// <summary>
     /// Handles every effect of type T by turning each effect entity found for it into triggered
     /// effects, and queues them in the triggered-effect collection.

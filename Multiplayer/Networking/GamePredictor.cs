@@ -2,9 +2,25 @@ using BravoNor.Core;
 using BravoNor.Core.Utilities;
 using BravoNor.Engine;
 using BravoNor.Engine.Dtos;
+using System;
 
 namespace BravoNor.Multiplayer.Networking
 {
+	/// <summary>
+	/// Runs the local player's plays on a copy of the game to predict their result before the server
+	/// answers.
+	/// </summary>
+	public interface GamePredictor
+	{
+		void CopyCurrentGameState();
+
+		void ProcessPlay(Play play, Action onSuccess, Action<ServiceFailure> onFailure);
+
+		T GetBoundInstance<T>();
+
+		GameDependencies CreateDependencyWrapper();
+	}
+
 	/// <summary>
 	/// Do-nothing predictor: plays never invoke their callbacks, and lookups return default or
 	/// null.

@@ -2,6 +2,20 @@ using BravoNor.Engine;
 
 namespace BravoNor.Core.AI.AiActions {
     /// <summary>
+    /// Executors are pooled and stepped by UpdateAction until IsDone is true.
+    /// </summary>
+    public interface AiActionExecutor : Poolable
+    {
+        void SetActionDescriptor(AiActionDescriptor descriptor);
+
+        void UpdateAction();
+
+        bool IsDone();
+
+        float GetProgress();
+    }
+
+    /// <summary>
     /// Base for pooled executors that are polled through UpdateAction until IsDone is true.
     /// HandleReturnToPool must clear every per-action field, because the same instance is reused
     /// for later actions.

@@ -4,6 +4,25 @@ using BravoNor.Engine.Effects;
 using BravoNor.Core.Utilities;
 
 namespace BravoNor.Core.Systems.Utilities {
+    public interface CardPoolModifier
+    {
+        void AddCard(Entity card, OrderedCardPool cardPool);
+
+        /// <summary>
+        /// Adds a card at the given deck position rather than at the default place.
+        /// </summary>
+        void AddCardAt(Entity card, OrderedCardPool cardPool, DeckPosition position);
+
+        void AddCardGuid(int cardGuid, OrderedCardPool cardPool);
+
+        void AddCardGuidAt(int cardGuid, OrderedCardPool cardPool, DeckPosition deckPosition);
+
+        /// <summary>
+        /// Removal is by ids, unlike the add methods, which take the entity or its guid.
+        /// </summary>
+        void RemoveCard(int cardId, int poolId);
+    }
+
     /// <summary>
     /// Adds and removes cards in an ordered pool while tagging each card with ElementType to mark
     /// that it belongs to that pool.
