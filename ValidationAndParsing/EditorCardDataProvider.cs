@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using MiniJSON;
-using BravoNor.Engine.LogicCore;
-using StrangeIoC.scripts.injector;
 
 namespace ValidationAndParsing
 {

@@ -1,4 +1,3 @@
-using BravoNor.Engine.LogicCore;
 
 namespace ValidationAndParsing
 {

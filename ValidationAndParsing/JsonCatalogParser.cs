@@ -2,10 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using MiniJSON;
-using StrangeIoC.scripts.injector;
 using BravoNor.Engine;
 using BravoNor.Engine.Utilities;
-using BravoNor.Engine.Utilities.Exceptions;
 
 namespace ValidationAndParsing
 {

@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using StrangeIoC.scripts.injector;
 using BravoNor.Engine;
 using BravoNor.Engine.Data;
-using BravoNor.Engine.LogicCore;
 using BravoNor.Engine.Utilities;
-using BravoNor.Engine.Utilities.Exceptions;
 using MiniJSON;
 using Random = System.Random;
 

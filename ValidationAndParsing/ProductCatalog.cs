@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using BravoNor.Engine;
 using BravoNor.Engine.Data;
 using BravoNor.Engine.Utilities;
-using BravoNor.Engine.Utilities.Exceptions;
 using MiniJSON;
-using StrangeIoC.scripts.injector;
 
 namespace ValidationAndParsing
 {

@@ -1,18 +1,11 @@
-using BravoNor.Core.Simulation;
 using BravoNor.Core.Systems;
 using BravoNor.Core.Systems.Utilities;
 using BravoNor.Core.Utilities;
 using BravoNor.Engine;
-using BravoNor.Engine.Actions;
 using BravoNor.Engine.Components;
 using BravoNor.Engine.Performance;
 using BravoNor.Engine.Queries;
-using BravoNor.Engine.Systems;
-using BravoNor.Engine.ValueProviders;
-using strange.extensions.context.api;
 using strange.extensions.injector.api;
-using strange.extensions.reflector.api;
-using strange.framework.api;
 
 namespace BravoNor.Core.AI
 {

@@ -4,7 +4,6 @@ using BravoNor.Core.Services;
 using BravoNor.Core.Utilities;
 using BravoNor.Engine;
 using BravoNor.Engine.Performance;
-using BravoNor.Engine.Systems;
 using strange.extensions.injector.api;
 using strange.extensions.injector.impl;
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using BravoNor.Core.Application.Data;
 using BravoNor.Core.Data;
 using BravoNor.Core.Utilities;
 using BravoNor.Engine;
@@ -29,8 +30,8 @@ namespace BravoNor.Core.DeckEditor
 				return false;
 			}
 
-			CardColorType allowedColors = hero.Colors;
-			CardColorType cardColors = card.Color;
+			CardColor allowedColors = hero.Colors;
+			CardColor cardColors = card.Color;
 
 			// Filter out cards where there are no colors overlapping the colors the player might be including
 			if ((allowedColors & cardColors) == 0)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using BravoNor.Core.Serialization;
 using BravoNor.Engine;
 using BravoNor.Engine.Components;
-using BravoNor.Engine.Fragments;
 
 namespace BravoNor.Core.Utilities
 {

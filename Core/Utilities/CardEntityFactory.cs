@@ -2,7 +2,6 @@ using BravoNor.Core.Systems.Utilities;
 using BravoNor.Engine;
 using BravoNor.Engine.Components;
 using BravoNor.Engine.Dtos;
-using BravoNor.Engine.Fragments;
 
 namespace BravoNor.Core.Utilities
 {

@@ -1,5 +1,4 @@
 using System;
-using BravoNor.Core.Providers;
 
 namespace BravoNor.Core.Utilities
 {

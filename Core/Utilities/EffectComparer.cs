@@ -1,7 +1,6 @@
 using BravoNor.Engine;
 using BravoNor.Engine.Components;
 using BravoNor.Engine.Effects;
-using BravoNor.Engine.Effects.EntityQuery;
 
 namespace BravoNor.Core.Utilities
 {

@@ -2,16 +2,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System;
 using BravoNor.Engine;
-using BravoNor.Engine.Interfaces;
-using BravoNor.Engine.General.Interfaces;
 using BravoNor.Engine.Utilities;
 using BravoNor.Engine.Components;
 using BravoNor.Engine.Dtos;
-using BravoNor.Engine.EntityQueries;
-using BravoNor.Core.Components;
 using BravoNor.Core.Systems.Utilities;
 using BravoNor.Engine.Effects;
-using BravoNor.Engine.Settings;
 
 namespace BravoNor.Core.Utilities
 {

@@ -1,7 +1,6 @@
 using BravoNor.Engine;
 using BravoNor.Engine.Components;
 using BravoNor.Engine.Dtos;
-using BravoNor.Engine.Interfaces;
 using BravoNor.Engine.Utilities;
 
 namespace BravoNor.Core.Utilities

@@ -2,7 +2,6 @@ using BravoNor.Core.Data;
 using BravoNor.Core.Factories;
 using BravoNor.Engine;
 using BravoNor.Engine.Components;
-using BravoNor.Engine.Interfaces;
 using BravoNor.Engine.Queries;
 
 namespace BravoNor.Core.Utilities

@@ -5,7 +5,6 @@ using BravoNor.Core.Serialization;
 using BravoNor.Engine;
 using BravoNor.Engine.Dtos;
 using Faction = BravoNor.Engine.FactionType;
-using BravoNor.Engine.Scripts;
 
 namespace BravoNor.Core.Utilities
 {

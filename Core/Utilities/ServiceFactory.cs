@@ -1,7 +1,6 @@
 using BravoNor.Engine;
 using BravoNor.Engine.Dtos;
 using BravoNor.Core.Services;
-using BravoNor.Core.Scripts;
 
 namespace BravoNor.Core.Utilities
 {

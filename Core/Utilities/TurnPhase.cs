@@ -1,5 +1,4 @@
 using BravoNor.Engine;
-using BravoNor.Internal.MessageBus;
 using BravoNor.Engine.Dtos;
 
 namespace BravoNor.Core.Utilities

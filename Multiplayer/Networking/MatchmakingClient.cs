@@ -6,7 +6,6 @@ namespace BravoNor.Multiplayer.Networking
     using BravoNor.Engine;
     using BravoNor.Engine.Dtos;
     using BravoNor.Multiplayer.Config;
-    using BravoNor.Multiplayer.StateMachine;
     using BravoNor.Engine.Utilities;
     using strange.extensions.injector.api;
 

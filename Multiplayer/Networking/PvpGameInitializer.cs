@@ -1,4 +1,3 @@
-using BravoNor.Core.Networking;
 using BravoNor.Core.Serialization;
 using BravoNor.Core.Utilities;
 using BravoNor.Engine.Dtos;

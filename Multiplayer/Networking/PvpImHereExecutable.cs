@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using BravoNor.Core.Networking;
 using BravoNor.Engine.Utilities;
 
 namespace BravoNor.Multiplayer.Networking

@@ -1,5 +1,3 @@
-global using CardColorType = BravoNor.Core.Application.Data.CardColor;
-
 using System;
 
 namespace BravoNor.Core.Application.Data

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using BravoNor.Engine.Components;
 using BravoNor.Core.Utilities;
-using BravoNor.Engine.Player;
-using BravoNor.BackendCommunication.Data;
 using BravoNor.Engine;
 using System.Collections;
 using BravoNor.Core.Serialization;

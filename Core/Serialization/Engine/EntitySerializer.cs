@@ -5,8 +5,6 @@ using BravoNor.Core.Serialization;
 using BravoNor.Core.Utilities;
 using BravoNor.Engine.Components;
 using BravoNor.Engine.Data;
-using BravoNor.Engine.Layouts;
-using BravoNor.Engine.Resources;
 namespace BravoNor.Core.Serialization.Engine
 {
     /// <summary>
