@@ -28,7 +28,7 @@ namespace ValidationAndParsing
 				// The cast unboxes to int, so it throws if the JSON reader boxed "Type" as any
 				// other numeric type.
 				var type = (int) dict["Type"];
-				var set = ((string) dict["Set"]);
+				var set = (string) dict["Set"];
 				
 				if (set == SilverSet)
 				{

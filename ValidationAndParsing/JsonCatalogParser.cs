@@ -41,28 +41,28 @@ namespace ValidationAndParsing
             
             // Each product needs "id", "type" and "skus"; a repeated product id makes
             // ProductsById.Add throw.
-            foreach (Dictionary<string, object> product in (IList)jsonDict["products"])
+            foreach (Dictionary<string, object> parsedProduct in (IList)jsonDict["products"])
             {
                 var parsedSkus = new List<Sku>();
                 
-                var realProduct = new Product
+                var product = new Product
                 {
-                    Id = (string) product["id"],
-                    Type = (string) product["type"],
-                    CoolOff = ParseOptionalTimeSpan("coolOff", product),
+                    Id = (string) parsedProduct["id"],
+                    Type = (string) parsedProduct["type"],
+                    CoolOff = ParseOptionalTimeSpan("coolOff", parsedProduct),
                     Skus = parsedSkus,
                 };
 					
 				// -1 marks an unlimited product, and every SKU of the product gets this value.
 				int maxProductPurchasesPerUser = -1;
-				if(product.ContainsKey("maxPurchasesPerUser"))
+				if(parsedProduct.ContainsKey("maxPurchasesPerUser"))
 				{
-					maxProductPurchasesPerUser = (int) product ["maxPurchasesPerUser"];
+					maxProductPurchasesPerUser = (int) parsedProduct ["maxPurchasesPerUser"];
 				}					
-				ParseSkusForProduct((IList) product ["skus"], parsedSkus, realProduct.Id, catalogImpl, maxProductPurchasesPerUser);
+				ParseSkusForProduct((IList) parsedProduct ["skus"], parsedSkus, product.Id, catalogImpl, maxProductPurchasesPerUser);
 
-                catalogImpl.Products.Add(realProduct);
-                catalogImpl.ProductsById.Add(realProduct.Id, realProduct);
+                catalogImpl.Products.Add(product);
+                catalogImpl.ProductsById.Add(product.Id, product);
                 
             }
 
@@ -149,14 +149,14 @@ namespace ValidationAndParsing
             foreach(KeyValuePair<string, string> platformIdDefaultPrefix in catalog.PlatformDefaultPrefixes)
             {
                 // Check our Ids dictionary for a platform specific SKU
-                object text = null;
+                object platformSkuId = null;
 				if (skuIds != null)
 				{
-                	skuIds.TryGetValue(platformIdDefaultPrefix.Key, out text);
+                	skuIds.TryGetValue(platformIdDefaultPrefix.Key, out platformSkuId);
 				}
 				
                 // fallback to simple prefix for default
-                string skuId = (string) text ?? platformIdDefaultPrefix.Value + sku.Id;
+                string skuId = (string) platformSkuId ?? platformIdDefaultPrefix.Value + sku.Id;
                 
                 platformIdentifiers.Add(platformIdDefaultPrefix.Key, skuId);
                 

@@ -135,12 +135,12 @@ namespace ValidationAndParsing
 		public PackDefinitionGroupWithChance SelectGroup(Random random)
 		{
 			int sumAllChances = GroupsWithChance.Sum(group => group.Chance);
-			int random0To1 = random.Next(0, sumAllChances);
+			int roll = random.Next(0, sumAllChances);
 
 			foreach (var groupWithChance in GroupsWithChance)
 			{
-				random0To1 -= groupWithChance.Chance;
-				if (random0To1 < 0)
+				roll -= groupWithChance.Chance;
+				if (roll < 0)
 				{
 					return groupWithChance;
 				}
@@ -181,12 +181,12 @@ namespace ValidationAndParsing
 
 		public void Parse(string json)
 		{
-			var l1 = Json.Deserialize(json) as Dictionary<string, object>;
+			var parsedCatalog = Json.Deserialize(json) as Dictionary<string, object>;
 
-			foreach (var d in (Dictionary<string, object>) l1["groups"])
+			foreach (var parsedGroup in (Dictionary<string, object>) parsedCatalog["groups"])
 			{
-				string name = d.Key;
-				var details = (Dictionary<string, object>) d.Value;
+				string name = parsedGroup.Key;
+				var details = (Dictionary<string, object>) parsedGroup.Value;
 				// Card ids are stored as strings of the JSON integers, since later code converts
 				// them back with Convert.ToInt32.
 				var cards = ((List<object>) details["cards"]).Select(card => ((int) card).ToString()).ToList();
@@ -197,16 +197,16 @@ namespace ValidationAndParsing
 				allGroups.Add(name, new PackDefinitionGroup {Cards = cards, Heroes = heroes});
 			}
 
-			foreach (var obj in (Dictionary<string, object>) l1["packs"])
+			foreach (var parsedPack in (Dictionary<string, object>) parsedCatalog["packs"])
 			{
-				var key = obj.Key;
-				var p = new PackDefinition {Slots = new List<PackDefinitionSlot>(), Name = key};
-				allPackDefinitions[key] = p;
+				var key = parsedPack.Key;
+				var packDefinition = new PackDefinition {Slots = new List<PackDefinitionSlot>(), Name = key};
+				allPackDefinitions[key] = packDefinition;
 				// Each slot is a list of {chance, group} entries; the group must already be
 				// defined under "groups" or the lookup throws.
-				var m = (List<object>) ((Dictionary<string, object>) obj.Value)["slots"];
+				var parsedSlots = (List<object>) ((Dictionary<string, object>) parsedPack.Value)["slots"];
 				int slotIndex = 0;
-				foreach (var o2 in m)
+				foreach (var parsedSlot in parsedSlots)
 				{
 					var slot = new PackDefinitionSlot
 					{
@@ -214,18 +214,18 @@ namespace ValidationAndParsing
 						PackId = key,
 						SlotIndex = slotIndex
 					};
-					p.Slots.Add(slot);
+					packDefinition.Slots.Add(slot);
 					
-					foreach (var obj2 in (List<object>) o2)
+					foreach (var groupEntry in (List<object>) parsedSlot)
 					{
-						var dict3 = (Dictionary<string, object>) obj2;
-						var pdg = new PackDefinitionGroupWithChance();
-						pdg.Chance = (int) dict3["chance"];
-						string gname = (string) dict3["group"];
+						var parsedGroupWithChance = (Dictionary<string, object>) groupEntry;
+						var groupWithChance = new PackDefinitionGroupWithChance();
+						groupWithChance.Chance = (int) parsedGroupWithChance["chance"];
+						string groupName = (string) parsedGroupWithChance["group"];
 						// Slots share the PackDefinitionGroup instance from allGroups, which is
 						// why BuildPack clones before pruning.
-						pdg.Group = allGroups[gname];
-						slot.GroupsWithChance.Add(pdg);
+						groupWithChance.Group = allGroups[groupName];
+						slot.GroupsWithChance.Add(groupWithChance);
 					}
 					
 					slotIndex++;
@@ -262,7 +262,7 @@ namespace ValidationAndParsing
             // place.
             var scratchPackDefinition = packDefinition.Clone();
             
-            var uop = new UnopenedBoosterPack();
+            var unopenedPack = new UnopenedBoosterPack();
             
             // Prune before the first draw so slots that are already exhausted for this player are
             // dropped rather than drawn from.
@@ -271,14 +271,12 @@ namespace ValidationAndParsing
             // Sort slots by ascending number of items
             scratchPackDefinition.Slots.Sort((a, b) => SumSlotItems(a).CompareTo(SumSlotItems(b)));
             
-            uop.PackTypeId = scratchPackDefinition.Name;                        
+            unopenedPack.PackTypeId = scratchPackDefinition.Name;                        
             for (int i = 0; i < scratchPackDefinition.Slots.Count; ++i)
             {
-                BoosterPackContents content;
-                
                 var groupWithChance = scratchPackDefinition.Slots[i].SelectGroup(random);
-                content = groupWithChance.SelectBoosterPackContent(random);
-                uop.Contents.Add(content);
+                BoosterPackContents content = groupWithChance.SelectBoosterPackContent(random);
+                unopenedPack.Contents.Add(content);
 
                 // The inventory is updated in place, so the caller sees the drawn contents and
                 // later packs built with it respect them.
@@ -289,7 +287,7 @@ namespace ValidationAndParsing
                                                      i + 1);
             }
             
-            return uop;
+            return unopenedPack;
         }
 
         private static void AddBoosterPackContentToIntermediatePlayerInventory(PlayerInventory intermediatePlayerInventory, BoosterPackContents boosterPackContent)
