@@ -15,13 +15,13 @@ namespace BravoNor.Core.AI
         public ulong GetSeed()
         {
             ulong seed = Rando.GetSeed();
-            ulong currentNumber = Rando.GetCallCount();
+            ulong callCount = Rando.GetCallCount();
         
             // Draws the next value, then restores the seed and call count so the live generator
             // ends where it started.
             int value = Rando.Next();
 
-            Rando.SetFromSeedAndCallCount(seed, currentNumber);
+            Rando.SetFromSeedAndCallCount(seed, callCount);
             return (ulong)value;
         }
     }

@@ -22,13 +22,13 @@ namespace BravoNor.Core.AI.AiActions
         
         protected override void OnUpdate()
         {
-            var context = AiContext.GetOrCreateSimulationInjector(AiActionDescriptor.PlayerId);
-            var gameState = context.binder.GetInstance<EffectCollection>();
+            var simulationInjector = AiContext.GetOrCreateSimulationInjector(AiActionDescriptor.PlayerId);
+            var effects = simulationInjector.binder.GetInstance<EffectCollection>();
             // While the simulated player is acting, each update only advances it and returns, so
             // the state machine waits for that play to finish.
             if (SimulationAiRunning)
             {
-                var playerActionRunner = context.binder.GetInstance<PlayerBehaviorRunner>();
+                var playerActionRunner = simulationInjector.binder.GetInstance<PlayerBehaviorRunner>();
                 var done = playerActionRunner.UpdatePlay();
                 SimulationAiRunning = !done;
                 return;
@@ -39,16 +39,16 @@ namespace BravoNor.Core.AI.AiActions
                 case PumpSimulationState.Start:
                     // Resets the move count in the simulation context so moves from an earlier
                     // simulation don't count toward this one.
-                    context.binder.GetInstance<AiContext>().MovesMadeSoFar = 0;
-                    SimulatedGameRunner.ConfigureSimulationStrategyDeciderForRecursion(context, AiActionDescriptor.PlayerId, AiActionDescriptor.SimulateAndScoreMainPhase, AiActionDescriptor.SimulateAndScoreSurprisePhase, AiActionDescriptor.SimulateAndScoreSelectTargets);
+                    simulationInjector.binder.GetInstance<AiContext>().MovesMadeSoFar = 0;
+                    SimulatedGameRunner.ConfigureSimulationStrategyDeciderForRecursion(simulationInjector, AiActionDescriptor.PlayerId, AiActionDescriptor.SimulateAndScoreMainPhase, AiActionDescriptor.SimulateAndScoreSurprisePhase, AiActionDescriptor.SimulateAndScoreSelectTargets);
                     State = PumpSimulationState.SimulateThroughChooseTargetBlockingEffects;
                     break;
                 case PumpSimulationState.SimulateThroughChooseTargetBlockingEffects:
                     // Pending target choices are resolved first, because the simulation can't move
                     // on past a blocking target prompt.
-                    if (gameState.Peek() is ChooseTargetBlockingEffect)
+                    if (effects.Peek() is ChooseTargetBlockingEffect)
                     {
-                        context.binder.GetInstance<PlayerBehaviorRunner>().StartPlay(AiActionDescriptor.PlayerId);
+                        simulationInjector.binder.GetInstance<PlayerBehaviorRunner>().StartPlay(AiActionDescriptor.PlayerId);
                         SimulationAiRunning = true;
                     }
                     else
@@ -65,7 +65,7 @@ namespace BravoNor.Core.AI.AiActions
                     }
                     else
                     {
-                        var current = gameState.Peek();
+                        var current = effects.Peek();
                         // A loss and the end of a turn both count as a finished turn.
                         if (current is LoseEffect || current is EndOfTurnBlockingEffect)
                         {
@@ -75,7 +75,7 @@ namespace BravoNor.Core.AI.AiActions
                         }
                         else
                         {
-                            context.binder.GetInstance<PlayerBehaviorRunner>().StartPlay(AiActionDescriptor.PlayerId);
+                            simulationInjector.binder.GetInstance<PlayerBehaviorRunner>().StartPlay(AiActionDescriptor.PlayerId);
                             SimulationAiRunning = true;
                         }
                     }
@@ -83,7 +83,7 @@ namespace BravoNor.Core.AI.AiActions
                 case PumpSimulationState.Reset:
                     // The overrides set in Start are cleared before Done, so the shared simulation
                     // context is left without them.
-                    SimulatedGameRunner.ClearSimulationStrategyDeciderOverrides(context);
+                    SimulatedGameRunner.ClearSimulationStrategyDeciderOverrides(simulationInjector);
                     Done = true;
                     break;
             }
