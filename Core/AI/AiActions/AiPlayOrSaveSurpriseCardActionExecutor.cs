@@ -74,7 +74,7 @@ namespace BravoNor.Core.AI.AiActions {
             var playableCards = GameStateUtils.GetPlayableCards(AiActionDescriptor.Play.PlayerId);
             // Assumes GetPlayableCards returns a List<int>. The pooled list is returned on both
             // exits.
-            foreach(var playableCardId in (List<int>) playableCards) {
+            foreach(var playableCardId in playableCards) {
                 if (CardTypeUtils.IsFighterCard(playableCardId)) {
                     InstanceManager.Return(playableCards);
                     return true;
