@@ -24,9 +24,9 @@ namespace BravoNor.Core.Systems
 
 		protected override void RecordBuffExpiration(Entity entity, int buffAmount)
 		{
-			var history = History.AddRecord<AttackBuffExpirationRecord>();
-			history.EntityId = entity.Id;
-			history.AttackDelta = buffAmount;
+			var record = History.AddRecord<AttackBuffExpirationRecord>();
+			record.EntityId = entity.Id;
+			record.AttackDelta = buffAmount;
 		}
 	}
 }

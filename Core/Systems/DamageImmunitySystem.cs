@@ -28,9 +28,9 @@ namespace BravoNor.Core.Systems
             var newDamage = 0;
             var health = target.GetComponent<Health>();
             // This figure is the target's computed health, not the effect's damage amount.
-            var originalDamage = HealthCalculator.CalculateHealth(health);
+            var targetHealth = HealthCalculator.CalculateHealth(health);
             effect.Cancel();
-            DamageRecorder.RecordDamage(History, effect, newDamage, originalDamage);
+            DamageRecorder.RecordDamage(History, effect, newDamage, targetHealth);
         }
     }
     /// <summary>

@@ -72,11 +72,11 @@ namespace BravoNor.Core.Systems
         /// </summary>
         private Entity CreateCard(DrawCardFromSubsetEffect effect)
         {
-            int cardIndex = this.CardFromSubsetFinder.FindCard(effect.Subset);
+            int cardGuid = this.CardFromSubsetFinder.FindCard(effect.Subset);
 
-            if (cardIndex != -1)
+            if (cardGuid != -1)
             {
-                return this.CardFactory.CreateCardEntityWithDefaultOwner(cardIndex);
+                return this.CardFactory.CreateCardEntityWithDefaultOwner(cardGuid);
             }
             else
             {

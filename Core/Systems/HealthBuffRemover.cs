@@ -25,9 +25,9 @@ namespace BravoNor.Core.Systems
 
 		protected override void RecordBuffExpiration(Entity entity, int buffAmount)
 		{
-			var history = History.AddRecord<HealthBuffExpirationRecord>();
-			history.EntityId = entity.Id;
-			history.HealthDelta = buffAmount;
+			var record = History.AddRecord<HealthBuffExpirationRecord>();
+			record.EntityId = entity.Id;
+			record.HealthDelta = buffAmount;
 		}
 	}
 }

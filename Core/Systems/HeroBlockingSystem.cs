@@ -227,16 +227,16 @@ namespace BravoNor.Core.Systems
 
             // The start effect and the blocking effect are added in this order, so the phase setup
             // comes before the wait for the player's choice.
-            var keepCard = InstanceManager.Acquire<SuperblockPhaseStartEffect>(true);
-            keepCard.PlayerId = playerEntity.Id;
-            keepCard.DrawnCardId = drawnCardEntity.Id;
-            keepCard.HandId = handEntity.Id;
+            var startEffect = InstanceManager.Acquire<SuperblockPhaseStartEffect>(true);
+            startEffect.PlayerId = playerEntity.Id;
+            startEffect.DrawnCardId = drawnCardEntity.Id;
+            startEffect.HandId = handEntity.Id;
 
             var blockingEffect = InstanceManager.Acquire<SuperblockPhaseBlockingEffect>(true);
             blockingEffect.PlayerId = playerEntity.Id;
             blockingEffect.DrawnCardId = drawnCardEntity.Id;
 
-            SuperBlockEffectCollection.Add(keepCard);
+            SuperBlockEffectCollection.Add(startEffect);
             SuperBlockEffectCollection.Add(blockingEffect);
         }
 
