@@ -31,11 +31,11 @@ namespace BravoNor.Core.Systems
         private static EntityQuery CreateCardQuery()
         {
 	        EntityQuery deadCardInLaneQuery = CreateDeadCardInLaneQuery();
-            EntityQuery oneTimeEffectZoneInLaneQuery = CreateOneTimeEffectZoneQuery();
+            EntityQuery oneTimeEffectZoneQuery = CreateOneTimeEffectZoneQuery();
 
             var compositeQuery = new CompositeAnyQuery();
             compositeQuery.AddQuery(deadCardInLaneQuery);
-            compositeQuery.AddQuery(oneTimeEffectZoneInLaneQuery);
+            compositeQuery.AddQuery(oneTimeEffectZoneQuery);
             return compositeQuery;
         }
 
@@ -77,14 +77,14 @@ namespace BravoNor.Core.Systems
 
 		private static EntityQuery CreateDeadCardInLaneQuery()
 		{
-			EntityQuery zeroHealthQuery = CreateDeadCardQuery();
+			EntityQuery deadCardQuery = CreateDeadCardQuery();
 
-			var zeroHealthInLaneQuery = new CompositeAllQuery();
-			zeroHealthInLaneQuery.AddQuery(zeroHealthQuery);
-			zeroHealthInLaneQuery.AddQuery(new InLaneQuery());
-			zeroHealthInLaneQuery.AddQuery(new LacksComponentQuery(typeof(Dead)));
+			var deadCardInLaneQuery = new CompositeAllQuery();
+			deadCardInLaneQuery.AddQuery(deadCardQuery);
+			deadCardInLaneQuery.AddQuery(new InLaneQuery());
+			deadCardInLaneQuery.AddQuery(new LacksComponentQuery(typeof(Dead)));
 
-			return zeroHealthInLaneQuery;
+			return deadCardInLaneQuery;
 		}
 
 		private static EntityQuery CreateDeadCardQuery()
