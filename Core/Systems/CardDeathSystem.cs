@@ -70,9 +70,7 @@ namespace BravoNor.Core.Systems
 
 		private static EntityQuery CreateOneTimeEffectZoneQuery()
 		{
-			EntityQuery hasOneTimeEffectComponentQuery =
-				new HasComponentQuery(typeof(OneTimeEffectZoneElement));
-			return hasOneTimeEffectComponentQuery;
+			return new HasComponentQuery(typeof(OneTimeEffectZoneElement));
 		}
 
 		private static EntityQuery CreateDeadCardInLaneQuery()
