@@ -85,9 +85,9 @@ namespace BravoNor.Core.Systems
             RecordBlocked(effect, blockerIds);
         }
 
-        private int ClampDamage(int attackValue)
+        private int ClampDamage(int damageAmount)
         {
-            return Math.Max(attackValue, 0);
+            return Math.Max(damageAmount, 0);
         }
 
         /// <summary>

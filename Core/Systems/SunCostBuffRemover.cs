@@ -24,9 +24,9 @@ namespace BravoNor.Core.Systems
 
 		protected override void RecordBuffExpiration(Entity entity, int buffAmount)
 		{
-			var history = History.AddRecord<ModifySunCostRecord>();
-			history.TargetId = entity.Id;
-			history.SunCostDelta = buffAmount;
+			var record = History.AddRecord<ModifySunCostRecord>();
+			record.TargetId = entity.Id;
+			record.SunCostDelta = buffAmount;
 		}
 	}
 }

@@ -24,11 +24,11 @@ namespace BravoNor.Core.Systems
 			{
 				// Effects are queued in list order until the first phase-blocking one; that one is
 				// queued too, then a state check is added and the entries up to it are cleared.
-				var freezeBox = superblockEffectList[i];
+				var superblockEffect = superblockEffectList[i];
 
-				Effects.AddAfterCurrentGroup(freezeBox);
+				Effects.AddAfterCurrentGroup(superblockEffect);
 
-				if (freezeBox is SuperblockPhaseBlockingEffect)
+				if (superblockEffect is SuperblockPhaseBlockingEffect)
 				{
 					StateCheckEffectAdder.AddStateCheckEffectsAfterCurrentGroup();
 

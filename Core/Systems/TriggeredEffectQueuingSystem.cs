@@ -56,11 +56,11 @@ namespace BravoNor.Core.Systems
         {
             var triggerDataList = InstanceManager.Acquire<PoolableList<TriggerData>>();
 
-            foreach (var effect in effectsToQueue.Keys)
+            foreach (var triggerData in effectsToQueue.Keys)
             {
-                if (Entities.EntityExists(effect.EffectEntityId))
+                if (Entities.EntityExists(triggerData.EffectEntityId))
                 {
-                    triggerDataList.Add(effect);
+                    triggerDataList.Add(triggerData);
                 }
             }
 
@@ -75,8 +75,8 @@ namespace BravoNor.Core.Systems
 
             foreach (var triggerData in triggerDataList)
             {
-                var targets = effects[triggerData];
-                ListSorter.Sort(targets, EffectByTargetSorter);
+                var triggeredEffects = effects[triggerData];
+                ListSorter.Sort(triggeredEffects, EffectByTargetSorter);
 
                 var sourceId = EffectEntityUtils.GetSourceCardId(triggerData.EffectEntityId);
 
@@ -91,7 +91,7 @@ namespace BravoNor.Core.Systems
                     newGroup.Clear();
                 }
 
-                EffectGrouper.AddGroup(newGroup, targets, triggerData.EffectEntityId);
+                EffectGrouper.AddGroup(newGroup, triggeredEffects, triggerData.EffectEntityId);
 
                 lastSourceId = sourceId;
             }
