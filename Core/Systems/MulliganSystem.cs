@@ -62,14 +62,12 @@ namespace BravoNor.Core.Systems
         {
             var cardOwnerEntity = EntityModel.GetEntityById(cardOwnerId);
             var deck = PlayerUtils.GetDeckEntityFromPlayer(cardOwnerEntity, EntityModel);
-            int deckId = deck.Id;
 
             var hand = PlayerUtils.GetHandEntityFromPlayer(cardOwnerEntity, EntityModel);
-            int handId = hand.Id;
             
             var drawCardEffect = InstanceManager.Acquire<DrawCardEffect>(true);
-            drawCardEffect.DeckId = deckId;
-            drawCardEffect.HandId = handId;
+            drawCardEffect.DeckId = deck.Id;
+            drawCardEffect.HandId = hand.Id;
             this.EffectCollection.AddAfterCurrentGroup(new Effect[]{drawCardEffect});
         }
     }
