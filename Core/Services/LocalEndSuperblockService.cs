@@ -39,16 +39,16 @@ namespace BravoNor.Core.Services {
         }
 
         private void AddKeepSuperblockCardEffect(SuperblockPhaseBlockingEffect playerSuperBlockEffect) {
-            var Effect = InstanceManager.Acquire<KeepSuperblockCardEffect>();
-            Effect.TargetId = playerSuperBlockEffect.PlayerId;
-            Effect.DrawnCardId = playerSuperBlockEffect.DrawnCardId;
-            Effects.AddAfterCurrentGroup(Effect);
+            var effect = InstanceManager.Acquire<KeepSuperblockCardEffect>();
+            effect.TargetId = playerSuperBlockEffect.PlayerId;
+            effect.DrawnCardId = playerSuperBlockEffect.DrawnCardId;
+            Effects.AddAfterCurrentGroup(effect);
         }
 
         private void AddSuperblockPhaseEndEffect(Effect blockingEffect) {
-            var Effect = InstanceManager.Acquire<SuperblockPhaseEndEffect>();
-            Effect.PlayerId = blockingEffect.PlayerId;
-            Effects.AddAfterCurrentGroup(Effect);
+            var effect = InstanceManager.Acquire<SuperblockPhaseEndEffect>();
+            effect.PlayerId = blockingEffect.PlayerId;
+            Effects.AddAfterCurrentGroup(effect);
         }
     }
 }

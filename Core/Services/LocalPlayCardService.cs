@@ -60,11 +60,11 @@ namespace BravoNor.Core.Services
         private void AddNextBlockingEffect(int playerId, Type blockingEffectType)
         {
             // A phase-resume message is queued in the same call as the new blocking effect.
-            var result = Instances.Acquire<GenericMessageEffect>();
-            result.RecordType = typeof(PhaseResumeRecord);
+            var phaseResumeMessage = Instances.Acquire<GenericMessageEffect>();
+            phaseResumeMessage.RecordType = typeof(PhaseResumeRecord);
             var blockingEffect = (Effect)Instances.Acquire(blockingEffectType);
             blockingEffect.PlayerId = playerId;
-            Effects.AddAfterCurrentGroup(result, blockingEffect);
+            Effects.AddAfterCurrentGroup(phaseResumeMessage, blockingEffect);
         }
     }
 }

@@ -53,9 +53,9 @@ namespace BravoNor.Core.Services
         private void AddSuperblockPhaseEndEffect()
         {
             var frontEffect = Effects.Peek();
-            var playCardEffect = Instances.Acquire<SuperblockPhaseEndEffect>();
-            playCardEffect.PlayerId = frontEffect.PlayerId;
-            Effects.AddAfterCurrentGroup(playCardEffect);
+            var phaseEndEffect = Instances.Acquire<SuperblockPhaseEndEffect>();
+            phaseEndEffect.PlayerId = frontEffect.PlayerId;
+            Effects.AddAfterCurrentGroup(phaseEndEffect);
         }
 
         private void AddChooseToPlayCardEffect(int cardId)

@@ -28,10 +28,10 @@ namespace BravoNor.Core.Services
             // Only the first entry of Targets is used. An empty Targets list throws here.
             int targetId = play.Targets[0];
             Effect effect = Effects.Peek();
-            var ServiceFailure = CanProcessEffectForParameters(effect, play.PlayerId, targetId);
-            if(ServiceFailure != 0)
+            var failure = CanProcessEffectForParameters(effect, play.PlayerId, targetId);
+            if(failure != 0)
             {
-                DispatchFailureDelegate(ServiceFailure);
+                DispatchFailureDelegate(failure);
                 return;
             }
             // The check above returns InvalidPhase for any other front effect, so this cast only
