@@ -45,10 +45,10 @@ namespace BravoNor.Core.Systems.Utilities {
         int RollForEachSunCoin(int numCoins) {
             int totalSunCountIncrement = 0;
             for (int i = 0; i < numCoins; i++) {
-                int val = Rng.Next(0, 100);
+                int roll = Rng.Next(0, 100);
                 // Values 0 to 49 give nothing and 50 to 99 give one sun, an even split over the
                 // 100 outcomes.
-                int sunCountIncrement = (val < 50) ? 0 : 1;
+                int sunCountIncrement = (roll < 50) ? 0 : 1;
                 totalSunCountIncrement += sunCountIncrement;
             }
             return totalSunCountIncrement;
