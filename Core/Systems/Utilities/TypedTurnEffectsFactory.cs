@@ -24,8 +24,7 @@ namespace BravoNor.Core.Systems.Utilities {
             var effects = Instances.Acquire<PoolableList<Effect>>();
             foreach (var effectType in EffectTypes) {
                 // The type is only known at runtime, so the instance is cast after acquiring it.
-                var unknownType = Instances.Acquire(effectType);
-                var effect = (Effect)unknownType;
+                var effect = (Effect)Instances.Acquire(effectType);
                 effects.Add(effect);
             }
             return effects;
