@@ -29,7 +29,7 @@ namespace BravoNor.Core.Services
             int targetId = play.Targets[0];
             Effect effect = Effects.Peek();
             var failure = CanProcessEffectForParameters(effect, play.PlayerId, targetId);
-            if(failure != 0)
+            if(failure != ServiceFailure.None)
             {
                 DispatchFailureDelegate(failure);
                 return;
