@@ -14,10 +14,10 @@ namespace BravoNor.Core.Utilities
         /// </summary>
         public virtual void InitializeBoardAbilities(NodeConfig config)
         {
-            var aiAbilities = config.BoardConfig.BoardAbilities;
-            for (var i = 0; i < aiAbilities.Count; i++)
+            var boardAbilities = config.BoardConfig.BoardAbilities;
+            for (var i = 0; i < boardAbilities.Count; i++)
             {
-                CreateBoardAbility(aiAbilities[i]);
+                CreateBoardAbility(boardAbilities[i]);
             }
         }
 

@@ -167,9 +167,9 @@ namespace BravoNor.Core.Utilities
                 List<T> resultList = new List<T>();
                 // Each element is cast to T by unboxing, so a JSON number parsed as long fails
                 // when T is int.
-                foreach (T obj in list)
+                foreach (T element in list)
                 {
-                    resultList.Add(obj);
+                    resultList.Add(element);
                 }
                 return resultList;
             }

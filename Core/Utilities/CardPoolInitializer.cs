@@ -44,11 +44,11 @@ namespace BravoNor.Core.Utilities
             }
         }
 
-        private void AddCardGuids(IList<int> cardGuids, OrderedCardPool superpowerPool)
+        private void AddCardGuids(IList<int> cardGuids, OrderedCardPool cardPool)
         {
             for (var i = 0; i < cardGuids.Count; i ++)
             {
-                Modifier.AddCardGuid(cardGuids[i], superpowerPool);
+                Modifier.AddCardGuid(cardGuids[i], cardPool);
             }
         }
     }

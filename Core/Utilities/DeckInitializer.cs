@@ -24,10 +24,9 @@ namespace BravoNor.Core.Utilities
 
         public void InitializeDeck(PlayerInitializationData playerData, Entity playerEntity)
         {
-            // This reads the player's main deck entity; the variable name refers to superpowers
-            // but the pool filled is the deck.
-            var superpowerPoolEntity = PlayerUtils.GetDeckEntityFromPlayer(playerEntity, EntityModel);
-            var cardPool = superpowerPoolEntity.GetComponent<OrderedCardPool>();
+            // This reads the player's main deck entity.
+            var deckEntity = PlayerUtils.GetDeckEntityFromPlayer(playerEntity, EntityModel);
+            var cardPool = deckEntity.GetComponent<OrderedCardPool>();
 
             var data = new CardPoolInitializationData
             {

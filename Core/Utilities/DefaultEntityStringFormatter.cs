@@ -23,9 +23,9 @@ namespace BravoNor.Core.Utilities
         {
             var entity = Model.GetEntityById(entityId);
 
-            // EntityExists returns true when the entity is null, so a missing id is formatted as
+            // IsEntityMissing returns true when the entity is null, so a missing id is formatted as
             // its plain number before any type check dereferences it.
-            if (EntityExists(entity))
+            if (IsEntityMissing(entity))
             {
                 return ConvertEntityIdToString(entityId);
             }
@@ -94,7 +94,7 @@ namespace BravoNor.Core.Utilities
             return CardFormatter.ConvertCard(entity);
         }
 
-        private static bool EntityExists(Entity entity)
+        private static bool IsEntityMissing(Entity entity)
         {
             return entity == null;
         }

@@ -95,9 +95,9 @@ namespace BravoNor.Core.Utilities
             return false;
         }
 
-        void MoveCardFromPoolToHand(Entity card, Entity deck, Entity hand)
+        void MoveCardFromPoolToHand(Entity card, Entity pool, Entity hand)
         {
-			SuperpowerPoolModifier.RemoveCard(card.Id, deck.Id);
+			SuperpowerPoolModifier.RemoveCard(card.Id, pool.Id);
             HandModifier.AddCard(hand, card);
         }
         

@@ -35,12 +35,12 @@ namespace BravoNor.Core.Utilities
             
             // all targets are lanes
             // all targets are backyard lanes                        
-            foreach (var laneIndex in play.Targets)
+            foreach (var targetId in play.Targets)
             {
                 
                 // The lane check must come first, because GetLaneType is only asked about ids that
                 // are known to be lanes.
-                if (!EntityUtils.IsLane(laneIndex))
+                if (!EntityUtils.IsLane(targetId))
                 {
                     // Stops at the first bad target and records a single error, even if several
                     // targets are wrong.
@@ -48,7 +48,7 @@ namespace BravoNor.Core.Utilities
                     return false;
                 }
 
-                var laneType = EntityUtils.GetLaneType(laneIndex);
+                var laneType = EntityUtils.GetLaneType(targetId);
                 if (laneType != LaneType.Backyard)
                 {
                     errors.Add(ServiceFailure.InvalidCardTarget);

@@ -38,10 +38,10 @@ namespace BravoNor.Core.Utilities
             if (playerEntity != null)
             {
                 var superpowerPool = PlayerUtils.GetSuperpowerPoolEntityFromPlayer(playerEntity, Model);
-                var bonusCardPool = superpowerPool.GetOrAddComponent<DrawOrder>();
+                var drawOrder = superpowerPool.GetOrAddComponent<DrawOrder>();
                 // Appends rather than replaces, so several configs for the same player queue their
                 // cards in config order after any existing entries.
-                bonusCardPool.CardIds.AddRange(forceDrawConfig.CardIds);
+                drawOrder.CardIds.AddRange(forceDrawConfig.CardIds);
             }
         }
     }

@@ -300,8 +300,8 @@ namespace BravoNor.Core.Utilities
             // if the card has no one time effect, we add the one time effect zone as the target option.
             if (oneTimeEffectEntity == null)
             {
-                Entity timeEffectZoneEntity = PlayableLocationEntityFinder.FindOneTimeEffectZoneEntity();
-                targetIds.Add(timeEffectZoneEntity.Id);
+                Entity oneTimeEffectZoneEntity = PlayableLocationEntityFinder.FindOneTimeEffectZoneEntity();
+                targetIds.Add(oneTimeEffectZoneEntity.Id);
                 return;
             }
 

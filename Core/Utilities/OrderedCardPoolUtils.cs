@@ -98,9 +98,9 @@ namespace BravoNor.Core.Utilities
 		/// Removes only the first entry with this entity id and returns it to the instance pool; an
 		/// absent id changes nothing.
 		/// </summary>
-		public virtual void RemoveCard(int cardId, int deckId)
+		public virtual void RemoveCard(int cardId, int poolId)
 		{
-			OrderedCardPool cardPool = GetCardPool(deckId);
+			OrderedCardPool cardPool = GetCardPool(poolId);
 			
 			for (int i = 0; i < cardPool.Entries.Count; i++)
 			{

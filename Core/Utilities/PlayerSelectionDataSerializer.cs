@@ -38,28 +38,28 @@ namespace BravoNor.Core.Utilities
             this.Serializer = serializer;
         }
 
-        public string SerializeToString(PlayerSelectionData psd)
+        public string SerializeToString(PlayerSelectionData playerSelectionData)
         {
-            object serializedData = this.SerializeToObject(psd);
+            object serializedData = this.SerializeToObject(playerSelectionData);
             return this.Serializer.Serialize(serializedData);
         }
 
-        public object SerializeToObject(PlayerSelectionData psd)
+        public object SerializeToObject(PlayerSelectionData playerSelectionData)
         {
             // Keys follow the *_KEY constants, so renaming a constant changes the stored format
             // and breaks reading back data saved under the old name.
             return new Dictionary<string, object>
             {
-                { PLAYER_ID_KEY, psd.PlayerId },
-                { DECK_ID_KEY, psd.DeckId },
-                { HERO_ID_KEY, psd.HeroId },
-                { HERO_ASSET_ID_KEY, psd.HeroAssetId },
-                { FACTION_KEY, psd.Faction },
-                { PLAYER_NAME_KEY, psd.PlayerName },
-                { CAN_MULLIGAN_KEY, psd.CanMulligan },
-                { TRACKING_SAMPLING_KEY_KEY, psd.TrackingSamplingKey },
-                { IS_TRACKED_KEY, psd.IsTracked },
-                { DECK_KEY, CreateDeck(psd.Deck) },
+                { PLAYER_ID_KEY, playerSelectionData.PlayerId },
+                { DECK_ID_KEY, playerSelectionData.DeckId },
+                { HERO_ID_KEY, playerSelectionData.HeroId },
+                { HERO_ASSET_ID_KEY, playerSelectionData.HeroAssetId },
+                { FACTION_KEY, playerSelectionData.Faction },
+                { PLAYER_NAME_KEY, playerSelectionData.PlayerName },
+                { CAN_MULLIGAN_KEY, playerSelectionData.CanMulligan },
+                { TRACKING_SAMPLING_KEY_KEY, playerSelectionData.TrackingSamplingKey },
+                { IS_TRACKED_KEY, playerSelectionData.IsTracked },
+                { DECK_KEY, CreateDeck(playerSelectionData.Deck) },
             };
         }
 
@@ -77,10 +77,10 @@ namespace BravoNor.Core.Utilities
             return serializedDeck;
         }
 
-        private static object SerializeCardPool(Dictionary<int, int> value)
+        private static object SerializeCardPool(Dictionary<int, int> cardPool)
         {
             Dictionary<string, object> serialized = new Dictionary<string, object>();
-            foreach (KeyValuePair<int, int> kvp in value)
+            foreach (KeyValuePair<int, int> kvp in cardPool)
             {
                 // Card ids become invariant-culture strings because object keys must be strings;
                 // card 42 with count 3 is stored as "42": 3.

@@ -15,14 +15,14 @@ namespace BravoNor.Core.Utilities
         public bool Validate(Play play, PoolableList<ServiceFailure> errors)
         {
             Effect effect = Effects.Peek();
-            SuperblockPhaseBlockingEffect sbEffect = effect as SuperblockPhaseBlockingEffect;
-            if (sbEffect == null)
+            SuperblockPhaseBlockingEffect superblockEffect = effect as SuperblockPhaseBlockingEffect;
+            if (superblockEffect == null)
             {
                 // We're not in the Superblock Phase, PlayCardService should handle failing validation, not this validator
                 return true;
             }
 
-            bool success = sbEffect.DrawnCardId == play.CardId;
+            bool success = superblockEffect.DrawnCardId == play.CardId;
 
             if (!success)
             {

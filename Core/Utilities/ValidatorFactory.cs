@@ -103,10 +103,10 @@ namespace BravoNor.Core.Utilities
 		/// </summary>
 		private Validator CreateCompositeValidator(PoolableList<Validator> composits, CompositeValidator.CompositionType compositionType)
 		{
-			var playCardValidator = Instances.Acquire<CompositeValidator>(true);
-			playCardValidator.Composition = compositionType;
-			playCardValidator.CompositValidators = composits;
-			return playCardValidator;
+			var compositeValidator = Instances.Acquire<CompositeValidator>(true);
+			compositeValidator.Composition = compositionType;
+			compositeValidator.CompositValidators = composits;
+			return compositeValidator;
 		}
 
 		public Validator CreateConcedeValidator()
