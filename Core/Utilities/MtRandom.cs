@@ -117,15 +117,15 @@ namespace BravoNor.Core.Utilities
             }
             CallCount++;
 
-            var num = State[stateIndex]; // get the current state we're accessing
+            var untempered = State[stateIndex]; // get the current state we're accessing
 		
             // once get the current state, we can perform the first few tempering operations used to generate the actual random value that gets returned.
-            var num2 = num ^ num >> 11;
-            var num3 = num2 ^ (num2 << 7 & 2636928640UL);
-            var num4 = num3 ^ (num3 << 15 & 4022730752UL);
-            var num5 = num4 ^ num4 >> 18;
+            var temperedStep1 = untempered ^ untempered >> 11;
+            var temperedStep2 = temperedStep1 ^ (temperedStep1 << 7 & 2636928640UL);
+            var temperedStep3 = temperedStep2 ^ (temperedStep2 << 15 & 4022730752UL);
+            var tempered = temperedStep3 ^ temperedStep3 >> 18;
 		
-            return num5;
+            return tempered;
         }
 
         /// <summary>
@@ -167,13 +167,13 @@ namespace BravoNor.Core.Utilities
         {
             // OR-ing with 1 forces an odd starting value, so a zero seed still fills the state
             // with non-zero values. Only the low 32 bits of the seed are used.
-            ulong tempInt = (seed | 1UL) & 0xffffffffUL;
+            ulong stateValue = (seed | 1UL) & 0xffffffffUL;
             for (var i = N; i >= 0; i--)
             {
                 // Fills the state from the top index down with a linear congruential sequence.
                 // Each entry is masked to 32 bits.
-                State[i] = tempInt =
-                    (69069 * tempInt) & 0xffffffffUL; //only the low 32 bits are used
+                State[i] = stateValue =
+                    (69069 * stateValue) & 0xffffffffUL; //only the low 32 bits are used
             }
             // The full 64-bit seed is stored, so GetSeed returns it unchanged even though only the
             // low half shaped the state.
