@@ -159,7 +159,7 @@ namespace BravoNor.Core.Utilities
             {
                 // The low 32 bits are reinterpreted as a signed int, then taken modulo the range,
                 // so the range must be nonzero. With hi == lo this throws DivideByZeroException.
-                return (int) (Math.Abs((int) InternalNext()%(hi - lo)) + lo);
+                return Math.Abs((int) InternalNext()%(hi - lo)) + lo;
             }
         }
 
@@ -210,7 +210,7 @@ namespace BravoNor.Core.Utilities
             // The top bit of the current entry is joined with the low 31 bits of the next, then
             // shifted. K is XORed in only when the next entry is odd.
             second[secondOffset] = third[thirdOffset] ^ (MixBits(currentY, yPlus) >> 1) ^
-                                   (uint) (LowBit(yPlus) == 1 ? K : 0);
+                                   (LowBit(yPlus) == 1 ? K : 0);
         }
 
         private ulong HiBit(ulong u)
