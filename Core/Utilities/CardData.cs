@@ -86,7 +86,7 @@ namespace BravoNor.Core.Utilities
             // A missing or non-dictionary "entity" value gives null, and the copier then creates
             // an empty entity without deserializing into it.
             var entityData = ParseValue<object>(ENTITY_PROPERTY, jsonDict) as Dictionary<string, object>;
-            var cardData = new CardData
+            return new CardData
             {
                 Id = id,
                 EntityId = copier.MapCardData(entityData),
@@ -119,7 +119,6 @@ namespace BravoNor.Core.Utilities
                 Usable = ParseValue<bool>(USABLE, jsonDict),
                 SpecialAbilities = ParseEnumList<SpecialAbilityType>(SPECIAL_ABILITIES, jsonDict)
             };
-            return cardData;
         }
 
         /// <summary>

@@ -123,9 +123,7 @@ namespace BravoNor.Core.Utilities
             var temperedStep1 = untempered ^ untempered >> 11;
             var temperedStep2 = temperedStep1 ^ (temperedStep1 << 7 & 2636928640UL);
             var temperedStep3 = temperedStep2 ^ (temperedStep2 << 15 & 4022730752UL);
-            var tempered = temperedStep3 ^ temperedStep3 >> 18;
-		
-            return tempered;
+            return temperedStep3 ^ temperedStep3 >> 18;
         }
 
         /// <summary>

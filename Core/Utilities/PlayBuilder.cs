@@ -61,8 +61,7 @@ namespace BravoNor.Core.Utilities
 
         public Play BuildEmpty()
         {
-            var play = Instances.Acquire<Play>();
-            return play;
+            return Instances.Acquire<Play>();
         }
 
         public virtual void ReturnToSender (Play play)

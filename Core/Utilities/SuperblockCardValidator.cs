@@ -14,8 +14,7 @@ namespace BravoNor.Core.Utilities
         /// </summary>
         public bool Validate(Play play, PoolableList<ServiceFailure> errors)
         {
-            Effect effect = Effects.Peek();
-            SuperblockPhaseBlockingEffect superblockEffect = effect as SuperblockPhaseBlockingEffect;
+            SuperblockPhaseBlockingEffect superblockEffect = Effects.Peek() as SuperblockPhaseBlockingEffect;
             if (superblockEffect == null)
             {
                 // We're not in the Superblock Phase, PlayCardService should handle failing validation, not this validator
