@@ -91,63 +91,63 @@ namespace BravoNor.Core.Data
         protected override fsResult DoDeserialize(Dictionary<string, fsData> data, ref PlayerInventoryDto model)
         {
             fsResult result = fsResult.Success;
-            // result accumulates messages from every member; result2 is the running total after
+            // result accumulates messages from every member; runningResult is the running total after
             // each member, and the first failure returns early with the remaining fields unset.
-            fsResult result2;
+            fsResult runningResult;
 
             if (data.ContainsKey(GEMS_EARNED))
             {
-                result2 = result += DeserializeMember(data, GEMS_EARNED, out model.GemsEarned);
+                runningResult = result += DeserializeMember(data, GEMS_EARNED, out model.GemsEarned);
 
-                if (result2.Failed)
+                if (runningResult.Failed)
                     return result;
             }
             
             if (data.ContainsKey(GEMS_PURCHASED))
             {
-                result2 = result += DeserializeMember(data, GEMS_PURCHASED, out model.GemsPurchased);
+                runningResult = result += DeserializeMember(data, GEMS_PURCHASED, out model.GemsPurchased);
 
-                if (result2.Failed)
+                if (runningResult.Failed)
                     return result;
             }
 
             if (data.ContainsKey(SILVER_ACQUIRED))
             {            
-                result2 = result += DeserializeMember(data, SILVER_ACQUIRED, out model.SilverAcquired);
+                runningResult = result += DeserializeMember(data, SILVER_ACQUIRED, out model.SilverAcquired);
 
-                if (result2.Failed)
+                if (runningResult.Failed)
                     return result;
             }
 
             if (data.ContainsKey(SILVER_SPENT))
             {
-                result2 = result += DeserializeMember(data, SILVER_SPENT, out model.SilverSpent);
+                runningResult = result += DeserializeMember(data, SILVER_SPENT, out model.SilverSpent);
 
-                if (result2.Failed)
+                if (runningResult.Failed)
                     return result;
             }
 
             if (data.ContainsKey(SPARKS))
             {
-                result2 = result += DeserializeMember(data, SPARKS, out model.Sparks);
+                runningResult = result += DeserializeMember(data, SPARKS, out model.Sparks);
 
-                if (result2.Failed)
+                if (runningResult.Failed)
                     return result;
             }
 
             if (data.ContainsKey(INSTALL_DATE))
             {
-                result2 = result += DeserializeMember(data, INSTALL_DATE, out model.InstallDate);
+                runningResult = result += DeserializeMember(data, INSTALL_DATE, out model.InstallDate);
 
-                if (result2.Failed)
+                if (runningResult.Failed)
                     return result;
             }
 
             if (data.ContainsKey(CARDS))
             {
-                result2 = result += DeserializeMember(data, CARDS, out model.Cards);
+                runningResult = result += DeserializeMember(data, CARDS, out model.Cards);
 
-                if (result2.Failed)
+                if (runningResult.Failed)
                     return result;
             }
             else
@@ -159,9 +159,9 @@ namespace BravoNor.Core.Data
 
             if (data.ContainsKey(HEROES))
             {
-                result2 = result += DeserializeMember(data, HEROES, out model.Heroes);
+                runningResult = result += DeserializeMember(data, HEROES, out model.Heroes);
 
-                if (result2.Failed)
+                if (runningResult.Failed)
                     return result;
             }
             else
@@ -171,9 +171,9 @@ namespace BravoNor.Core.Data
 
             if (data.ContainsKey(UNOPENED_BOOSTER_PACKS))
             {
-                result2 = result += DeserializeMember(data, UNOPENED_BOOSTER_PACKS, out model.UnopenedBoosterPacks);
+                runningResult = result += DeserializeMember(data, UNOPENED_BOOSTER_PACKS, out model.UnopenedBoosterPacks);
 
-                if (result2.Failed)
+                if (runningResult.Failed)
                     return result;
             }
             else
@@ -183,9 +183,9 @@ namespace BravoNor.Core.Data
 
             if (data.ContainsKey(EVENTS))
             {
-                result2 = result += DeserializeMember(data, EVENTS, out model.Events);
+                runningResult = result += DeserializeMember(data, EVENTS, out model.Events);
 
-                if (result2.Failed)
+                if (runningResult.Failed)
                     return result;
             }
             else
@@ -195,9 +195,9 @@ namespace BravoNor.Core.Data
 
             if (data.ContainsKey(EVENT_POINTS))
             {
-                result2 = result += DeserializeMember(data, EVENT_POINTS, out model.EventPoints);
+                runningResult = result += DeserializeMember(data, EVENT_POINTS, out model.EventPoints);
 
-                if (result2.Failed)
+                if (runningResult.Failed)
                     return result;
             }
 

@@ -125,9 +125,9 @@ namespace BravoNor.Core.Serialization
 
 		private Serializer GetMappedSerializer(Type type)
         {
-            Serializer s;
-            SerializerMap.TryGetValue(type, out s);
-            return s;
+            Serializer serializer;
+            SerializerMap.TryGetValue(type, out serializer);
+            return serializer;
         }
 
 		private static object GetValueAsTypeString(object value)

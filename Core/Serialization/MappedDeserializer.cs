@@ -27,9 +27,9 @@ namespace BravoNor.Core.Serialization
         private Deserializer GetDeserializerForObject(object objectToPopulate)
         {
             var objectType = objectToPopulate.GetType();
-            Deserializer d;
-            DeserializerMap.TryGetValue(objectType, out d);
-            return d ?? DefaultDeserializer;
+            Deserializer deserializer;
+            DeserializerMap.TryGetValue(objectType, out deserializer);
+            return deserializer ?? DefaultDeserializer;
         }
 	}
 }

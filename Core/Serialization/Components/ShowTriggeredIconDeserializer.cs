@@ -15,9 +15,9 @@ namespace BravoNor.Core.Serialization.Components
 				ShowTriggeredIcon deserializedShowTriggeredIcon = (ShowTriggeredIcon)objectToPopulate;
 				// Each element is unboxed to int, so the stored list must hold boxed ints; a long
 				// or double from a JSON parser would throw here.
-				foreach (int serializedEntityId in serializedShowTriggeredIcons)
+				foreach (int namedAbility in serializedShowTriggeredIcons)
 				{
-					deserializedShowTriggeredIcon.NamedAbilities.Add(serializedEntityId);
+					deserializedShowTriggeredIcon.NamedAbilities.Add(namedAbility);
 				}
 			}
 		}

@@ -17,9 +17,9 @@ namespace BravoNor.Core.Serialization.Components
 			{
 				Subtypes deserializedSubtypes = (Subtypes)objectToPopulate;
 				// Elements must be boxed ints; any other numeric type fails the cast.
-				foreach (int serializedEntityId in serializedSubtypes)
+				foreach (int subtype in serializedSubtypes)
 				{
-					deserializedSubtypes.SubtypeList.Add(serializedEntityId);
+					deserializedSubtypes.SubtypeList.Add(subtype);
 				}
 			}
 		}
