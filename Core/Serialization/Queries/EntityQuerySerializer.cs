@@ -57,8 +57,7 @@ namespace BravoNor.Core.Serialization.Queries
             var serializedQueries = new List<object>();
             foreach(var query in compositeQuery.Queries)
             {
-                var value = SerializeQuery(query);
-                serializedQueries.Add(value);
+                serializedQueries.Add(SerializeQuery(query));
             }
             return serializedQueries;
         }
