@@ -37,7 +37,7 @@ namespace BravoNor.Engine
 
         private object Acquire(Type type, bool inject)
         {
-            object instance = null;
+            object instance;
             Stack<object> pool;
             if (Pools.TryGetValue(type, out pool) && pool.Count > 0)
             {
@@ -50,8 +50,7 @@ namespace BravoNor.Engine
             }
             if (inject && Injector != null)
             {
-                object mark;
-                if (!Injected.TryGetValue(instance, out mark))
+                if (!Injected.TryGetValue(instance, out _))
                 {
                     Injector.Inject(instance);
                     Injected.AddOrUpdate(instance, InjectedMark);
