@@ -16,11 +16,11 @@ namespace BravoNor.Multiplayer.Networking
 
 		public byte[] SerializePlay(Play play)
 		{
-			GameCommandDto obj = new GameCommandDto
+			GameCommandDto command = new GameCommandDto
 			{
 				Play = play
 			};
-			return Serializer.Serialize(obj);
+			return Serializer.Serialize(command);
 		}
 	}
 }

@@ -107,10 +107,10 @@ namespace BravoNor.Multiplayer.Networking
 
 		public void CopyCurrentGameState()
 		{
-			strange.extensions.injector.api.IInjector fromModel = GetPredictionModelInjector();
+			strange.extensions.injector.api.IInjector predictiveModelInjector = GetPredictionModelInjector();
 			// Copies the live game state into the prediction model, overwriting any earlier
 			// predicted plays.
-			GameStateCopier.CopyGameStateTo(fromModel);
+			GameStateCopier.CopyGameStateTo(predictiveModelInjector);
 		}
 
 		public GameDependencies CreateDependencyWrapper()

@@ -45,11 +45,11 @@ namespace BravoNor.Multiplayer.Networking
             MakeUncancellableRequest(url, body, StateUpdateHandler.HandleImHereError);
         }
 
-        private void MakeUncancellableRequest(string url, string body, Action<ServerErrorResponseDto> handleMatchPollingError)
+        private void MakeUncancellableRequest(string url, string body, Action<ServerErrorResponseDto> errorHandler)
         {
             CachedPostHandle = null;
             MatchMakingStateMachine.TransitionTo(MatchmakingState.UNCANCELLABLE_STATE);
-            Poster.PostWithoutRetries(url, body, handleMatchPollingError);
+            Poster.PostWithoutRetries(url, body, errorHandler);
         }
 
         private void MakeCancellableRequest(string url, string body, Action<ServerErrorResponseDto> errorHandler)

@@ -157,9 +157,9 @@ namespace BravoNor.Multiplayer.Networking
 
 		private void SetInstanceManagerOnAllTheEntities()
 		{
-			foreach (Entity allEntity in EntityModel.GetAllEntities())
+			foreach (Entity entity in EntityModel.GetAllEntities())
 			{
-				allEntity.SetInstanceManager(Instances);
+				entity.SetInstanceManager(Instances);
 			}
 		}
 
@@ -170,9 +170,9 @@ namespace BravoNor.Multiplayer.Networking
 		private void SetGameModelData()
 		{
 			string playerId = PvpModel.PlayerSelectionData.PlayerId;
-			string playerId2 = PvpModel.OpponentSelectionData.PlayerId;
+			string opponentPlayerId = PvpModel.OpponentSelectionData.PlayerId;
 			GameModel.LocalPlayerId = PlayerEntityFinder.FindPlayerEntityIdByStringId(playerId);
-			GameModel.OpponentPlayerId = PlayerEntityFinder.FindPlayerEntityIdByStringId(playerId2);
+			GameModel.OpponentPlayerId = PlayerEntityFinder.FindPlayerEntityIdByStringId(opponentPlayerId);
 		}
 	}
 }

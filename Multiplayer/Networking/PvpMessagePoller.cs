@@ -90,11 +90,11 @@ namespace BravoNor.Multiplayer.Networking
 		{
 			string url = MultiplayerConfig.GetUrl(MpCompleteUrl.PvPPoll);
 			long lastMessageId = MessageIdProvider.GetLastMessageId();
-			Dictionary<string, string> obj = MessageFactory.CreateGameMessage();
+			Dictionary<string, string> message = MessageFactory.CreateGameMessage();
 			// "l" carries the last processed id, e.g. 42, so the server only returns messages
 			// after it; it is 0 before any batch.
-			obj.Add("l", lastMessageId.ToString());
-			string postData = JsonWrapper.Serialize(obj);
+			message.Add("l", lastMessageId.ToString());
+			string postData = JsonWrapper.Serialize(message);
 			RetryParameters playPollingRetryParameters = RetryParametersFactory.GetPlayPollingRetryParameters();
 			// Replaces the handle, so a cancel only reaches the latest poll.
 			CurrentHandle = DataPoster.Post(url, postData, HandleError, playPollingRetryParameters);

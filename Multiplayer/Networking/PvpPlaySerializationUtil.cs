@@ -21,9 +21,9 @@ namespace BravoNor.Multiplayer.Networking
 			// Throws if "p" is missing or is not valid base64; callers catch this.
 			string base64EncodedString = (string)data["p"];
 			byte[] serializedData = Convert.FromBase64String(base64EncodedString);
-			T val = new T();
-			SerializationPlatform.Deserialize(serializedData, val);
-			return val;
+			T dto = new T();
+			SerializationPlatform.Deserialize(serializedData, dto);
+			return dto;
 		}
 
 		public virtual Dictionary<string, object> Serialize(object dto)
