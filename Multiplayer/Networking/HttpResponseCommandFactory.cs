@@ -22,7 +22,6 @@ namespace BravoNor.Multiplayer.Networking
 
 		public T GetValue<T>(string key)
 		{
-			T defaultValue = default(T);
 			object value;
 
 			JsonData.TryGetValue(key, out value);
@@ -33,7 +32,7 @@ namespace BravoNor.Multiplayer.Networking
 			}
 			else
 			{
-				return defaultValue;
+				return default(T);
 			}
 		}
 	}

@@ -29,8 +29,7 @@ namespace BravoNor.Multiplayer.Networking
 				Data = SerializationPlatform.Serialize(dto)
 			};
 
-			var bytes = SerializationPlatform.Serialize(envelope);
-			return bytes;
+			return SerializationPlatform.Serialize(envelope);
 		}
 	}
 }
