@@ -93,7 +93,7 @@ namespace BravoNor.Multiplayer.Networking
 			GameError gameError = new GameError(GameErrorCode.MESSAGE_POLL_FAILED);
 			// Only a 500 status counts as a failed send; any other error is reported as a poll
 			// failure.
-			if (500 == serverErrorResponse.StatusCode)
+			if (INT_SERVER_ERROR_STATUS == serverErrorResponse.StatusCode)
 			{
 				gameError.ErrorCode = GameErrorCode.SEND_PLAY_FAILED;
 			}
