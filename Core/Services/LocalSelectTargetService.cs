@@ -4,7 +4,6 @@ using BravoNor.Engine.Effects;
 using BravoNor.Engine.Queries;
 using BravoNor.Core.Systems.Utilities;
 using BravoNor.Core.Utilities;
-using System.Collections.Generic;
 using Service = BravoNor.Engine.Service;
 
 namespace BravoNor.Core.Services
@@ -59,9 +58,7 @@ namespace BravoNor.Core.Services
                 return ServiceFailure.NotPlayersTurn;
             }
             var validTargets = Finder.FindValidTargetsFromEffect(chooseTargetBlockingEffect);
-            // FindValidTargetsFromEffect must return a List<int>. Any other collection makes this
-            // cast throw.
-            if(!((List<int>)validTargets).Contains(targetId))
+            if(!validTargets.Contains(targetId))
             {
                 return ServiceFailure.InvalidTarget;
             }

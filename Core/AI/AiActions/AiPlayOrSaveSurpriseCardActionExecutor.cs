@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using BravoNor.Core.Application;
 using BravoNor.Core.Application.PerfCategories;
 using BravoNor.Core.Utilities;
@@ -72,8 +71,7 @@ namespace BravoNor.Core.AI.AiActions {
         
         private bool HasFightersToPlay() {                    
             var playableCards = GameStateUtils.GetPlayableCards(AiActionDescriptor.Play.PlayerId);
-            // Assumes GetPlayableCards returns a List<int>. The pooled list is returned on both
-            // exits.
+            // The pooled list is returned on both exits.
             foreach(var playableCardId in playableCards) {
                 if (CardTypeUtils.IsFighterCard(playableCardId)) {
                     InstanceManager.Return(playableCards);
