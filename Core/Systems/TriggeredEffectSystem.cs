@@ -2,7 +2,6 @@ using BravoNor.Core.Systems.Utilities;
 using BravoNor.Engine;
 using BravoNor.Engine.Components;
 using System.Collections.Generic;
-using BravoNor.Engine.Dtos;
 
 namespace BravoNor.Core.Systems
 {

@@ -1,4 +1,3 @@
-using BravoNor.Core.Annotations;
 using BravoNor.Engine;
 
 namespace BravoNor.Core.Utilities
